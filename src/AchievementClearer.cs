@@ -1,0 +1,9 @@
+using UnityEngine;
+public class AchievementClearer : MonoBehaviour
+{
+
+    public void ClearAchievements()
+    {
+        SaveManager.instance.ClearAchievements();
+    }
+}

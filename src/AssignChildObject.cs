@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AssignChildObject : MonoBehaviour
+{
+    [SerializeField] public GameObject child;
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+
+[CreateAssetMenu(fileName = "BoolEvent", menuName = "Scriptable Objects/BoolEvent")]
+public class BoolEvent : ScriptableObject
+{
+    public Action<bool> Value;
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+public class BulletSwitcher : MonoBehaviour
+{
+    [SerializeField]
+    private WeaponPrefData[] bullets;
+
+    [SerializeField]
+    private NewWeapon[] weapons;
+
+    [SerializeField]
+    private WeaponPrefData sniperData;
+
+    [SerializeField]
+    private WeaponsEquipped weaponsEquipped;
+
+    [SerializeField]
+    BulletMove bulletMove;
+
+    [SerializeField]
+    SniperScript sniperScript;
+
+    [SerializeField]
+    GameObject spr;
+
+
+    public void Switch()
+    {
+        foreach (WeaponPrefData g in bullets)
+        {
+            if (weaponsEquipped.weaponEquipped.weaponPrefData.bulletType == g.bulletType)
+            {
+
+                if (g.bulletType != BulletType.Normal)
+                {
+                    bulletMove.weaponRefunded = weapons[System.Array.IndexOf(bullets, g)];
+                    bulletMove.enabled = true;
+                    sniperScript.enabled = false;
+
+                    bulletMove.weaponPrefData = g;
+                    spr.SetActive(true);
+                    return;
+                }
+
+                if (g.bulletType == BulletType.Normal)
+                {
+                    bulletMove.enabled = false;
+                    sniperScript.enabled = true;
+                    sniperScript.Initiate();
+                    spr.SetActive(true);
+                    return;
+                }
+            }
+        }
+        return;
+    }
+}

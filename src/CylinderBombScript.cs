@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.UIElements;
+
+public class CylinderBombScript : BulletMove
+{
+    [SerializeField]
+    PosToBlock posToblock;
+
+    [SerializeField]
+    HashIntVector3D blockPositions;
+
+    [SerializeField]
+    private AudioClip bombSound;
+    protected override void DealDamage()
+    {
+        if (objToDamage == null)
+        {
+            return;
+        }
+        BlockHealth health = objToDamage.GetComponentInChildren<BlockHealth>();
+
+        if (health.destroyed)
+        {
+            return;
+        }
+
+        Vector3Int perfectPos = health.perfectPos;
+        health.TakeDamage(weaponPrefData.damage);
+        for (int x = -weaponPrefData.explodeRadius; x < weaponPrefData.explodeRadius + 1; x++)
+        {
+            for (int y = perfectPos.y; y < -cubeLength.Value; y++)
+            {
+                for (int z = -weaponPrefData.explodeRadius; z < weaponPrefData.explodeRadius + 1; z++)
+                {
+                    Vector3Int pos = new Vector3Int(x, y, z);
+                    Vector3Int newPos = new Vector3Int(perfectPos.x + x, perfectPos.y + y, perfectPos.z + z);
+                    Vector2Int pos1 = new Vector2Int(x, z);
+                    float sqrMagnitude = pos1.magnitude * pos1.magnitude;
+
+                    if (sqrMagnitude >= weaponPrefData.explodeRadius * weaponPrefData.explosionRadius)
+                    {
+                        continue;
+                    }
+
+                    BlockManager.Instance.GetBlock(newPos).GetComponentInChildren<BlockEffect>().BombEffect(weaponPrefData.sideAnim, weaponPrefData.sideTexture, weaponPrefData.blockAnim, weaponPrefData.blockEffect);
+                    BlockManager.Instance.GetBlock(newPos).GetComponentInChildren<BlockHealth>().TakeDamage(weaponPrefData.damage * (sqrMagnitude / weaponPrefData.explodeRadius));
+                }
+            }
+        }
+
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DeactivateAllLazers : MonoBehaviour
+{
+        private void Awake() {
+                LazerManager.Instance.DisablePools();
+        }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DeactivateBlocks : MonoBehaviour
+{
+        private void Awake() {
+                BlockManager.Instance.DeActivateBlocks();
+        }
+}

@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "EmptyEvent", menuName = "Scriptable Objects/EmptyEvent")]
+public class EmptyEvent : ScriptableObject
+{
+    public Action Value;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EnableCraftFloats : MonoBehaviour
+{
+    [SerializeField] FloatHolder[] holders; 
+    [SerializeField] OreValueScript[] valueScripts; 
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "MenuStates", menuName = "Scriptable Objects/MenuStates")]
+public class MenuStates : ScriptableObject
+{
+    
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class OreValueAnimate : MonoBehaviour
+{
+
+
+    void Start()
+    {
+        
+    }
+
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PoolController : MonoBehaviour
+{
+    private void Awake()
+    {
+        LazerManager.Instance.DisablePools();
+    }
+}

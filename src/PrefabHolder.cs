@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PrefabHolder : MonoBehaviour
+{
+    [SerializeField] public int index;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ResetClicked : MonoBehaviour
+{
+    public void Resetted()
+    {
+        SaveManager.instance.ResetSave();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class RunSave : MonoBehaviour
+{
+    public void SaveClicked()
+    {
+        SaveManager.instance.CreateNewSave();
+    }
+   
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace TowerModuleGame
+{
+    public class WeaponAudio : MonoBehaviour
+    {
+        [SerializeField] private AudioClip startSound;
+
+        void OnEnable()
+        {
+            SoundManager.instance.PlaySound(startSound);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class WorldPrestigePicker : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
