@@ -99,7 +99,7 @@ public class BlockHealth : MonoBehaviour
             return;
 
 
-        if (currentWorld.worldSelected == World.Green && blockDrop.ReturnOre() == null && !AchievementsScript.IsThisAchievementUnlocked("Eat Dirt"))
+        if (currentWorld.worldSelected == CurrentWorld.Worlds.Dirt && blockDrop.ReturnOre() == null && !AchievementsScript.IsThisAchievementUnlocked("Eat Dirt"))
             AchievementsScript.UnlockAchievement("Eat Dirt");
 
         brokenBlocks.Value++;

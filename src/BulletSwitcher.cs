@@ -30,7 +30,7 @@ public class BulletSwitcher : MonoBehaviour
             if (weaponsEquipped.weaponEquipped.weaponPrefData.bulletType == g.bulletType)
             {
 
-                if (g.bulletType != BulletType.Normal)
+                if (g.bulletType != WeaponPrefData.BulletType.sniper)
                 {
                     bulletMove.weaponRefunded = weapons[System.Array.IndexOf(bullets, g)];
                     bulletMove.enabled = true;
@@ -41,7 +41,7 @@ public class BulletSwitcher : MonoBehaviour
                     return;
                 }
 
-                if (g.bulletType == BulletType.Normal)
+                if (g.bulletType == WeaponPrefData.BulletType.sniper)
                 {
                     bulletMove.enabled = false;
                     sniperScript.enabled = true;
