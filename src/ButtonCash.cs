@@ -58,6 +58,7 @@ public class ButtonCash : MonoBehaviour
                 cashInfo.Display(converter);
         }
         public void Clicked(){
+                CashMachine.Instance.Trade(converter, gold, converter.goldAmount * multipliers.goldAmount);
                 StartCoroutine(LockedRoutine());
         }
         private void OnDestroy() {

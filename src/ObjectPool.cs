@@ -31,7 +31,7 @@ public class ObjectPool : ScriptableObject
     public GameObject poolObj;
     public float poolLength;
 
-    public void CreatePool()
+    public void CreatePool(Transform parent)
     {
         if(poolObj == null)
         {
@@ -39,7 +39,7 @@ public class ObjectPool : ScriptableObject
         }
         for (int i = 0; i < poolLength; i++)
         {
-            GameObject newObj = Instantiate(poolObj, new Vector3(0, -10000, 0), poolObj.transform.rotation);
+            GameObject newObj = Instantiate(poolObj, new Vector3(0, -10000, 0), poolObj.transform.rotation, parent);
             inactive[newObj] = newObj.GetComponent<SingleBomb>();
         }
     }

@@ -29,7 +29,7 @@ public class OrganiseStat : MonoBehaviour
 
     public void AssignStat(LocalString[] statName, float stat)
     {
-        Localization.AssignString(currentLang, statName, statNameText);
+        currentLang.AssignString(statName, statNameText);
         statNameText.text += ": ";
         statText.text = NumberLetterConverter.ConvertNumber(stat);
 

@@ -65,7 +65,7 @@ public class WorldStat : MonoBehaviour
 
         oreMultiplierText.text += ":";
 
-        Localization.AssignString(lang, health, oreHealthText);
+        lang.AssignString(health, oreHealthText);
 
         oreHealthText.text += ":";
 

@@ -163,7 +163,7 @@ namespace UnityEngine
                 if (node is JsonArray a) foreach (JsonNode n in a) list.Add(Read(n, type.GetGenericArguments()[0], null));
                 return list;
             }
-            object result = target ?? Activator.CreateInstance(type, true);
+            object result = target ?? SerializedFields.New(type);
             if (node is JsonObject o)
                 foreach (FieldInfo f in Fields(type))
                     if (o.TryGetPropertyValue(f.Name, out JsonNode v)) f.SetValue(result, Read(v, f.FieldType, null));

@@ -16,7 +16,11 @@ namespace UnityEngine
         // An empty world: no objects, scenes, input or time; events unhooked.
         public static void Reset()
         {
-            foreach (GameObject go in Runtime.Objects.ToList()) go.destroyed = true;
+            foreach (GameObject go in Runtime.Objects.ToList())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             Runtime.Reset();
             Scenes.Reset();
             Physics.Reset();

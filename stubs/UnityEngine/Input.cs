@@ -53,6 +53,7 @@ namespace UnityEngine.InputSystem
         }
         public void Enable() => enabled = true;
         public void Disable() => enabled = false;
+        public void Dispose() { enabled = false; All.Remove(this); } // let go: the host reaches it no more
 
         public T ReadValue<T>() where T : struct
         {

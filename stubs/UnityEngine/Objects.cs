@@ -102,6 +102,7 @@ namespace UnityEngine
                 return t;
             }
             var c = (Component)Activator.CreateInstance(type, true);
+            SerializedFields.Fill(c);
             c.go = this;
             c.name = name;
             components.Add(c);
@@ -188,7 +189,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            so.name = "";
+            SerializedFields.Fill(so);
             Runtime.Send(so, "Awake");
             Runtime.Send(so, "OnEnable");
             return so;

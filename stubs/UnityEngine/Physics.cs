@@ -148,6 +148,7 @@ namespace UnityEngine
     {
         public bool orthographic = true;
         public float orthographicSize = 5f;
+        public Color backgroundColor;
         public Rect rect = new Rect(0, 0, 1, 1);
         public float aspect => (float)Screen.width / Screen.height;
         public static Camera main => Object.FindObjectsByType<Camera>(FindObjectsSortMode.None)

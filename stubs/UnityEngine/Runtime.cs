@@ -131,9 +131,9 @@ namespace UnityEngine
                 foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
                 foreach (Component c in go.components.ToList()) DestroyNow(c);
                 go.destroyed = true;
-                go.transform.parent?.children.Remove(go.transform);
+                go.transform.parent?.children.RemoveAll(t => ReferenceEquals(t, go.transform)); // by reference: destroyed objects equal each other
                 Coroutines.StopAll(go);
-                Objects.Remove(go);
+                Objects.RemoveAll(g => ReferenceEquals(g, go));
             }
             else if (obj is Component c)
             {
@@ -144,7 +144,7 @@ namespace UnityEngine
                     if (b is MonoBehaviour mb) Coroutines.StopAll(mb);
                 }
                 c.destroyed = true;
-                if (c.gameObject != null && !(c is Transform)) c.gameObject.components.Remove(c);
+                if (c.gameObject != null && !(c is Transform)) c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
             }
             else obj.destroyed = true;
         }
@@ -248,6 +248,7 @@ namespace UnityEngine
             foreach (Component c in source.components.Skip(1))
             {
                 var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                SerializedFields.Fill(copy);
                 copy.go = go;
                 copy.name = go.name;
                 go.components.Add(copy);
@@ -300,7 +301,7 @@ namespace UnityEngine
             Type type = value.GetType();
             if (type.IsClass && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type))
             {
-                object copy = Activator.CreateInstance(type, true);
+                object copy = SerializedFields.New(type);
                 CopyFields(value, copy, map, false);
                 return copy;
             }
@@ -318,8 +319,33 @@ namespace UnityEngine
             return IsSerializableType(f.FieldType);
         }
 
+        // As Unity's serializer does for a new object: null strings, arrays, lists and serializable classes are filled.
+        internal static void Fill(object obj, int depth = 0)
+        {
+            if (depth > 7) return;
+            for (Type t = obj.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(f) || f.GetValue(obj) != null || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(obj, "");
+                    else if (ft.IsArray) f.SetValue(obj, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (!ft.IsAbstract && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                    {
+                        object value = Activator.CreateInstance(ft, true);
+                        f.SetValue(obj, value);
+                        Fill(value, depth + 1);
+                    }
+                }
+        }
+
+        // A new object as Unity's serializer makes one: the parameterless constructor, else none at all.
+        internal static object New(Type t) => t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+            ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+
         internal static bool IsSerializableType(Type t)
         {
+            if (typeof(Events.UnityEventBase).IsAssignableFrom(t)) return true;
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializableType(t.GetGenericArguments()[0]);
