@@ -35,7 +35,8 @@ public class GameAssets
 
         world = Asset<NewWorld>("Dirt");
         world.World = CurrentWorld.Worlds.Dirt;
-        world.startSize = world.size = world.maxSize = worldSize;
+        world.startSize = world.size = worldSize;
+        world.maxSize = worldSize + 2;
         world.startHealth = 3;
         world.oreMultiplier = 1;
         world.breakSprites = new[] { blankTexture, blankTexture, blankTexture, blankTexture };
@@ -50,23 +51,23 @@ public class GameAssets
         currentWorld.worldSelected = CurrentWorld.Worlds.Dirt;
 
         pistolData = Asset<WeaponPrefData>("PistolData");
-        pistolData.damage = pistolData.startDamage = 1;
+        pistolData.damage = pistolData.startDamage = 3;
         pistolData.speed = pistolData.maxSpeed = 20;
         pistolData.moveType = WeaponPrefData.MoveType.bullet;
         pistolData.bulletType = WeaponPrefData.BulletType.pistol;
         pistolData.StartDamagePoints = new[] { Vector3Int.zero };
 
         bombData = Asset<WeaponPrefData>("BombData");
-        bombData.damage = bombData.startDamage = 2;
+        bombData.damage = bombData.startDamage = 3;
         bombData.speed = bombData.maxSpeed = 10;
         bombData.moveType = WeaponPrefData.MoveType.explodeImpact;
         bombData.StartDamagePoints = new[] { Vector3Int.zero, new Vector3Int(1, 0, 0), new Vector3Int(-1, 0, 0), new Vector3Int(0, 0, 1), new Vector3Int(0, 0, -1) };
 
         blueLazer = Asset<WeaponPrefData>("BlueLazer");
 
-        pistol = Weapon("Pistol", pistolData, 10);
+        pistol = Weapon("Pistol", pistolData, 80);
         pistol.isBullet = true;
-        bomb = Weapon("Bomb", bombData, 3);
+        bomb = Weapon("Bomb", bombData, 20);
         bomb.isBomb = true;
 
         converter = Asset<CashConverters>("CopperConverter");
@@ -111,7 +112,7 @@ public class GameAssets
         weapon.startTargets = new[] { Vector2Int.zero };
         weapon.targets.Add(Vector2Int.zero);
         weapon.fireRate = 0.1f;
-        weapon.canRefund = false;
+        weapon.canRefund = true;
         weapon.unlocked = true;
         return weapon;
     }

@@ -228,6 +228,7 @@ namespace UnityEngine
             try
             {
                 clone = CreateTree(source, map);
+                Runtime.Refresh(clone);
                 foreach (var pair in map.ToList())
                     if (pair.Key is Component from) CopyFields(from, pair.Value, map, from.GetType().Assembly == typeof(Object).Assembly);
                 clone.name = source.name + "(Clone)";

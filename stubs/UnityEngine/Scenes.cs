@@ -61,8 +61,9 @@ namespace UnityEngine
             if (mode == SceneManagement.LoadSceneMode.Single) Active = handle;
             Runtime.buildDepth++;
             building = handle;
+            // what the scene's objects make as they wake is in the scene too
             try { build(); }
-            finally { building = 0; Runtime.EndBuild(); }
+            finally { Runtime.EndBuild(); building = 0; }
             SceneManagement.SceneManager.RaiseLoaded(new SceneManagement.Scene(handle), mode);
         }
 
