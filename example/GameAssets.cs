@@ -25,6 +25,7 @@ public class GameAssets
     public readonly WeaponPrefData pistolData, bombData, blueLazer;
     public readonly NewWeapon pistol, bomb;
     public readonly CashConverters converter;
+    public readonly SupportBlockData radiation = Asset<SupportBlockData>("Radiation");
 
     public GameAssets(int worldSize = 4)
     {
@@ -69,6 +70,12 @@ public class GameAssets
         pistol.isBullet = true;
         bomb = Weapon("Bomb", bombData, 20);
         bomb.isBomb = true;
+
+        radiation.supportBlockType = SupportBlockData.SupportBlockType.Radiation;
+        radiation.effectMultiplier = radiation.startEffectMultiplier = 2;
+        radiation.ticks = radiation.startTicks = 2;
+        radiation.effectAnim = Host.Clip("Radiation", 0.5f);
+        radiation.supportBlockTex = new Texture2D();
 
         converter = Asset<CashConverters>("CopperConverter");
         multipliers.oreDrop = multipliers.oreCollection = multipliers.oreCritMultiplier = multipliers.barConversion = multipliers.oreTime = 1;

@@ -145,7 +145,8 @@ public class GameScenes
             ("groups", new[] { new MixerGroup { group = MixerGroup.Group.None, soundThreshold = 1000 } }), ("effectVol", effectVolume));
         var music = new GameObject("Music");
         MusicManager musicManager = Add<MusicManager>(music, ("audioSource", music.AddComponent<AudioSource>()),
-            ("musicVol", musicVolume), ("worlds", new[] { a.world }));
+            ("musicVol", musicVolume), ("worlds", new[] { a.world }),
+            ("upgradeScene", UpgradesScene), ("mineScene", BlockScene), ("mainMenu", StartScene), ("upgradeVol", 1f));
         transitions = Add<TransitionManagement>(new GameObject("Transitions"), ("transRate", 2000f), ("fadeTime", 0.2f),
             ("upgradeScene", UpgradesScene), ("mineScene", BlockScene), ("mainMenuScene", StartScene), ("cam", cam),
             ("musicManager", musicManager), ("bulletPool", bulletPool));
@@ -163,6 +164,7 @@ public class GameScenes
             ("gameObjectPools", new[] { aimLazers }), ("particlePools", new[] { hitParticles, blockParticles, oreParticles }));
         Add<LazerManager>(pools, ("lazerPools", new[] { lazerPool }), ("bulletPools", new[] { bulletPool }),
             ("gameObjectPools", new[] { aimLazers }), ("particlePools", new[] { hitParticles, blockParticles, oreParticles }), ("particleTime", 0.5f));
+        Add<Furnaces>(new GameObject("Furnaces"));
         Add<FirstTrans>(new GameObject("PlayButton"));
     }
 
@@ -178,13 +180,14 @@ public class GameScenes
         blockPrefab.layer = BlockLayer;
         BoxCollider collider = blockPrefab.AddComponent<BoxCollider>();
         Renderer renderer = blockPrefab.AddComponent<MeshRenderer>();
-        SupportBlockScript support = Add<SupportBlockScript>(blockPrefab);
+        SupportBlockScript support = Add<SupportBlockScript>(blockPrefab, ("supportDatas", new[] { a.radiation }));
         BlockEffect effect = Add<BlockEffect>(blockPrefab, ("supportBlockScript", support));
         Inspector.Set(support, ("blockEffect", effect));
         BlockDrop drop = Add<BlockDrop>(blockPrefab, ("supportBlockScript", support), ("gold", null));
         BlockHealth health = Add<BlockHealth>(blockPrefab, ("r", renderer), ("coll", collider), ("blockEffect", effect), ("blocksBroken", brokenPositions),
             ("supportBlockScript", support), ("blockDrop", drop), ("brokenBlocks", a.blocksBroken), ("blockPos", blockPositions));
-        Inspector.Set(health, ("fireScript", Add<FireScript>(blockPrefab, ("blockHealth", health), ("blockEffect", effect))));
+        Inspector.Set(health, ("fireScript", Add<FireScript>(blockPrefab, ("blockHealth", health), ("blockEffect", effect),
+            ("sideBlocks", new[] { new Vector3Int(1, 0, 0), new Vector3Int(-1, 0, 0), new Vector3Int(0, 0, 1), new Vector3Int(0, 0, -1) }))));
         a.world.worldBlock = blockPrefab;
 
         particlePrefab = Child(prefabs, "Particles");

@@ -37,7 +37,7 @@ public class CircleBombScript : BulletMove
                     Vector3Int newPos = new Vector3Int(perfectPos.x + x, perfectPos.y + y, perfectPos.z + z);
                     float sqrMagnitude = pos.magnitude * pos.magnitude;
 
-                    if(sqrMagnitude >= weaponPrefData.explodeRadius)
+                    if(sqrMagnitude >= weaponPrefData.explodeRadius || !blockPositions.Value.Contains(newPos))
                     {
                         continue;
                     }
@@ -47,7 +47,7 @@ public class CircleBombScript : BulletMove
             }
         }
 
-
+        Destroy(gameObject);
     }
 
 }

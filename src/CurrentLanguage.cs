@@ -33,8 +33,8 @@ public class CurrentLanguage : ScriptableObject
 
     public void SelectLanguage(Languages language)
     {
-        LanguageChanged?.Invoke(language);
         this.language = language;
+        LanguageChanged?.Invoke(language);
     }
 
     public void AssignString(LocalString[] localString, TextMeshProUGUI textBox)

@@ -28,7 +28,7 @@ public class CylinderBombScript : BulletMove
         health.TakeDamage(weaponPrefData.damage);
         for (int x = -weaponPrefData.explodeRadius; x < weaponPrefData.explodeRadius + 1; x++)
         {
-            for (int y = perfectPos.y; y < -cubeLength.Value; y++)
+            for (int y = 0; y > -cubeLength.Value; y--)
             {
                 for (int z = -weaponPrefData.explodeRadius; z < weaponPrefData.explodeRadius + 1; z++)
                 {
@@ -37,7 +37,7 @@ public class CylinderBombScript : BulletMove
                     Vector2Int pos1 = new Vector2Int(x, z);
                     float sqrMagnitude = pos1.magnitude * pos1.magnitude;
 
-                    if (sqrMagnitude >= weaponPrefData.explodeRadius * weaponPrefData.explosionRadius)
+                    if (sqrMagnitude >= weaponPrefData.explodeRadius * weaponPrefData.explosionRadius || !blockPositions.Value.Contains(newPos))
                     {
                         continue;
                     }

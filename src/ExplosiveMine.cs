@@ -179,7 +179,7 @@ public class ExplosiveMine : BulletMove
     void OnDestroy()
     {
         base.OnDestroy();
-        if(!spikes.Value.ContainsValue(gameObject))
+        if(spikes.Value.ContainsValue(gameObject))
         {
             spikes.Remove(gameObject);
             

@@ -19,7 +19,7 @@ public class FireBombScript : FlatBombScript
 
         int currentRad = currentSpread * 2 + 1;
         int damageCount = currentRad * currentRad * currentRad - 1;
-        int pastRad = (currentRad - 1) * (currentRad - 1) * (currentRad - 1) - 1;
+        int pastRad = (currentRad - 2) * (currentRad - 2) * (currentRad - 2) - 1;
 
         for (int i = pastRad; i < damageCount; i++)
         {
@@ -36,7 +36,7 @@ public class FireBombScript : FlatBombScript
 
             if (i >= weaponPrefData.StartDamagePoints.Length)
             {
-                DamageFirePoint(weaponPrefData.FullDamagePoints[i] + initialScript.perfectPos, false, fireType);
+                DamageFirePoint(weaponPrefData.FullDamagePoints[i - weaponPrefData.StartDamagePoints.Length] + initialScript.perfectPos, false, fireType);
             }
 
 

@@ -72,6 +72,7 @@ public class FireScript : MonoBehaviour
             {
                 FireSound.instance.AddFire();
             }
+            startFire = false;
 
             fireActive = true;
             

@@ -90,7 +90,7 @@ public class FlatBombScript : GeneralBomb
 
             if (i >= weaponPrefData.StartDamagePoints.Length)
             {
-                Vector3Int realPos = initialScript.perfectPos + weaponPrefData.FullDamagePoints[i];
+                Vector3Int realPos = initialScript.perfectPos + weaponPrefData.FullDamagePoints[i - weaponPrefData.StartDamagePoints.Length];
                 DamagePoint(realPos, false);
             }
 

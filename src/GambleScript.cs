@@ -56,7 +56,7 @@ public class GambleScript : BulletMove
 
     protected override void RemoveSpikes()
     {
-        if (!spikes.Value.ContainsValue(gameObject))
+        if (spikes.Value.ContainsValue(gameObject))
         {
             spikes.Remove(gameObject);
         }

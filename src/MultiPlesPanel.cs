@@ -55,7 +55,7 @@ public class MultiplesPanel : MonoBehaviour
         int index = 0;
         foreach(SingleOreMultiple sOreMultiple in world.oreMultiples)
         {// displays the multiple based on prestige of the world
-            multiplierDisplays[index].SetMultiplierDisplay(sOreMultiple.ore, sOreMultiple.multiplier * (int)(Mathf.Pow(2, world.currentPrestige)) * world.oreMultiplier);
+            multiplierDisplays[index].SetMultiplierDisplay(sOreMultiple.ore, sOreMultiple.multiplier * (int)(Mathf.Pow(3, world.currentPrestige)) * world.oreMultiplier);
             multiplierDisplays[index].gameObject.SetActive(true);
             yield return new WaitForSeconds(multipliersDelay);
             index = index + 1;

@@ -48,6 +48,7 @@ public class NewUnlockUI : MonoBehaviour
 			SoundManager.instance.PlaySound(cantBuy, 0.07f);
 		} else {
 			unlockedClass.unlockPrice.BuyUnit(0);
+			unlockedClass.SecondUnlock();
 			SoundManager.instance.PlaySound(boughtSound, 0.07f);
 			if (animationCoroutine != null) {
 				StopCoroutine(animationCoroutine);

@@ -22,7 +22,7 @@ public class PrestigeChoose : MonoBehaviour
         {
             return;
         }
-        prestigeLevel.PrestigeChange(prestigeLevel.currentLevel++);
+        prestigeLevel.PrestigeChange(prestigeLevel.currentLevel + 1);
     }
 
     public void MinusClicked()
@@ -31,6 +31,6 @@ public class PrestigeChoose : MonoBehaviour
         {
             return;
         }
-        prestigeLevel.PrestigeChange(prestigeLevel.currentLevel--);
+        prestigeLevel.PrestigeChange(prestigeLevel.currentLevel - 1);
     }
 }

@@ -26,9 +26,10 @@ public class PrestigeUpgradeScript : MonoBehaviour
         didUpgrade = false;
         bought = false;
         prestigeLevel.levelChanged += PrestigeChange;
-        if (SaveManager.instance.prestigeUpgrades.ContainsKey(assign.pos))
+        Vector2 pos = new Vector2(Mathf.Round(assign.transform.position.x), Mathf.Round(assign.transform.position.y)); // assign.pos is set only in its Start
+        if (SaveManager.instance.prestigeUpgrades.ContainsKey(pos))
         {
-            prestigeNumber = SaveManager.instance.prestigeUpgrades[assign.pos];
+            prestigeNumber = SaveManager.instance.prestigeUpgrades[pos];
             prestigeLevel.IncreasePrestige();
             prestigeLevel.currentLevel += 1;
             DoUpgrade?.Invoke();

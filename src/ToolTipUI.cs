@@ -107,7 +107,7 @@ public class ToolTipUI : MonoBehaviour
     }
     void LangChanged(CurrentLanguage.Languages language)
     {
-        Localization.AssignStringFont(lang, toolTips[currentTip.Value - 1].desc, description);
+        Localization.AssignStringFont(lang, unlockedTips[currentTip.Value - 1].desc, description);
     }
 
     public void SetNewNum()

@@ -43,6 +43,9 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build) => Scenes.Builders[name] = build;
 
+        // An animation clip as its asset holds it: a name and a length in seconds.
+        public static AnimationClip Clip(string name, float length) => new AnimationClip { name = name, length = length };
+
         public static void Frame()
         {
             Runtime.Frame();

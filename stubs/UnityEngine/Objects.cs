@@ -118,12 +118,13 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(this, includeInactive, list);
+            Collect(this, includeInactive, list, true);
             return list.ToArray();
         }
-        static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
+        // The object called on is always searched, active or not; its children only if active, unless includeInactive.
+        static void Collect<T>(GameObject go, bool includeInactive, List<T> list, bool self = false)
         {
-            if (!includeInactive && !go.activeInHierarchy) return;
+            if (!includeInactive && !self && !go.activeInHierarchy) return;
             list.AddRange(go.GetComponents<T>());
             foreach (Transform child in go.transform.children) Collect(child.gameObject, includeInactive, list);
         }
