@@ -21,7 +21,7 @@ namespace UnityEngine
     {
         public static float deltaTime = 0.02f;
         public static float fixedDeltaTime = 0.02f;
-        public static float time, timeScale = 1f;
+        public static float time;
         public static int frameCount;
         internal static float fixedTimeAccumulated;
     }
@@ -29,7 +29,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
     }
 
@@ -53,7 +52,7 @@ namespace UnityEngine
         public static void OpenURL(string url) => OpenedUrls.Add(url);
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+    public enum FullScreenMode { FullScreenWindow = 1, MaximizedWindow = 2 }
     public struct DisplayInfo { public int width, height; }
 
     public static class Screen
@@ -93,12 +92,8 @@ namespace UnityEngine
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);
-        public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) ? v.GetInt32() : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) ? v.GetSingle() : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v.GetString() : defaultValue;
-        public static void DeleteAll() { Values.Clear(); File.WriteAllText(FilePath, "{}"); }
-        public static void Save() { }
     }
 
     // Writes and reads public and [SerializeField] fields only, never properties, as Unity's JsonUtility does.
@@ -108,7 +103,6 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint)
             => Write(obj).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
         public static T FromJson<T>(string json) => (T)Read(JsonNode.Parse(json), typeof(T), null);
-        public static void FromJsonOverwrite(string json, object target) => Read(JsonNode.Parse(json), target.GetType(), target);
 
         static IEnumerable<FieldInfo> Fields(Type type)
         {

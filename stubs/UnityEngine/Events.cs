@@ -16,7 +16,6 @@ namespace UnityEngine.Events
 
         internal void Add(Delegate d) { if (d != null) listeners.Add(d); }
         internal void Remove(Delegate d) { int i = listeners.LastIndexOf(d); if (i >= 0) listeners.RemoveAt(i); }
-        public void RemoveAllListeners() => listeners.Clear();
         internal Delegate[] Snapshot() => listeners.ToArray();
     }
 
@@ -24,7 +23,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
         public void Invoke()
         {
             foreach (Delegate d in Snapshot()) ((UnityAction)d)();

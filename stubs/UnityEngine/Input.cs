@@ -11,7 +11,6 @@ namespace UnityEngine
         internal static readonly HashSet<int> held = new HashSet<int>(), down = new HashSet<int>(), up = new HashSet<int>();
         internal static float scroll;
         public static Vector3 mousePosition => InputSystem.Mouse.current.position.ReadValue();
-        public static bool GetMouseButton(int button) => held.Contains(button);
         public static bool GetMouseButtonDown(int button) => down.Contains(button);
         public static bool GetMouseButtonUp(int button) => up.Contains(button);
         public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? scroll : 0f;
@@ -21,7 +20,7 @@ namespace UnityEngine
 
 namespace UnityEngine.InputSystem
 {
-    public enum InputActionType { Value, Button, PassThrough }
+    public enum InputActionType { Value, Button }
 
     public class Vector2Control
     {
@@ -81,7 +80,6 @@ namespace UnityEngine.InputSystem
         {
             readonly InputAction owner;
             internal CallbackContext(InputAction action) { owner = action; }
-            public InputAction action => owner;
             public T ReadValue<T>() where T : struct => owner.ReadValue<T>();
         }
     }

@@ -155,7 +155,6 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
         // Angles in degrees. The rotation turns about z first, then x, then y, as Unity's does.
-        public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
         public static Quaternion Euler(float x, float y, float z) => Axis(y, 0, 1, 0) * Axis(x, 1, 0, 0) * Axis(z, 0, 0, 1);
 
         static Quaternion Axis(float degrees, float ax, float ay, float az)
@@ -167,30 +166,6 @@ namespace UnityEngine
 
         // For a unit quaternion, the opposite rotation.
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
-
-        // Degrees, each in [0, 360), such that Euler(eulerAngles) is this rotation.
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // Entries of the rotation matrix, split as Ry * Rx * Rz.
-                double m00 = 1.0 - 2.0 * (y * y + z * z), m02 = 2.0 * (x * z + w * y);
-                double m10 = 2.0 * (x * y + w * z), m11 = 1.0 - 2.0 * (x * x + z * z), m12 = 2.0 * (y * z - w * x);
-                double m20 = 2.0 * (x * z - w * y), m22 = 1.0 - 2.0 * (x * x + y * y);
-                double cosX = Math.Sqrt(m10 * m10 + m11 * m11), ax = Math.Atan2(-m12, cosX), ay, az;
-                if (cosX > 1e-6) { ay = Math.Atan2(m02, m22); az = Math.Atan2(m10, m11); }
-                else { ay = Math.Atan2(-m20, m00); az = 0.0; } // gimbal lock: put all the turn on y
-                return new Vector3(Degrees(ax), Degrees(ay), Degrees(az));
-            }
-        }
-
-        static float Degrees(double radians)
-        {
-            double d = radians * (180.0 / Math.PI) % 360.0;
-            if (d < 0.0) d += 360.0;
-            float f = (float)d;
-            return f >= 360f ? 0f : f;
-        }
 
         // a * b turns by b first, then by a.
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

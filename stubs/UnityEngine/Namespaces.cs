@@ -1,7 +1,4 @@
-namespace UnityEngine { class _N {} }
 namespace UnityEngine.UIElements { class _N {} }
-namespace UnityEngine.SceneManagement { class _N {} }
-namespace UnityEngine.InputSystem { class _N {} }
 namespace UnityEngine.TextCore { class _N {} }
 namespace UnityEngine.SocialPlatforms.Impl { class _N {} }
 namespace UnityEngine.Serialization { class _N {} }

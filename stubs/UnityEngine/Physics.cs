@@ -17,7 +17,6 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
     public struct RaycastHit
@@ -31,7 +30,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         internal virtual bool Box(out Vector3 min, out Vector3 max) { min = max = Vector3.zero; return false; }
     }
 
@@ -53,7 +51,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 linearVelocity;
-        public bool isKinematic, useGravity;
     }
 
     public static class Physics
@@ -146,13 +143,10 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public Color backgroundColor;
         public Rect rect = new Rect(0, 0, 1, 1);
         public float aspect => (float)Screen.width / Screen.height;
-        public static Camera main => Object.FindObjectsByType<Camera>(FindObjectsSortMode.None)
-            .OrderBy(c => c.CompareTag("MainCamera") ? 0 : 1).FirstOrDefault(c => c.isActiveAndEnabled);
 
         public Ray ScreenPointToRay(Vector3 position)
         {

@@ -143,18 +143,16 @@ namespace UnityEngine
         internal Vector3 shapeScale = new Vector3(1f, 1f, 1f);
         internal MinMaxCurve emissionRateOverTime = 10f;
         internal MinMaxGradient colorOverLifetimeColor = Color.white;
-        bool playing;
 
         public MainModule main => new MainModule { ps = this };
         public ShapeModule shape => new ShapeModule { ps = this };
         public EmissionModule emission => new EmissionModule { ps = this };
         public ColorOverLifetimeModule colorOverLifetime => new ColorOverLifetimeModule { ps = this };
 
-        public void Play() => playing = true;
-        public bool isPlaying => playing;
+        public void Play() { }
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { ForceSoftware = 1 }
 
     public static class Cursor
     {

@@ -33,8 +33,6 @@ namespace UnityEngine
             return messages[(type, message)] = m;
         }
 
-        internal static bool Has(object target, string message) => Find(target.GetType(), message) != null;
-
         internal static void Send(object target, string message, object arg = null)
         {
             MethodInfo m = Find(target.GetType(), message);
@@ -191,10 +189,6 @@ namespace UnityEngine
         }
 
         internal static void Stop(Coroutine co) { if (co != null) Finish(co); }
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in All.Where(c => c.owner == (object)owner && c.routine == routine).ToList()) Finish(co);
-        }
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine co in All.Where(c => ReferenceEquals(c.owner, owner)).ToList()) Finish(co);

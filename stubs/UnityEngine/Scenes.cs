@@ -9,7 +9,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
         public bool allowSceneActivation = true;
         internal Action run;
     }
@@ -24,7 +23,6 @@ namespace UnityEngine
         internal static int Active;
 
         internal static int CreationHandle => building != 0 ? building : Active;
-        internal static SceneManagement.Scene ByHandle(int handle) => new SceneManagement.Scene(handle);
 
         internal static void Reset()
         {
@@ -90,8 +88,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int handle, string name = null) { this.handle = handle; unloadedName = name; }
         public string name => Scenes.Loaded.TryGetValue(handle, out string n) ? n : unloadedName;
         public bool isLoaded => handle != 0 && Scenes.Loaded.ContainsKey(handle);
-        public bool IsValid() => handle != 0;
-        public GameObject[] GetRootGameObjects() { int h = handle; return Runtime.Objects.Where(g => g.transform.parent == null && g.sceneHandle == h).ToArray(); }
         public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
         public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
         public override bool Equals(object obj) => obj is Scene s && s.handle == handle;
@@ -115,7 +111,6 @@ namespace UnityEngine.SceneManagement
             int handle = scene.GetHashCode();
             return Scenes.Queue(() => Scenes.Unload(handle, true));
         }
-        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
         public static bool SetActiveScene(Scene scene)
         {
             if (!scene.isLoaded) return false;

@@ -74,8 +74,6 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour
     {
-        [System.Serializable] public class ButtonClickedEvent : UnityEvent { }
-
         Image imageField;
         // The graphic the button tints or swaps; by default the Image on its own object.
         public Image image
@@ -83,7 +81,6 @@ namespace UnityEngine.UI
             get => imageField != null ? imageField : (go != null ? GetComponent<Image>() : null);
             set => imageField = value;
         }
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
     public class Slider : MonoBehaviour
