@@ -12,7 +12,6 @@ public class GameScenes
 {
     public const string StartScene = "StartScene", UpgradesScene = "UpgradesScene", BlockScene = "BlockScene";
     public const int BlockLayer = 8;
-    public const float ScreenUnit = 0.05f;
 
     public readonly GameAssets assets;
     public readonly PosToBlock posToBlock = GameAssets.Asset<PosToBlock>("PosToBlock");
@@ -36,14 +35,12 @@ public class GameScenes
     readonly TMP_FontAsset blankFont = GameAssets.Asset<TMP_FontAsset>("Font");
 
     public Camera cam;
-    public GameObject blockPrefab, bulletPrefab, particlePrefab;
+    public GameObject blockPrefab, bulletPrefab;
     public SaveManager saveManager;
     public TransitionManagement transitions;
     public ClickTrans clickTrans;
     public RunBlocks runBlocks;
     public Bullets bullets;
-    public CurrentWeapon currentWeapon;
-    public MineReset mineReset;
 
     public GameScenes(GameAssets assets)
     {
@@ -190,7 +187,7 @@ public class GameScenes
             ("sideBlocks", new[] { new Vector3Int(1, 0, 0), new Vector3Int(-1, 0, 0), new Vector3Int(0, 0, 1), new Vector3Int(0, 0, -1) }))));
         a.world.worldBlock = blockPrefab;
 
-        particlePrefab = Child(prefabs, "Particles");
+        GameObject particlePrefab = Child(prefabs, "Particles");
         particlePrefab.AddComponent<ParticleSystem>();
         particlePrefab.AddComponent<ParticleSystemRenderer>();
         foreach (ParticlePool pool in new[] { hitParticles, blockParticles, oreParticles }) { pool.obj = particlePrefab; pool.number = 30; }
@@ -238,11 +235,11 @@ public class GameScenes
             ("poolLazers", lazerPool), ("aimLazers", aimLazers), ("reset", resetEvent), ("offset", 1f),
             ("autoToggle", GameAssets.Asset<BoolHolder>("Auto")), ("greyGrid", GameAssets.Asset<BoolHolder>("GreyGrid")),
             ("skyBoxOnly", GameAssets.Asset<BoolHolder>("SkyBoxOnly")), ("redLazers", new LazerArray()), ("blueLazers", new LazerArray()), ("yellowLazers", new LazerArray()));
-        currentWeapon = Add<CurrentWeapon>(mine, ("shootScript", bullets), ("onReset", resetEvent));
+        CurrentWeapon currentWeapon = Add<CurrentWeapon>(mine, ("shootScript", bullets), ("onReset", resetEvent));
         TextContract[] contracts = a.ores.Select(ore => Add<TextContract>(Child(mine, ore.name + "Contract"), ("ore", ore))).ToArray();
         NewOreManagement oreManager = Add<NewOreManagement>(mine, ("contracts", contracts), ("ores", a.ores));
         OreToBarButton[] oreToBar = a.ores.Select(ore => Add<OreToBarButton>(Child(mine, ore.name + "ToBar"), ("animator", Animated(mine, "ToBarAnimator").GetComponent<Animator>()))).ToArray();
-        mineReset = Add<MineReset>(mine, ("oreToBarDisplays", oreToBar), ("slider", Animated(mine, "Slider")), ("AmountMinedText", Animated(mine, "AmountMined")),
+        MineReset mineReset = Add<MineReset>(mine, ("oreToBarDisplays", oreToBar), ("slider", Animated(mine, "Slider")), ("AmountMinedText", Animated(mine, "AmountMined")),
             ("fillTime", 0.2f), ("oreExtracted", Animated(mine, "OreExtracted")), ("nothingText", Animated(mine, "NothingText")),
             ("oreInfo", Animated(mine, "OreInfo")), ("listOres", a.ores), ("world", a.currentWorld), ("blockPositions", blockPositions),
             ("cubesUnlocked", a.cubesUnlocked), ("cubesMultiplier", a.cubeMultiplier), ("prestigeCubes", GameAssets.Asset<FloatHolder>("PrestigeCubes")));
