@@ -40,6 +40,7 @@ public class GameAssets
         world.maxSize = worldSize + 2;
         world.startHealth = 3;
         world.oreMultiplier = 1;
+        world.oreMultiples = new[] { new SingleOreMultiple { ore = copper, multiplier = 1 }, new SingleOreMultiple { ore = iron, multiplier = 1 } };
         world.breakSprites = new[] { blankTexture, blankTexture, blankTexture, blankTexture };
         world.hit = world.explode = blankClip;
         world.unlocked = true;

@@ -23,6 +23,7 @@ public class PrestigeChoose : MonoBehaviour
             return;
         }
         prestigeLevel.PrestigeChange(prestigeLevel.currentLevel + 1);
+        numberBox.text = prestigeLevel.currentLevel.ToString();
     }
 
     public void MinusClicked()
@@ -32,5 +33,6 @@ public class PrestigeChoose : MonoBehaviour
             return;
         }
         prestigeLevel.PrestigeChange(prestigeLevel.currentLevel - 1);
+        numberBox.text = prestigeLevel.currentLevel.ToString();
     }
 }

@@ -19,10 +19,6 @@ public class PrestigeUpgradeScript : MonoBehaviour
     private bool didUpgrade;
     private void Awake()
     {
-        if (SaveManager.instance.prestigeLoaded)
-        {
-            return;
-        }
         didUpgrade = false;
         bought = false;
         prestigeLevel.levelChanged += PrestigeChange;
@@ -30,11 +26,19 @@ public class PrestigeUpgradeScript : MonoBehaviour
         if (SaveManager.instance.prestigeUpgrades.ContainsKey(pos))
         {
             prestigeNumber = SaveManager.instance.prestigeUpgrades[pos];
-            prestigeLevel.IncreasePrestige();
-            prestigeLevel.currentLevel += 1;
-            DoUpgrade?.Invoke();
+            if (!SaveManager.instance.prestigeLoaded)
+            {
+                prestigeLevel.IncreasePrestige();
+                prestigeLevel.currentLevel += 1;
+            }
+            didUpgrade = !SaveManager.instance.prestigeLoaded || prestigeLevel.currentLevel >= prestigeNumber; //a loaded save already holds its effect
             bought = true;
         }
+    }
+
+    private void OnDestroy()
+    {
+        prestigeLevel.levelChanged -= PrestigeChange;
     }
 
     private void Start()

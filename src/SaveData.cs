@@ -117,6 +117,7 @@ public class SaveData
         this.xoreCritMultiplier = _saveManager.multipliers.oreCritMultiplier;
         this.maxEquip = _saveManager.weaponsEquipped.maxEquipped;
         this.worldMultipliers = this.SaveNumber(_saveManager.worlds, (worlds) => worlds.oreMultiplier);
+        this.singleOreMultiples = SaveSingleOreMultiples(_saveManager.worlds);
         this.worldSecondUnlocks = this.SaveNumber(_saveManager.worlds, (worlds) => worlds.secondUnlocked);
         this.weaponSecondUnlocks = this.SaveNumber(_saveManager.weapons, (worlds) => worlds.secondUnlocked);
         this.droneFireRates = this.SaveNumber(_saveManager.droneDatas, (drone) => drone.fireRate);

@@ -299,6 +299,7 @@ public class SaveManager : MonoBehaviour
         multipliers.barConversion = 1;
         multipliers.oreCollection = 1;
         multipliers.oreTime = 1;
+        multipliers.goldAmount = 1;
 
         prestige.maxLevel = 0;
         prestige.currentLevel = 0;
@@ -358,6 +359,10 @@ public class SaveManager : MonoBehaviour
         {
             SetStartValues();
             noSave = true;
+            if (autoRoutine == null)
+            {
+                autoRoutine = StartCoroutine(AutoRoutine());
+            }
             
             return;
         }
@@ -390,6 +395,10 @@ public class SaveManager : MonoBehaviour
 
         LoadNumbers<NewWorld, int>(worlds, saveData.worldLengths, (world, value) => world.size = value);
         LoadNumbers<NewWorld, int>(worlds, saveData.worldMultipliers, (worlds, value) => worlds.oreMultiplier = value);
+        if (saveData.singleOreMultiples != null)
+        {
+            LoadSingleOreMultiples(saveData);
+        }
         LoadNumbers<NewWorld, bool>(worlds, saveData.worldSecondUnlocks, (worlds, value) => worlds.secondUnlocked = value);
         LoadNumbers<NewWeapon, bool>(weapons, saveData.weaponSecondUnlocks, (weapons, value) => weapons.secondUnlocked = value);
         LoadNumbers<DroneData, int>(droneDatas, saveData.droneMaxAmmos, (drone, value) => drone.maxAmmo = value);
@@ -473,6 +482,7 @@ public class SaveManager : MonoBehaviour
 
         upgrades = new Dictionary<Vector2, int>();
         prestigeUpgrades = new Dictionary<Vector2, int>();
+        prestigeLoaded = false;
 
         LoadCreatedSave();
         bool upgradesScreen = SceneManager.GetActiveScene().name == upgradesScene;
@@ -539,7 +549,7 @@ public class SaveManager : MonoBehaviour
     }
     private void LoadSingleOreMultiples(SaveData saveData)
     {
-        for (int i = 0; i < worlds.Length; i++)
+        for (int i = 0; i < saveData.singleOreMultiples.Length; i++)
         {
             for (int j = 0; j < worlds[i].oreMultiples.Length; j++)
             {

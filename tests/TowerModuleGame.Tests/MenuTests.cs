@@ -44,9 +44,9 @@ public class MenuTests : GameTest
     }
 
     readonly ButtonPrice[] grid = new ButtonPrice[4];
-    readonly BoolHolder prestigeDone = GameAssets.Asset<BoolHolder>("PrestigeDone");
+    PrestigeChoose choose;
 
-    // The upgrade screen's grid: upgrades at x = 0 (open from the start), 1 and 2, a prestige upgrade at 3; the camera keeper.
+    // The upgrade screen's grid: upgrades at x = 0 (open from the start), 1 and 2, an open prestige upgrade at 3 (gold x3); the camera keeper.
     void UpgradeScreen(GameScenes s)
     {
         PosToObj posTo = GameAssets.Asset<PosToObj>("PosToUpgrade");
@@ -59,12 +59,13 @@ public class MenuTests : GameTest
         {
             var go = new GameObject("Upgrade" + x, typeof(RectTransform), typeof(Animator));
             go.transform.position = new Vector3(x, 0, 0);
-            AssignHashVectors assign = s.Add<AssignHashVectors>(go, ("upgradePos", hash), ("posToUpgrade", posTo), ("startUnlocked", x == 0),
+            AssignHashVectors assign = s.Add<AssignHashVectors>(go, ("upgradePos", hash), ("posToUpgrade", posTo), ("startUnlocked", x == 0 || x == 3),
                 ("unlockAnim", "Unlock"), ("line", line), ("parent", parent), ("linesHash", lines));
             grid[x] = s.Add<ButtonPrice>(go, ("assign", assign), ("maxUpgrade", 3));
-            if (x == 3) s.Add<PrestigeUpgradeScript>(go, ("assign", assign), ("DoUpgrade", Event(() => prestigeDone.Value = true)),
-                ("UndoUpgrade", Event(() => prestigeDone.Value = false)));
+            if (x == 3) s.Add<PrestigeUpgradeScript>(go, ("assign", assign), ("DoUpgrade", Event(() => s.assets.multipliers.goldAmount *= 3)),
+                ("UndoUpgrade", Event(() => s.assets.multipliers.goldAmount /= 3)));
         }
+        choose = s.Add<PrestigeChoose>(new GameObject("PrestigeChoose"));
         s.Add<CameraSaveScript>(new GameObject("CameraSave"), ("camTrans", s.cam.transform), ("cam", s.cam));
     }
 
@@ -121,6 +122,7 @@ public class MenuTests : GameTest
         first.upgrades[new Vector2(0, 0)] = 2;
         first.upgrades[new Vector2(1, 0)] = 0;
         first.prestigeUpgrades[new Vector2(3, 0)] = 1;
+        assets.multipliers.goldAmount = 3;
         first.cameraSave = new Vector3(3, 10, 4);
         first.cameraZoom = 8;
         first.CreateNewSave();
@@ -131,9 +133,26 @@ public class MenuTests : GameTest
         Transform lines = UnityEngine.Object.FindFirstObjectByType<LineParent>().transform;
         Assert.Equal(new Vector3(0.5f, 0, 0), Assert.Single(lines.Cast<Transform>()).position);
         Assert.Equal((1, 1), (scenes.assets.prestige.maxLevel, scenes.assets.prestige.currentLevel));
-        Assert.True(prestigeDone.Value);
+        Assert.Equal(3, scenes.assets.multipliers.goldAmount);
         Assert.Equal(new Vector3(3, 10, 4), scenes.cam.transform.position);
         Assert.Equal(8, scenes.cam.orthographicSize);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void APrestigeUpgradeBoughtBeforeAMineTripAppliesOnceWhenTheLevelReachesIt()
+    {
+        GameScenes scenes = Start(assets);
+        ToUpgrades(scenes);
+        grid[3].GetComponent<PrestigeUpgradeScript>().WhenBought();
+        ButtonPrice before = grid[3];
+        Program.EnterMine(scenes).runBlocks.UpgradesClicked();
+        Program.Wait(() => grid[3] != before && SceneManager.GetActiveScene().name == GameScenes.UpgradesScene, "the upgrade screen again");
+        Host.Frame();
+        choose.AddClicked();
+        Assert.Equal(3, assets.multipliers.goldAmount);
+        choose.MinusClicked();
+        Assert.Equal(1, assets.multipliers.goldAmount);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -191,6 +210,7 @@ public class MenuTests : GameTest
         assets.copper.Value = 500;
         assets.world.size = 6;
         scenes.saveManager.upgrades[new Vector2(1, 0)] = 1;
+        assets.multipliers.goldAmount = 2;
         scenes.cam.transform.position = new Vector3(3, 10, 4);
         scenes.saveManager.CreateNewSave();
         ResetCheck check = null;
@@ -210,7 +230,7 @@ public class MenuTests : GameTest
         reset.Clicked();
         Program.Wait(() => grid[0] != before, "the upgrade screen again");
         Host.Frame();
-        Assert.Equal((0, 4), (assets.copper.Value, assets.world.size));
+        Assert.Equal((0, 4, 1L), (assets.copper.Value, assets.world.size, assets.multipliers.goldAmount));
         Assert.Empty(scenes.saveManager.upgrades);
         Assert.False(grid[1].gameObject.activeSelf);
         Assert.False(File.Exists(SavePath));

@@ -26,6 +26,7 @@ public class SaveTests : GameTest
         a.weaponsEquipped.maxEquipped = 2;
         a.weaponsEquipped.EquipWeapon(a.bomb);
         a.world.size = 6;
+        a.world.oreMultiples[0].multiplier = 3;
         first.saveManager.upgrades[new Vector2(1, 2)] = 3;
 
         first.saveManager.GetComponent<RunSave>().SaveClicked();
@@ -41,19 +42,28 @@ public class SaveTests : GameTest
         Assert.True(b.bomb.unlocked);
         Assert.Equal(new[] { b.pistol, b.bomb }, b.weaponsEquipped.weaponsEquipped);
         Assert.Equal(6, b.world.size);
+        Assert.Equal(3, b.world.oreMultiples[0].multiplier);
         Assert.Equal(3, second.saveManager.upgrades[new Vector2(1, 2)]);
+
+        Host.Reset();
+        string path = Path.Combine(saveFolder, "newSave.json");
+        File.WriteAllText(path, File.ReadAllText(path).Replace("\"singleOreMultiples\"", "\"notSaved\""));
+        Assert.Equal(1234.5, Boot().assets.copper.Value);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
-    public void TheAutosaveWritesOnItsIntervalOnceASaveExists()
+    public void TheAutosaveWritesOnItsIntervalWithOrWithoutASaveAtTheStart()
     {
-        Boot().saveManager.CreateNewSave();
+        Boot().assets.copper.Value = 98;
+        Host.RunSeconds(31);
+        Assert.Equal(98, SaveSystem.LoadSave().oreValues[0]);
         Host.Reset();
         GameScenes scenes = Boot();
         scenes.assets.copper.Value = 99;
 
         Host.RunSeconds(29);
-        Assert.Equal(0, SaveSystem.LoadSave().oreValues[0]);
+        Assert.Equal(98, SaveSystem.LoadSave().oreValues[0]);
         Host.RunSeconds(2);
         Assert.Equal(99, SaveSystem.LoadSave().oreValues[0]);
     }

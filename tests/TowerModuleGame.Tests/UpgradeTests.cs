@@ -288,12 +288,12 @@ public class UpgradeTests : GameTest
         upgrade.ButtonClick();
         Assert.Equal((1, 0, 1L, 1), (a.prestige.maxLevel, a.prestige.currentLevel, a.multipliers.oreDrop, SaveManager.instance.prestigeUpgrades[Vector2.zero]));
         choose.AddClicked();
-        Assert.Equal((1, 2L), (a.prestige.currentLevel, a.multipliers.oreDrop));
+        Assert.Equal((1, 2L, "1"), (a.prestige.currentLevel, a.multipliers.oreDrop, Shown(choose, "numberBox")));
         choose.AddClicked();
         Assert.Equal((1, 2L), (a.prestige.currentLevel, a.multipliers.oreDrop));
         choose.MinusClicked();
         choose.MinusClicked();
-        Assert.Equal((0, 1L), (a.prestige.currentLevel, a.multipliers.oreDrop));
+        Assert.Equal((0, 1L, "0"), (a.prestige.currentLevel, a.multipliers.oreDrop, Shown(choose, "numberBox")));
 
         MinerData miner = New<MinerData>();
         Inspector.Set(miner, ("unlocked", true), ("cubes", cubes), ("cubesMultiplier", a.cubeMultiplier), ("cubeMultiple", 3), ("cubeStartBatch", 5),
