@@ -67,7 +67,7 @@ public class BombSpikeball : GeneralBomb
         int damageCount = currentRad * currentRad - 1;
         for (int i = pastRad * pastRad - 1; i < damageCount; i++)
         {
-            if (i >= weaponPrefData.explodeRadius)
+            if (i >= weaponPrefData.StartDamagePoints.Length + weaponPrefData.explodeRadius)
             {
                 exploded = false;
                 currentSpread = 0;

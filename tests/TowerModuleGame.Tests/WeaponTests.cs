@@ -232,11 +232,11 @@ public class WeaponTests : GameTest
                 Data(("StartDamagePoints", A(X)), ("FullDamagePoints", A(W)), ("explodeRadius", 1), ("sinkDepth", 2));
                 Part<DrillBombScript>(Weapon(true), ("isDrill", true), ("distanceToHit", 1f), ("hitTimePerBlock", 0.05f));
                 return Pattern((1, Down(2, O, X, W)));
-            case "Spikeball": // each tick the block and explode-radius points; the last sets off the gamble bomb
+            case "Spikeball": // each tick the block, its start points and explode-radius more; the last sets off the gamble bomb
                 SpikeData(("StartDamagePoints", Ring(1)), ("FullDamagePoints", A(Far)), ("explodeRadius", 1), ("tickNumber", 3f));
                 p = Weapon(true, true);
                 Spike(p, () => Part<BombSpikeball>(p));
-                return Pattern((1, Square(1)), (2, A(O, Ring(1)[0])), (1, A(Far)));
+                return Pattern((3, And(Square(1), Far)));
             case "Spike": // the block and its damage points each tick
                 SpikeData(("damagePoints", new HashSet<Vector3Int>(Faces)), ("StartDamagePoints", Faces), ("FullDamagePoints", A(Far)));
                 p = Weapon(true, true);
