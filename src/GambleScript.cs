@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class GambleScript : BulletMove
@@ -36,8 +37,11 @@ public class GambleScript : BulletMove
 
         // Pick one random side point
         int randI = UnityEngine.Random.Range(0, weaponPrefData.damagePoints.Count);
-
-
+        Vector3Int sidePos = position + weaponPrefData.damagePoints.ElementAt(randI);
+        if (blockPositions.Value.Contains(sidePos))
+        {
+            posToblock.Value[sidePos].GetComponentInChildren<BlockHealth>().TakeDamage(weaponPrefData.damage);
+        }
 
         SoundManager.instance.PlaySound(bombSound);
 

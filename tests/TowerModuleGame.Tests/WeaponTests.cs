@@ -242,10 +242,10 @@ public class WeaponTests : GameTest
                 p = Weapon(true, true);
                 Spike(p, () => Part<SpikeScript>(p, ("isBomb", true)));
                 return Pattern((3, Plus(O)), (1, A(Far)));
-            case "GambleScript": // when its block breaks it sinks to the next
-                SpikeData(("damage", 5f), ("damagePoints", new HashSet<Vector3Int>(Faces)));
+            case "GambleScript": // the block and a random one of its damage points (here one) each tick; when its block breaks it sinks to the next
+                SpikeData(("damage", 5f), ("damagePoints", new HashSet<Vector3Int> { X }));
                 Part<GambleScript>(Weapon(true, true), ("isBomb", true));
-                return Pattern((10, Down(5, O)));
+                return Pattern((10, Down(5, O, X)));
         }
         // Lightning: a chain of one link along -x, the block and the one beside it, not the next
         var links = new (string, object)[] { ("chainLength", 1), ("chainNumber", 1), ("chainSplits", new int[0]), ("lightningDelay", 0.05f),
