@@ -96,6 +96,7 @@ public class DroneMove : MonoBehaviour
             {
                 animator.enabled = false;
             }
+            return;
         }
         
 

@@ -30,8 +30,8 @@ public class WeaponEffectTests : GameTest
         Assert.Equal(2, drone.transform.position.y, 0.5f);
         Assert.Equal(new[] { 2f, 2f, 3f, 3f }, column.Select(Health));
         Assert.True(Host.RunUntil(() => drone == null, 500));
-        // two laser shots, each two blocks deep, then the spent drone's fall on a block
-        Assert.Equal(2 * 2 + 1, scenes.posToBlock.Value.Values.Sum(b => 3 - Health(b.GetComponent<BlockHealth>())));
+        // two laser shots, each two blocks deep, then the spent drone's fall on the block its last shot hit
+        Assert.Equal(new[] { 2f, 1f, 1f, 1f }, scenes.posToBlock.Value.Values.Select(b => 3 - Health(b.GetComponent<BlockHealth>())).Where(l => l > 0).OrderDescending());
         Assert.Empty(scenes.dronePositions.positions);
         Assert.Empty(scenes.weaponsActive.Value);
         Assert.Equal(9, weapon.actualNumber);
