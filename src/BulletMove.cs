@@ -48,13 +48,17 @@ public class BulletMove : MonoBehaviour
     protected int submergedDepth;
     protected float submergedTime;
 
+    protected void Awake()
+    {
+        if (!isBullet && !isDrone)
+            weaponsActive.Value.Add(gameObject);
+    }
+
     // Start is called before the first frame update
     protected virtual void Start()
     {
         if (isDrone)
             return;
-        if (!isBullet)
-            weaponsActive.Value.Add(gameObject);
         currentSpeed = weaponPrefData.speed;
 
         if(isBullet)

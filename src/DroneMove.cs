@@ -36,11 +36,14 @@ public class DroneMove : MonoBehaviour
         Destroying,
         Leaving,
     }
+    void Awake()
+    {
+        weaponsActive.Value.Add(gameObject);
+    }
     void Start()
     {
         rb.linearVelocity = Vector3.down * droneData.descentSpeed;
         currentState = DroneState.Descending;
-        weaponsActive.Value.Add(gameObject);
         currentAmmo = droneData.maxAmmo;
         currentPos = dronePos.ValueReverse[gameObject];
         nextPos = currentPos;

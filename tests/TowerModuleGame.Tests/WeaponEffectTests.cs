@@ -21,20 +21,23 @@ public class WeaponEffectTests : GameTest
         scenes.Add<DroneLazerWeapon>(laser, ("blockLayer", Blocks), ("weaponPrefData", data), ("lightningPool", Lightning()),
             ("positionsArray", new[] { Vector3Int.zero }), ("cubeLength", assets.cubeLength));
         NewWeapon weapon = Drone(data, laser);
+        weapon.number = 1;
+        weapon.canRefund = false; // its one drone is off the ammo once thrown: the run goes on while it flies
         BlockHealth[] column = Column(1, 2);
 
         Fire(weapon, new Vector2Int(1, 2));
-        Assert.Equal(9, weapon.currentNumber);
+        Assert.Equal(0, weapon.currentNumber);
         GameObject drone = scenes.dronePositions.Value[new Vector2Int(1, 2)];
         Assert.True(Host.RunUntil(() => Health(column[0]) < 3, 200));
         Assert.Equal(2, drone.transform.position.y, 0.5f);
         Assert.Equal(new[] { 2f, 2f, 3f, 3f }, column.Select(Health));
+        Assert.False(Inspector.Get<bool>(scenes.runBlocks, "reset"));
         Assert.True(Host.RunUntil(() => drone == null, 500));
         // two laser shots, each two blocks deep, then the spent drone's fall on the block its last shot hit
         Assert.Equal(new[] { 2f, 1f, 1f, 1f }, scenes.posToBlock.Value.Values.Select(b => 3 - Health(b.GetComponent<BlockHealth>())).Where(l => l > 0).OrderDescending());
         Assert.Empty(scenes.dronePositions.positions);
         Assert.Empty(scenes.weaponsActive.Value);
-        Assert.Equal(9, weapon.actualNumber);
+        Assert.Equal(0, weapon.actualNumber);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -99,13 +102,14 @@ public class WeaponEffectTests : GameTest
     {
         NewWeapon weapon = FireBomb();
         weapon.number = 2;
+        weapon.canRefund = false;
         BlockHealth hit = Block(1, 0, 1), below = Block(1, -1, 1);
         Fire(weapon, new Vector2Int(1, 1));
         hit.TakeDamage(1);
         Assert.True(Host.RunUntil(() => hit.destroyed && FireSound.instance.fireNumber == 0, 300));
         Assert.Equal(1, Health(below));
 
-        Click(); // the last bomb, on the block below: once it is spent only that fire keeps the run going
+        Click(); // the last bomb, off the ammo once thrown, on the block below: once it is spent only that fire keeps the run going
         Assert.True(Host.RunUntil(() => Inspector.Get<bool>(scenes.runBlocks, "reset"), 300));
         Assert.True(below.destroyed);
         Assert.Equal(0, FireSound.instance.fireNumber);
