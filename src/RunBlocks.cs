@@ -150,7 +150,7 @@ public class RunBlocks
         panel.SetActive(true);
         volume.profile = darkLight;
         weaponsScript.PauseShooting();
-        blocksBroken.ClearPositions();
+        ActivateBlocks();
         resetScript.ResetMine();
     }
 

@@ -131,4 +131,25 @@ public class MineTests : GameTest
         Assert.Equal(4, result.cubeSizeAfter);
         Assert.True(System.IO.File.Exists(result.savePath));
     }
+
+    [Fact]
+    public void TheShotThatBreaksTheLastBlockEndsTheRunAndTheCubeGrows()
+    {
+        var cube = new GameAssets(3);
+        cube.pistol.startNumber = 27; // a shot for each block
+        GameScenes scenes = Program.EnterMine(cube);
+        foreach (Vector2Int column in scenes.targetPositions.Value.ToArray())
+            for (int block = 0; block < 3; block++)
+            {
+                Program.Aim(scenes, column);
+                Host.Frame();
+                Host.Press("<Mouse>/leftButton");
+                Host.Frame();
+                Host.Release("<Mouse>/leftButton");
+                Host.RunSeconds(0.5f);
+            }
+        Assert.True(Inspector.Get<bool>(scenes.runBlocks, "reset"));
+        Assert.Empty(scenes.blockPositions.Value);
+        Assert.True(Host.RunUntil(() => cube.world.size == 4, 500));
+    }
 }
