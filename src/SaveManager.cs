@@ -192,6 +192,7 @@ public class SaveManager : MonoBehaviour
         {
             weapon.targets = AssignHashSet(weapon.startTargets);
             weapon.number = weapon.startNumber;
+            weapon.UnEquipWeapon();
         }
         foreach (WeaponPrefData pref in weaponPrefs)
         {
@@ -292,7 +293,7 @@ public class SaveManager : MonoBehaviour
 
         weaponsEquipped.Reset();
         weaponsEquipped.maxEquipped = 1;
-        weaponsEquipped.EquipWeapon(pistol);
+        pistol.EquipWeapon();
 
         multipliers.oreCritMultiplier = 1;
         multipliers.oreDrop = 1;
@@ -552,9 +553,14 @@ public class SaveManager : MonoBehaviour
     {
         weaponsEquipped.Reset();
 
+        foreach (NewWeapon weapon in weapons)
+        {
+            weapon.UnEquipWeapon();
+        }
+
         foreach (int weaponId in weaponIds)
         {
-            weaponsEquipped.EquipWeapon(weapons[weaponId]);
+            weapons[weaponId].EquipWeapon();
         }
 
         if(weaponsEquipped.weaponsEquipped.Count != 0)

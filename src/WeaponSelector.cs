@@ -13,7 +13,7 @@ public class WeaponSelector : MonoBehaviour
     {
         if (currentWeapons.weaponsEquipped.Contains(hover.weapon))
         {
-            currentWeapons.UnEquipWeapon(hover.weapon);
+            hover.weapon.UnEquipWeapon();
             SoundManager.instance.PlaySound(click);
             return;
         }
@@ -22,10 +22,10 @@ public class WeaponSelector : MonoBehaviour
         {
             if(currentWeapons.weaponsEquipped.Count == currentWeapons.maxEquipped)
             {
-                currentWeapons.UnEquipWeapon(currentWeapons.weaponsEquipped[0]);
+                currentWeapons.weaponsEquipped[0].UnEquipWeapon();
             }
             SoundManager.instance.PlaySound(click);
-            currentWeapons.EquipWeapon(hover.weapon);
+            hover.weapon.EquipWeapon();
             return;
         } 
     }

@@ -99,6 +99,7 @@ public class MenuTests : GameTest
         assets.copper.Value = 50;
         assets.world.size = 7;
         assets.bomb.unlocked = true;
+        assets.bomb.equipped = true;
         GameScenes scenes = Start(assets);
         Assert.Same(scenes.saveManager, SaveManager.instance);
         Assert.Same(scenes.transitions, TransitionManagement.instance);
@@ -108,6 +109,7 @@ public class MenuTests : GameTest
         Assert.Equal(4, assets.world.size);
         Assert.False(assets.bomb.unlocked);
         Assert.Equal(new[] { assets.pistol }, assets.weaponsEquipped.weaponsEquipped);
+        Assert.False(assets.bomb.equipped);
 
         ToUpgrades(scenes);
         Assert.Equal(64, scenes.blockPositions.Value.Count);

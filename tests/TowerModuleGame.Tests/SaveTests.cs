@@ -40,6 +40,7 @@ public class SaveTests : GameTest
         Assert.Equal(7, b.pistol.number);
         Assert.True(b.bomb.unlocked);
         Assert.Equal(new[] { b.pistol, b.bomb }, b.weaponsEquipped.weaponsEquipped);
+        Assert.True(b.bomb.equipped);
         Assert.Equal(6, b.world.size);
         Assert.Equal(3, second.saveManager.upgrades[new Vector2(1, 2)]);
     }

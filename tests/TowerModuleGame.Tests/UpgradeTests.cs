@@ -245,6 +245,7 @@ public class UpgradeTests : GameTest
         Assert.Same(a.bomb.price, Inspector.Get<ButtonPrice>(buttons[0], "buttonPrice").price);
         buttons[0].EquipClicked();
         Assert.Equal(new[] { a.pistol }, equipped);
+        Assert.True(a.pistol.equipped);
         a.weaponsEquipped.IncreaseWeaponsEquipped();
         buttons[0].EquipClicked();
         Host.Frame();
@@ -253,6 +254,7 @@ public class UpgradeTests : GameTest
 
         selector.Equip();
         Assert.Equal(new[] { a.bomb, drill }, equipped);
+        Assert.Equal((false, true), (a.pistol.equipped, drill.equipped));
         selector.Equip();
         Assert.Equal(new[] { a.bomb }, equipped);
         equip.ButtonClick();
