@@ -232,20 +232,20 @@ public class WeaponTests : GameTest
                 Data(("StartDamagePoints", A(X)), ("FullDamagePoints", A(W)), ("explodeRadius", 1), ("sinkDepth", 2));
                 Part<DrillBombScript>(Weapon(true), ("isDrill", true), ("distanceToHit", 1f), ("hitTimePerBlock", 0.05f));
                 return Pattern((1, Down(2, O, X, W)));
-            case "Spikeball": // each tick the block and explode-radius points; the last sets off the gamble bomb
+            case "Spikeball": // each tick the block, its start points and explode-radius more; the last sets off the gamble bomb
                 SpikeData(("StartDamagePoints", Ring(1)), ("FullDamagePoints", A(Far)), ("explodeRadius", 1), ("tickNumber", 3f));
                 p = Weapon(true, true);
                 Spike(p, () => Part<BombSpikeball>(p));
-                return Pattern((1, Square(1)), (2, A(O, Ring(1)[0])), (1, A(Far)));
+                return Pattern((3, And(Square(1), Far)));
             case "Spike": // the block and its damage points each tick
                 SpikeData(("damagePoints", new HashSet<Vector3Int>(Faces)), ("StartDamagePoints", Faces), ("FullDamagePoints", A(Far)));
                 p = Weapon(true, true);
                 Spike(p, () => Part<SpikeScript>(p, ("isBomb", true)));
                 return Pattern((3, Plus(O)), (1, A(Far)));
-            case "GambleScript": // when its block breaks it sinks to the next
-                SpikeData(("damage", 5f), ("damagePoints", new HashSet<Vector3Int>(Faces)));
+            case "GambleScript": // the block and a random one of its damage points (here one) each tick; when its block breaks it sinks to the next
+                SpikeData(("damage", 5f), ("damagePoints", new HashSet<Vector3Int> { X }));
                 Part<GambleScript>(Weapon(true, true), ("isBomb", true));
-                return Pattern((10, Down(5, O)));
+                return Pattern((10, Down(5, O, X)));
         }
         // Lightning: a chain of one link along -x, the block and the one beside it, not the next
         var links = new (string, object)[] { ("chainLength", 1), ("chainNumber", 1), ("chainSplits", new int[0]), ("lightningDelay", 0.05f),
