@@ -18,6 +18,7 @@ public class Furnaces : MonoBehaviour
         private void FixedUpdate() {
                 RunFurnaces();
                 RunCollectors();
+                RunCrafters();
         }
         private void Update() {
                 
@@ -50,7 +51,6 @@ public class Furnaces : MonoBehaviour
                 }
         }
         private void RunCrafters() {
-                Debug.Log("called");
                 foreach(var data in crafters) {
                         if(!data.unlocked || data.substanceCreated.amountToCreate <= 0)
                                 continue;

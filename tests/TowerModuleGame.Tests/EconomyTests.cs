@@ -120,7 +120,7 @@ public class EconomyTests : GameTest
         (a.copper.Value, a.iron.Value) = (copper, iron);
         CrafterData data = gears = Inspector.Set(Factory<CrafterData>(Holder("Gears", 0), 100, 10), ("craftPrice", Cost((a.copper, 2), (a.iron, 1))),
             ("amounts", new long[] { 1, 5, 10 }), ("unlockedBatching", true));
-        Inspector.Set(scenes.BootObject<Furnaces>(), ("furnacesData", new FactoryData[] { gears }));
+        Inspector.Set(scenes.BootObject<Furnaces>(), ("crafters", new FactoryData[] { gears }));
         ItemCrafterCraft crafter = null;
         Host.Build(() => crafter = scenes.Add<ItemCrafterCraft>(new GameObject("GearCrafter"), ("crafter", data), ("craftPrice",
             scenes.Add<PriceDisplayScript>(new GameObject("GearPrice"), ("singlePrices", Enumerable.Range(0, 3).Select(i => scenes.Add<SinglePrice>(new GameObject("Price" + i))).ToArray())))));
