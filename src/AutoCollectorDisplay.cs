@@ -26,7 +26,7 @@ public class AutoCollectorDisplay : MonoBehaviour
         OreCollectScript.Instance.OnCollected += OreCollect;
         startPos = barImage.anchoredPosition;
         barSprite.sprite = ore.OreSprite;
-        oreTime = ore.oreTime;
+        oreTime = ore.oreTime * ore.multipliers.oreTime;
     }
     private void OnEnable()
     {
@@ -42,7 +42,7 @@ public class AutoCollectorDisplay : MonoBehaviour
         if (ore != oreIndex) return;
         if (!gameObject.activeSelf) return;
 
-        oreTime = this.ore.oreTime;
+        oreTime = this.ore.oreTime * this.ore.multipliers.oreTime;
         if (barImage.gameObject.activeSelf && shopSection.activeSelf)
         {
             StartCoroutine(StaticShake.LongShake(startPos, barImage, shakeMagnitude, shakeDuration));

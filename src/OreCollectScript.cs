@@ -57,8 +57,8 @@ public class OreCollectScript : MonoBehaviour
             {
                 if (timers[i]<=0)
                 {
-                    ore.ValueChanged(ore.oreCollection);
-                    timers[i] = defaultOreTime / ore.oreTime - UnityEngine.Random.Range(-timeOffset, timeOffset);
+                    ore.ValueChanged(ore.oreCollection * ore.multipliers.oreCollection);
+                    timers[i] = defaultOreTime / (ore.oreTime * ore.multipliers.oreTime) - UnityEngine.Random.Range(-timeOffset, timeOffset);
                     OnCollected?.Invoke(i);
                 }
             }

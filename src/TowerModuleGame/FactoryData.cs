@@ -40,7 +40,7 @@ namespace TowerModuleGame
             }
 
             substanceCreated.AmountToCreateChanged(-amount);
-            substanceCreated.ValueChanged(amount * substanceCreated.barConversion);
+            substanceCreated.ValueChanged(amount * substanceCreated.barConversion * substanceCreated.multipliers.barConversion);
             OnCraft?.Invoke();
             fullAmount = 100 - Random.Range(0, 10);
             currentFill = fullAmount;

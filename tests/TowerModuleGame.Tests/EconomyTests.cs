@@ -22,7 +22,7 @@ public class EconomyTests : GameTest
     static Price Cost(params (FloatHolder ore, long price)[] entries)
         => new Price { entries = entries.Select(e => new PriceEntry { ore = e.ore, price = e.price, increment = 2 }).ToList() };
 
-    static FloatHolder Holder(string name, double value) => Inspector.Set(GameAssets.Asset<FloatHolder>(name), ("Value", value), ("barConversion", 1L));
+    FloatHolder Holder(string name, double value) => Inspector.Set(GameAssets.Asset<FloatHolder>(name), ("Value", value), ("barConversion", 1L), ("multipliers", a.multipliers));
 
     static T Factory<T>(FloatHolder made, float speed, long batch) where T : FactoryData
         => Inspector.Set(GameAssets.Asset<T>(made.name + "Factory"), ("unlocked", true), ("substanceCreated", made), ("processSpeed", speed), ("batchNumber", batch));
@@ -53,15 +53,15 @@ public class EconomyTests : GameTest
     public void AFurnaceSmeltsItsBatchOfOreIntoBarsAndItsPanelBuysBatchAndSpeedPausesAndShowsStats()
     {
         FactoryUIReact panel = Furnace(100, 3);
-        a.copper.barConversion = 3;
+        (a.copper.barConversion, a.multipliers.barConversion) = (3, 2);
         (a.copper.Value, a.copper.amountToCreate) = (0, 5);
 
         Host.Frame();
-        Assert.Equal((6.0, 3.0), (a.copper.Value, a.copper.amountToCreate));
+        Assert.Equal((12.0, 3.0), (a.copper.Value, a.copper.amountToCreate));
         Assert.Equal("3", Shown(panel, "amountToCreate"));
         panel.PauseClicked();
         Host.RunSeconds(2);
-        Assert.Equal((6.0, 3.0), (a.copper.Value, a.copper.amountToCreate));
+        Assert.Equal((12.0, 3.0), (a.copper.Value, a.copper.amountToCreate));
 
         panel.PauseClicked();
         panel.UpgradeBatchSize();
@@ -69,7 +69,7 @@ public class EconomyTests : GameTest
         Assert.Equal((4L, 200f, 70.0), (furnace.batchNumber, furnace.processSpeed, gold.Value));
         Assert.Equal("20", Shown(Inspector.Get<SinglePrice>(panel, "batchPrice"), "textMesh"));
         Assert.True(Host.RunUntil(() => a.copper.amountToCreate == 0, 40));
-        Assert.Equal(15, a.copper.Value);
+        Assert.Equal(30, a.copper.Value);
 
         panel.UpdateFurnaceStats();
         Assert.Equal("Copper Furnace", Shown(Inspector.Get<FurnaceStatController>(panel, "furnaceStats"), "title"));
@@ -171,16 +171,16 @@ public class EconomyTests : GameTest
         var boot = new GameScenes(a);
         Host.Build(() => boot.Add<OreCollectScript>(new GameObject("OreCollector"), ("ores", a.ores), ("defaultOreTime", 2f), ("upgradeScene", GameScenes.UpgradesScene)));
         GameScenes scenes = Program.ToUpgrades(a);
-        (a.copper.unlocked, a.copper.oreCollection) = (true, 3);
+        (a.copper.unlocked, a.copper.oreCollection, a.multipliers.oreTime) = (true, 3, 2);
         AutoCollectorDisplay bar = null;
         Host.Build(() => bar = scenes.Add<AutoCollectorDisplay>(new GameObject("CopperBar"), ("ore", a.copper)));
 
         double before = a.copper.Value;
         Assert.True(Host.RunUntil(() => a.copper.Value > before, 110));
         Assert.Equal(before + 3, a.copper.Value);
-        Host.RunFrames(50);
+        Host.RunFrames(25);
         Assert.Equal(0.5f, Inspector.Get<Slider>(bar, "barSlider").value, 1);
-        Assert.True(Host.RunUntil(() => a.copper.Value == before + 6, 60));
+        Assert.True(Host.RunUntil(() => a.copper.Value == before + 6, 30));
         Assert.Equal(0, a.iron.Value);
     }
 

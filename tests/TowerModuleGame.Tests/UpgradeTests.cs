@@ -148,6 +148,21 @@ public class UpgradeTests : GameTest
     }
 
     [Fact]
+    public void ABoughtCollectionMultiplierRaisesWhatTheUpgradeScreenCollects()
+    {
+        Host.Build(() => scenes.Add<OreCollectScript>(new GameObject("OreCollector"), ("ores", a.ores), ("defaultOreTime", 2f), ("upgradeScene", GameScenes.UpgradesScene)));
+        Host.RegisterScene(GameScenes.UpgradesScene, scenes.BuildUpgrades);
+        scenes.BootObject<FirstTrans>().Call();
+        Program.Wait(() => scenes.clickTrans != null, "the upgrade screen");
+        ButtonPrice upgrade = Build(() => Upgrade(0, true, 1, Cost(a.copper, 10)));
+        Host.Build(() => upgrade.bought.AddListener(Part<IncreaseMultiplier>(upgrade.gameObject, ("multiplyAmount", 3L), ("type", IncreaseMultiplier.MultiplyType.OreCollection)).DoUpgrade));
+        (a.copper.Value, a.copper.unlocked) = (10, true);
+        upgrade.ButtonClick();
+        Assert.True(Host.RunUntil(() => a.copper.Value > 0, 110));
+        Assert.Equal(3, a.copper.Value);
+    }
+
+    [Fact]
     public void HoveringAnUpgradeShowsItsDescriptionCountAndPriceOrWhatLocksIt()
     {
         SinglePrice[] prices = null;
