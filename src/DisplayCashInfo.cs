@@ -20,7 +20,7 @@ public class DisplayCashInfo : MonoBehaviour
 
    public void Display(CashConverters converter)
    {
-        string displayText = convert.GetText(currentLanguage.language) + " " + 1.ToString() + " " + converter.converterName.GetText(currentLanguage.language) + " " + into.GetText(currentLanguage.language) + " " + (converter.goldAmount/converter.tradeValue) + gold.GetText(currentLanguage.language);
+        string displayText = convert.GetText(currentLanguage.language) + " " + 1.ToString() + " " + converter.converterName.GetText(currentLanguage.language) + " " + into.GetText(currentLanguage.language) + " " + ((float)converter.goldAmount/converter.tradeValue) + gold.GetText(currentLanguage.language);
         // where convert is translated
         // where num ore goes to num gold
         // where gold is the translated amount of gold

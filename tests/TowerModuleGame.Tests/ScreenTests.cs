@@ -29,14 +29,18 @@ public class ScreenTests : GameTest
         a.converter.goldAmount = 5;
         a.multipliers.goldAmount = 3;
         a.copper.Value = 25;
+        a.converter.converterName = Text("Copper");
         ButtonCash button = null;
+        DisplayCashInfo info = null;
         Host.Build(() =>
         {
             scenes.Add<CashMachine>(new GameObject("CashMachine"), ("tradeTime", 1f));
             button = scenes.Add<ButtonCash>(new GameObject("CopperCash"), ("converter", a.converter), ("gold", gold),
-                ("cashInfo", scenes.Add<DisplayCashInfo>(new GameObject("CashInfo"))));
+                ("cashInfo", info = scenes.Add<DisplayCashInfo>(new GameObject("CashInfo"), ("convert", Text("Convert")), ("into", Text("into")), ("gold", Text("Gold")))));
         });
         Host.Frame();
+        button.Hover();
+        Assert.Equal("Convert 1 Copper into 0.5Gold", Shown(info, "text"));
 
         button.Clicked();
         Assert.Equal(15, a.copper.Value);
