@@ -44,15 +44,21 @@ public static class NumberLetterConverter
 
             return process.ToString() + "Sx";
         }
-        else if (number >= Mathf.Pow(10, 24) && number < Mathf.Pow(10, 27)) //Octillion
+        else if (number >= Mathf.Pow(10, 24) && number < Mathf.Pow(10, 27)) //Septillion
         {
             float process = RoundToSignificantFigures(number / Mathf.Pow(10, 24), 3);
 
-            return process.ToString() + "Oc";
+            return process.ToString() + "Sp";
         }
-        else if (number >= Mathf.Pow(10, 27) && number < Mathf.Pow(10, 30)) //Nonillion
+        else if (number >= Mathf.Pow(10, 27) && number < Mathf.Pow(10, 30)) //Octillion
         {
             float process = RoundToSignificantFigures(number / Mathf.Pow(10, 27), 3);
+
+            return process.ToString() + "Oc";
+        }
+        else if (number >= Mathf.Pow(10, 30) && number < Mathf.Pow(10, 33)) //Nonillion
+        {
+            float process = RoundToSignificantFigures(number / Mathf.Pow(10, 30), 3);
 
             return process.ToString() + "No";
         }
@@ -108,15 +114,21 @@ public static class NumberLetterConverter
 
             return process.ToString() + "Sx";
         }
-        else if (number >= System.Math.Pow(10, 24) && number < System.Math.Pow(10, 27)) //Octillion
+        else if (number >= System.Math.Pow(10, 24) && number < System.Math.Pow(10, 27)) //Septillion
         {
             double process = RoundToSignificantFigures(number / System.Math.Pow(10, 24), 6);
 
-            return process.ToString() + "Oc";
+            return process.ToString() + "Sp";
         }
-        else if (number >= System.Math.Pow(10, 27) && number < System.Math.Pow(10, 30)) //Nonillion
+        else if (number >= System.Math.Pow(10, 27) && number < System.Math.Pow(10, 30)) //Octillion
         {
             double process = RoundToSignificantFigures(number / System.Math.Pow(10, 27), 6);
+
+            return process.ToString() + "Oc";
+        }
+        else if (number >= System.Math.Pow(10, 30) && number < System.Math.Pow(10, 33)) //Nonillion
+        {
+            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 30), 6);
 
             return process.ToString() + "No";
         }
@@ -155,7 +167,7 @@ public static class NumberLetterConverter
         return shifted / magnitude;
     }
     
-    private static readonly string[] Suffixes = { "", "K", "M", "B", "T", "Qa", "Qi", "Sx", "Oc", "No" };
+    private static readonly string[] Suffixes = { "", "K", "M", "B", "T", "Qa", "Qi", "Sx", "Sp", "Oc", "No" };
 
     public static string ConvertNumberSix(long number)
     {

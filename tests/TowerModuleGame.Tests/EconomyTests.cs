@@ -212,6 +212,10 @@ public class EconomyTests : GameTest
         a.iron.ValueChanged(2500000);
         Assert.True(ironValue.gameObject.activeSelf);
         Assert.Equal("2.5M", Shown(ironValue, "textBox"));
+        a.iron.ValueChanged(3e24);
+        Assert.Equal("3Sp", Shown(ironValue, "textBox"));
+        a.iron.ValueChanged(3e27);
+        Assert.Equal("3.003Oc", Shown(ironValue, "textBox"));
 
         multiples.WorldHoveredOver(a.world);
         Assert.True(Host.RunUntil(() => multipliers[1].gameObject.activeSelf, 60));
