@@ -155,6 +155,13 @@ public class SoundManager : MonoBehaviour
     {
 
         Sound sound = ReturnSound(audio);
+
+        if (sound == null)
+        {
+            Debug.LogError("The clip did not match any sounds");
+            return;
+        }
+
         MixerGroup group = ReturnGroup(sound);
 
         if(group.delay < group.delayThreshold)
@@ -168,11 +175,6 @@ public class SoundManager : MonoBehaviour
         }
 
         group.delay = 0;
-
-        if (sound == null)
-        {
-            Debug.LogError("The clip did not match any sounds");
-        }
 
         AudioSource source = gameObject.AddComponent<AudioSource>();
 
@@ -189,6 +191,13 @@ public class SoundManager : MonoBehaviour
     {
 
         Sound sound = ReturnSound(audio);
+
+        if (sound == null)
+        {
+            Debug.LogError("The clip did not match any sounds");
+            return;
+        }
+
         MixerGroup group = ReturnGroup(sound);
 
         if (group.delay < group.delayThreshold)
@@ -202,11 +211,6 @@ public class SoundManager : MonoBehaviour
         }
 
         group.delay = 0;
-
-        if (sound == null)
-        {
-            Debug.LogError("The clip did not match any sounds");
-        }
 
         AudioSource source = gameObject.AddComponent<AudioSource>();
 

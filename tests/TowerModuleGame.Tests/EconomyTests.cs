@@ -242,6 +242,8 @@ public class EconomyTests : GameTest
         AudioSource source = sounds.GetComponents<AudioSource>().Single();
         Assert.Equal((0.3f, 1f), (source.volume, source.pitch));
         Host.Frame();
+        SoundManager.instance.PlaySound(hum);
+        SoundManager.instance.PlaySound(hum, 0.1f);
         Assert.Empty(sounds.GetComponents<AudioSource>());
 
         SoundManager.instance.PlayLoop(hum);
