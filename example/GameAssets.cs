@@ -26,6 +26,7 @@ public class GameAssets
     public readonly NewWeapon pistol, bomb;
     public readonly CashConverters converter;
     public readonly SupportBlockData radiation = Asset<SupportBlockData>("Radiation");
+    public readonly FloatHolder prestigeCubes = Asset<FloatHolder>("PrestigeCubes");
 
     public GameAssets(int worldSize = 4)
     {

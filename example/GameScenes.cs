@@ -224,9 +224,7 @@ public class GameScenes
         Add<FireSound>(mine);
         Add<LazerSound>(mine);
         Add<ParticleBurst>(mine, ("blockParticles", blockParticles), ("oreParticles", oreParticles), ("burstTime", 0.5f));
-        var pivot = Child(mine, "Pivot");
-        cam.transform.SetParent(pivot.transform, false);
-        MoveCam moveCam = Add<MoveCam>(mine, ("pivot", pivot), ("mainCam", cam), ("cubeLength", a.cubeLength),
+        MoveCam moveCam = Add<MoveCam>(mine, ("pivot", cam.gameObject), ("mainCam", cam), ("cubeLength", a.cubeLength),
             ("threshold", new float[] { 100 }), ("height", new float[] { 20 }));
         LayerMask blocks = 1 << BlockLayer;
         bullets = Add<Bullets>(mine, ("cam", cam), ("damageLayer", blocks), ("blockLayer", blocks), ("cubeLength", a.cubeLength),
@@ -242,7 +240,7 @@ public class GameScenes
         MineReset mineReset = Add<MineReset>(mine, ("oreToBarDisplays", oreToBar), ("slider", Animated(mine, "Slider")), ("AmountMinedText", Animated(mine, "AmountMined")),
             ("fillTime", 0.2f), ("oreExtracted", Animated(mine, "OreExtracted")), ("nothingText", Animated(mine, "NothingText")),
             ("oreInfo", Animated(mine, "OreInfo")), ("listOres", a.ores), ("world", a.currentWorld), ("blockPositions", blockPositions),
-            ("cubesUnlocked", a.cubesUnlocked), ("cubesMultiplier", a.cubeMultiplier), ("prestigeCubes", GameAssets.Asset<FloatHolder>("PrestigeCubes")));
+            ("cubesUnlocked", a.cubesUnlocked), ("cubesMultiplier", a.cubeMultiplier), ("prestigeCubes", a.prestigeCubes));
         runBlocks = Add<RunBlocks>(mine, ("mainCam", cam), ("cam", moveCam), ("weaponsScript", bullets), ("resetScript", mineReset),
             ("resetTime", 1f), ("contracts", contracts), ("weapons", a.weaponsEquipped), ("startSize", 5f), ("delayTime", 0.2f),
             ("spikes", spikes), ("dronePos", dronePositions), ("blocksBroken", brokenPositions), ("posToBlocks", posToBlock),

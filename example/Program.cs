@@ -66,7 +66,14 @@ public static class Program
     {
         Host.Reset();
         UnityEngine.Random.InitState(1);
-        GameScenes scenes = EnterMine(ToUpgrades(assets), bomb ? assets.bomb : null);
+        return Run(ToUpgrades(assets), bomb);
+    }
+
+    // One run from the upgrade screen and back to it: a second trip to the mine is a second call.
+    public static RunResult Run(GameScenes scenes, bool bomb)
+    {
+        GameAssets assets = scenes.assets;
+        EnterMine(scenes, bomb ? assets.bomb : null);
         int brokenBefore = assets.blocksBroken.Value;
 
         Host.Press("<Mouse>/leftButton");

@@ -131,4 +131,17 @@ public class MineTests : GameTest
         Assert.Equal(4, result.cubeSizeAfter);
         Assert.True(System.IO.File.Exists(result.savePath));
     }
+
+    [Fact]
+    public void ASecondTripToTheMineRunsLikeTheFirstAndThePrestigeCubeWonIsKept()
+    {
+        var small = new GameAssets(3);
+        small.world.maxSize = 3;
+        GameScenes scenes = Program.ToUpgrades(small);
+        Program.RunResult first = Program.Run(scenes, bomb: false), second = Program.Run(scenes, bomb: false);
+        Assert.Equal((27, 27), (first.blocksBroken, second.blocksBroken));
+        Assert.Equal(1, small.prestigeCubes.Value);
+        Assert.True(scenes.cam != null);
+        Assert.Empty(Host.Exceptions);
+    }
 }
