@@ -142,15 +142,20 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void APrestigeUpgradeBoughtBeforeAMineTripAppliesOnceWhenTheLevelReachesIt()
+    public void APrestigeUpgradeBoughtAfterAMineTripAppliesOnceWhenTheLevelReachesIt()
     {
         GameScenes scenes = Start(assets);
         ToUpgrades(scenes);
+        void Trip()
+        {
+            ButtonPrice before = grid[3];
+            Program.EnterMine(scenes).runBlocks.UpgradesClicked();
+            Program.Wait(() => grid[3] != before && SceneManager.GetActiveScene().name == GameScenes.UpgradesScene, "the upgrade screen again");
+            Host.Frame();
+        }
+        Trip();
         grid[3].GetComponent<PrestigeUpgradeScript>().WhenBought();
-        ButtonPrice before = grid[3];
-        Program.EnterMine(scenes).runBlocks.UpgradesClicked();
-        Program.Wait(() => grid[3] != before && SceneManager.GetActiveScene().name == GameScenes.UpgradesScene, "the upgrade screen again");
-        Host.Frame();
+        Trip();
         choose.AddClicked();
         Assert.Equal(3, assets.multipliers.goldAmount);
         choose.MinusClicked();
