@@ -29,9 +29,8 @@ public class PrestigeUpgradeScript : MonoBehaviour
             if (!SaveManager.instance.prestigeLoaded)
             {
                 prestigeLevel.IncreasePrestige();
-                prestigeLevel.currentLevel += 1;
             }
-            didUpgrade = !SaveManager.instance.prestigeLoaded || prestigeLevel.currentLevel >= prestigeNumber; //a loaded save already holds its effect
+            didUpgrade = prestigeLevel.currentLevel >= prestigeNumber; //a loaded save already holds its effect
             bought = true;
         }
     }

@@ -77,6 +77,7 @@ public class SaveData
     public int cubesUnlocked;
     public int lazerPenetration;
     public int worldSave;
+    public int prestigeLevel;
     public float camZoom;
     public Vector3 camPos;
     public int cubeMultiplier;
@@ -153,6 +154,7 @@ public class SaveData
         this.refundChance = _saveManager.refundChance.refundChance;
         this.weaponsEquipped = this.SaveArray(_saveManager.weapons, _saveManager.weaponsEquipped.weaponsEquipped);
         this.worldSave = (int)_saveManager.currentWorld.worldSelected;
+        this.prestigeLevel = _saveManager.prestige.currentLevel;
         this.lazerPenetration = _saveManager.blueLazer.lazerPenetration;
         this.camPos = _saveManager.cameraSave;
         this.camZoom = _saveManager.cameraZoom;

@@ -285,6 +285,10 @@ public class SaveManager : MonoBehaviour
             world.spawnZones = CopySpawnZones(world.startSpawnZone);
             world.size = world.startSize;
             world.oreMultiplier = 1;
+            foreach (SingleOreMultiple single in world.oreMultiples)
+            {
+                single.multiplier = 1;
+            }
             world.currentPrestige = 0;
             world.prestigeUnlocked = false;
             world.maxPrestige = 0;
@@ -463,7 +467,7 @@ public class SaveManager : MonoBehaviour
         cameraZoom = saveData.camZoom;
 
         prestige.maxLevel = 0;
-        prestige.currentLevel = 0;
+        prestige.currentLevel = saveData.prestigeLevel;
 
         autoRoutine = StartCoroutine(AutoRoutine());
 

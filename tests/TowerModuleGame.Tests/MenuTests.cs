@@ -43,10 +43,10 @@ public class MenuTests : GameTest
         Host.Frame();
     }
 
-    readonly ButtonPrice[] grid = new ButtonPrice[4];
+    readonly ButtonPrice[] grid = new ButtonPrice[5];
     PrestigeChoose choose;
 
-    // The upgrade screen's grid: upgrades at x = 0 (open from the start), 1 and 2, an open prestige upgrade at 3 (gold x3); the camera keeper.
+    // The upgrade screen's grid: upgrades at x = 0 (open from the start), 1 and 2, open prestige upgrades at 3 (gold x3) and 4 (ore drop x5); the camera keeper.
     void UpgradeScreen(GameScenes s)
     {
         PosToObj posTo = GameAssets.Asset<PosToObj>("PosToUpgrade");
@@ -55,15 +55,17 @@ public class MenuTests : GameTest
         s.Add<LineParent>(new GameObject("Lines"), ("parent", parent));
         var line = new GameObject("Line");
         line.transform.SetParent(s.bulletPrefab.transform.parent);
-        for (int x = 0; x < 4; x++)
+        for (int x = 0; x < 5; x++)
         {
             var go = new GameObject("Upgrade" + x, typeof(RectTransform), typeof(Animator));
             go.transform.position = new Vector3(x, 0, 0);
-            AssignHashVectors assign = s.Add<AssignHashVectors>(go, ("upgradePos", hash), ("posToUpgrade", posTo), ("startUnlocked", x == 0 || x == 3),
+            AssignHashVectors assign = s.Add<AssignHashVectors>(go, ("upgradePos", hash), ("posToUpgrade", posTo), ("startUnlocked", x == 0 || x >= 3),
                 ("unlockAnim", "Unlock"), ("line", line), ("parent", parent), ("linesHash", lines));
             grid[x] = s.Add<ButtonPrice>(go, ("assign", assign), ("maxUpgrade", 3));
             if (x == 3) s.Add<PrestigeUpgradeScript>(go, ("assign", assign), ("DoUpgrade", Event(() => s.assets.multipliers.goldAmount *= 3)),
                 ("UndoUpgrade", Event(() => s.assets.multipliers.goldAmount /= 3)));
+            if (x == 4) s.Add<PrestigeUpgradeScript>(go, ("assign", assign), ("DoUpgrade", Event(() => s.assets.multipliers.oreDrop *= 5)),
+                ("UndoUpgrade", Event(() => s.assets.multipliers.oreDrop /= 5)));
         }
         choose = s.Add<PrestigeChoose>(new GameObject("PrestigeChoose"));
         s.Add<CameraSaveScript>(new GameObject("CameraSave"), ("camTrans", s.cam.transform), ("cam", s.cam));
@@ -124,6 +126,7 @@ public class MenuTests : GameTest
         first.upgrades[new Vector2(0, 0)] = 2;
         first.upgrades[new Vector2(1, 0)] = 0;
         first.prestigeUpgrades[new Vector2(3, 0)] = 1;
+        assets.prestige.currentLevel = 1;
         assets.multipliers.goldAmount = 3;
         first.cameraSave = new Vector3(3, 10, 4);
         first.cameraZoom = 8;
@@ -138,6 +141,29 @@ public class MenuTests : GameTest
         Assert.Equal(3, scenes.assets.multipliers.goldAmount);
         Assert.Equal(new Vector3(3, 10, 4), scenes.cam.transform.position);
         Assert.Equal(8, scenes.cam.orthographicSize);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void APrestigeLevelBelowTheMaxIsSavedAndComesBackWithOnlyItsUpgradesApplied()
+    {
+        GameScenes scenes = Start(assets);
+        ToUpgrades(scenes);
+        grid[3].GetComponent<PrestigeUpgradeScript>().WhenBought();
+        grid[4].GetComponent<PrestigeUpgradeScript>().WhenBought();
+        choose.AddClicked();
+        choose.AddClicked();
+        choose.MinusClicked();
+        scenes.saveManager.CreateNewSave();
+        scenes = Restart();
+        ToUpgrades(scenes);
+        GameAssets a = scenes.assets;
+        Assert.Equal((2, 1, 3L, 1L), (a.prestige.maxLevel, a.prestige.currentLevel, a.multipliers.goldAmount, a.multipliers.oreDrop));
+        choose.AddClicked();
+        Assert.Equal((2, 3L, 5L), (a.prestige.currentLevel, a.multipliers.goldAmount, a.multipliers.oreDrop));
+        choose.MinusClicked();
+        choose.MinusClicked();
+        Assert.Equal((0, 1L, 1L), (a.prestige.currentLevel, a.multipliers.goldAmount, a.multipliers.oreDrop));
         Assert.Empty(Host.Exceptions);
     }
 
@@ -218,6 +244,7 @@ public class MenuTests : GameTest
         assets.world.size = 6;
         scenes.saveManager.upgrades[new Vector2(1, 0)] = 1;
         assets.multipliers.goldAmount = 2;
+        assets.world.oreMultiples[0].multiplier = 9;
         scenes.cam.transform.position = new Vector3(3, 10, 4);
         scenes.saveManager.CreateNewSave();
         ResetCheck check = null;
@@ -237,7 +264,7 @@ public class MenuTests : GameTest
         reset.Clicked();
         Program.Wait(() => grid[0] != before, "the upgrade screen again");
         Host.Frame();
-        Assert.Equal((0, 4, 1L), (assets.copper.Value, assets.world.size, assets.multipliers.goldAmount));
+        Assert.Equal((0, 4, 1L, 1), (assets.copper.Value, assets.world.size, assets.multipliers.goldAmount, assets.world.oreMultiples[0].multiplier));
         Assert.Empty(scenes.saveManager.upgrades);
         Assert.False(grid[1].gameObject.activeSelf);
         Assert.False(File.Exists(SavePath));
