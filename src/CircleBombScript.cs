@@ -37,12 +37,12 @@ public class CircleBombScript : BulletMove
                     Vector3Int newPos = new Vector3Int(perfectPos.x + x, perfectPos.y + y, perfectPos.z + z);
                     float sqrMagnitude = pos.magnitude * pos.magnitude;
 
-                    if(sqrMagnitude >= weaponPrefData.explodeRadius || !blockPositions.Value.Contains(newPos))
+                    if(sqrMagnitude >= weaponPrefData.explodeRadius * weaponPrefData.explodeRadius || !blockPositions.Value.Contains(newPos))
                     {
                         continue;
                     }
                     BlockManager.Instance.GetBlock(newPos).GetComponentInChildren<BlockEffect>().BombEffect(weaponPrefData.sideAnim, weaponPrefData.sideTexture, weaponPrefData.blockAnim, weaponPrefData.blockEffect);
-                    BlockManager.Instance.GetBlock(newPos).GetComponentInChildren<BlockHealth>().TakeDamage(weaponPrefData.damage * (sqrMagnitude/weaponPrefData.explodeRadius));
+                    BlockManager.Instance.GetBlock(newPos).GetComponentInChildren<BlockHealth>().TakeDamage(weaponPrefData.damage * (1 - sqrMagnitude / (weaponPrefData.explodeRadius * weaponPrefData.explodeRadius)));
                 }
             }
         }

@@ -43,7 +43,7 @@ public class CylinderBombScript : BulletMove
                     }
 
                     BlockManager.Instance.GetBlock(newPos).GetComponentInChildren<BlockEffect>().BombEffect(weaponPrefData.sideAnim, weaponPrefData.sideTexture, weaponPrefData.blockAnim, weaponPrefData.blockEffect);
-                    BlockManager.Instance.GetBlock(newPos).GetComponentInChildren<BlockHealth>().TakeDamage(weaponPrefData.damage * (sqrMagnitude / weaponPrefData.explodeRadius));
+                    BlockManager.Instance.GetBlock(newPos).GetComponentInChildren<BlockHealth>().TakeDamage(weaponPrefData.damage * (1 - sqrMagnitude / (weaponPrefData.explodeRadius * weaponPrefData.explosionRadius)));
                 }
             }
         }

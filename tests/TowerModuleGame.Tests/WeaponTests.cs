@@ -204,14 +204,14 @@ public class WeaponTests : GameTest
                 Data(("StartDamagePoints", A(O, X)), ("FullDamagePoints", Two), ("explodeRadius", 1), ("sinkDepth", 2));
                 Part<SpiralBombScript>(Weapon(true));
                 return Pattern((1, Down(2, O, X, Far)));
-            case "Circle": // nearer than √explodeRadius (edges too: float rounding), more the further
+            case "Circle": // the block, and all nearer than explodeRadius, less the further
                 Data(("explodeRadius", 2), ("damage", 10f));
                 Part<CircleBombScript>(Weapon(true));
-                return Pattern((10, Box.Where(v => (v.x * v.x + v.y * v.y + v.z * v.z) % 2 == 0).ToArray()), (5, Faces));
-            case "Cylinder": // the block, and the columns around it as deep as the cube (those past its sides too), more the further
+                return Pattern(Box.Select(v => (10 * (1 - (v.x * v.x + v.y * v.y + v.z * v.z) / 4f), A(v))).Append((10, A(O))).ToArray());
+            case "Cylinder": // the block, and the columns around it as deep as the cube (those past its sides too), less the further
                 Data(("explodeRadius", 3), ("explosionRadius", 3.5f));
                 Part<CylinderBombScript>(Weapon(true));
-                return Pattern(Square(2).Select(v => ((v.x * v.x + v.z * v.z) / 3f, Down(5, v))).Append((1, A(O))).ToArray());
+                return Pattern(Square(2).Select(v => (1 - (v.x * v.x + v.z * v.z) / 10.5f, Down(5, v))).Append((1, A(O))).ToArray());
             case "Cluster": // then at random double-cube points
                 Data<ClusterData>(("FullDamagePoints", Faces), ("clusterCount", 1), ("clusterDelay", 0.05f));
                 Part<ClusterBomb>(Weapon(true), ("doubleCube", A(V(0, 0, 2))));
