@@ -681,7 +681,7 @@ public class Bullets : MonoBehaviour
                     if (spikes.positions.Contains(pos))
                     {
 
-                        return;
+                        continue;
                     }
                 }
 
@@ -690,7 +690,7 @@ public class Bullets : MonoBehaviour
                 {
                     if (dronePos.positions.Contains(pos))
                     {
-                        return;
+                        continue;
                     }
                 }
                 var obj = Instantiate(weaponsEquipped.weaponEquipped.prefab, targetSpawn, Quaternion.identity);
@@ -718,7 +718,7 @@ public class Bullets : MonoBehaviour
                 }
                 if (weaponsEquipped.weaponEquipped.canRefund)
                 {
-                    return;
+                    continue;
                 }
                 weaponsEquipped.weaponEquipped.actualNumber--;
             }

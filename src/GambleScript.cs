@@ -49,7 +49,7 @@ public class GambleScript : BulletMove
     void OnDestroy()
     {
         base.OnDestroy();
-        if (!spikes.Value.ContainsValue(gameObject))
+        if (spikes.Value.ContainsValue(gameObject))
         {
             spikes.Remove(gameObject);
 

@@ -155,6 +155,29 @@ public class WeaponTests : GameTest
     public void ASpikeHitsEachTickUntilItIsSpentAndThenFreesItsColumn(string spike) => Fire(Build(spike));
 
     [Fact]
+    public void ASpikeWeaponWithTwoTargetsFiresAtEachFreeOneAndADestroyedSpikeFreesItsColumn()
+    {
+        SpikeData(("damage", 5f), ("damagePoints", new HashSet<Vector3Int> { X }));
+        Part<GambleScript>(Weapon(false, true));
+        weapon.canRefund = true;
+        weapon.targets.Add(new Vector2Int(1, 0));
+        Fire();
+        Assert.Equal(new[] { new Vector2Int(2, 2), new Vector2Int(3, 2) }, scenes.spikes.positions);
+
+        // aimed one further: its first target holds a spike, its second is free
+        Program.Aim(scenes, new Vector2Int(3, 2));
+        Host.Frame();
+        Host.Press("<Mouse>/leftButton");
+        Host.Frame();
+        Assert.Equal(new[] { new Vector2Int(2, 2), new Vector2Int(3, 2), new Vector2Int(4, 2) }, scenes.spikes.positions.OrderBy(v => v.x));
+
+        Object.Destroy(scenes.spikes.Value[new Vector2Int(2, 2)]); // as the mine's reset does
+        Host.Frame();
+        Assert.Equal(new[] { new Vector2Int(3, 2), new Vector2Int(4, 2) }, scenes.spikes.positions.OrderBy(v => v.x));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void AMineWaitsOnItsBlockAndExplodesWhenTheBlockBreaks()
     {
         SpikeData<ClusterData>(("FullDamagePoints", Faces), ("clusterCount", 1), ("clusterDelay", 0.05f));
