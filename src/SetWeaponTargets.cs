@@ -166,11 +166,11 @@ public class SetWeaponTargets : MonoBehaviour
     public void MakeBombStart()
     {
         HashSet<Vector3Int> vectors = new HashSet<Vector3Int>();
-        for (int i = -number; i < number + 1; i++)
+        for (int i = -startLayer; i < startLayer + 1; i++)
         {
-            for (int j = -number; j < number + 1; j++)
+            for (int j = -startLayer; j < startLayer + 1; j++)
             {
-                for (int k = -number; k < number + 1; k++)
+                for (int k = -startLayer; k < startLayer + 1; k++)
                 {
                     if (i == 0 && j == 0 && k == 0)
                     {

@@ -215,8 +215,10 @@ public class WeaponTests : GameTest
                 Data(("StartDamagePoints", Ring(1)), ("FullDamagePoints", Ring(2)), ("explodeRadius", 12));
                 Part<FlatBombScript>(Weapon(true));
                 return Pattern((1, Square(1)), (1, Ring(2).Take(12).ToArray()));
-            case "Cube":
-                Data(("StartDamagePoints", Square(1, 1).Concat(Square(1, -1)).Concat(Ring(1)).ToArray()), ("FullDamagePoints", Two), ("explodeRadius", 1));
+            case "Cube": // its start points made by the generator: the cube of its start layer (1) of the two
+                Data(("FullDamagePoints", Two), ("explodeRadius", 1));
+                Inspector.Set(new GameObject("Generator").AddComponent<SetWeaponTargets>(), ("weaponPrefData", data), ("number", 2), ("startLayer", 1),
+                    ("setter", SetWeaponTargets.Set.StartBomb)).Run();
                 Part<CubeBombScript>(Weapon(true));
                 return Pattern((1, And(Box, Far)));
             case "Sphere": // chunk by chunk
