@@ -86,7 +86,7 @@ public class BlockHealth : MonoBehaviour
             r.material.SetTexture("_MainTex", breakSprites[1]);
         }
 
-        if (currentHealth <= 0)
+        if (currentHealth <= 0 && !destroyed)
         {
             OnDestroy?.Invoke();
             RemoveObj();
