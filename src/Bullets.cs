@@ -764,7 +764,7 @@ public class Bullets : MonoBehaviour
 
             foreach (Vector3 item in targetPos)
             {
-                var yCam = cam.transform.position.y + cam.orthographicSize * Mathf.Cos(30) + camOffset;
+                var yCam = cam.transform.position.y + cam.orthographicSize * Mathf.Cos(30 * Mathf.Deg2Rad) + camOffset;
                 var targetSpawn = new Vector3(item.x, item.y + yCam + 10, item.z);
                 if (!Physics.Raycast(targetSpawn, Vector3.down, 200, blockLayer))
                 {
@@ -888,6 +888,7 @@ public class Bullets : MonoBehaviour
     private void OnDestroy()
     {
         StopRoutine();
+        reset.Value -= OnReset;
         playerControls.Value.WeaponController.LeftMouseDown.started -= OnClick;
         playerControls.Value.WeaponController.LeftMouseDown.canceled -= UnClick;
         playerControls.Value.WeaponController.RightMouseDown.performed -= RightMouseClick;
