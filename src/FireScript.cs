@@ -221,6 +221,8 @@ public class FireScript : MonoBehaviour
 
     void OnReset()
     {
+        if (startFire)
+            FireSound.instance.OnReset();
         startFire = false;
         isResetting = true;
         if (!fireActive)
@@ -251,6 +253,7 @@ public class FireScript : MonoBehaviour
         {
             FireSound.instance.EndFire();
         }
+        fireActive = false;
     }
 
     void OnDestroy()
