@@ -30,7 +30,7 @@ namespace TowerModuleGame
             }
 
             weaponsEquipped.Remove(weapon);
-            return false;
+            return true;
         }
 
         public void SetWeapon(int index)
