@@ -87,7 +87,7 @@ public class PickaxeMiner : MonoBehaviour
         {
             return;
         }
-        Collider[] colliders = Physics.OverlapSphere(hit.collider.gameObject.transform.position, mineArea.transform.localScale.x);
+        Collider[] colliders = Physics.OverlapSphere(hit.collider.gameObject.transform.position, mineArea.transform.localScale.x * 0.5f);
         if (colliders.Length == 0)
         {
             return;
