@@ -10,6 +10,11 @@ public class XZtoGameOBjects : ScriptableObject
     public Dictionary<GameObject, Vector2Int> ValueReverse = new Dictionary<GameObject, Vector2Int>();
     public void Add(Vector2Int value, GameObject obj)
     {
+        if (Value.TryGetValue(value, out GameObject old))
+        {
+            ValueReverse.Remove(old);
+            gameObjects.Remove(old);
+        }
         Value[value] = obj;
         ValueReverse[obj] = value;
         positions.Add(value);
