@@ -307,6 +307,11 @@ public class LazerScript : MonoBehaviour
         poolLazers.DisableActive();
     }
 
+    private void OnDestroy()
+    {
+        reset.Value -= ResetLazers;
+    }
+
     private void ResetLazers()
     {
         poolLazers.DisableActive();
