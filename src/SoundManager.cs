@@ -124,6 +124,10 @@ public class SoundManager : MonoBehaviour
         {
             instance = this;
         }
+        else
+        {
+            Destroy(gameObject);
+        }
         DontDestroyOnLoad(gameObject);
     }
 
@@ -274,7 +278,7 @@ public class SoundManager : MonoBehaviour
         group.soundNumber++;
 
         source.PlayOneShot(clip);
-        yield return new WaitForSeconds(clip.length);
+        yield return new WaitForSeconds(clip.length / source.pitch);
         source.Stop();
         Destroy(source);
 
@@ -317,14 +321,16 @@ public class SoundManager : MonoBehaviour
         sound.isPlaying = true;
         sound.source.volume = sound.volume * effectVol.Value;
         sound.source.clip = clip;
-        sound.source.Play();
         StartCoroutine(Loop(sound));
     }
 
     private IEnumerator Loop(LoopSound sound)
     {
         yield return new WaitForSeconds(sound.startDelay);
-        gameObject.AddComponent<AudioSource>();
+        if (sound.isPlaying)
+        {
+            sound.source.Play();
+        }
     }
 
     /// <summary>
@@ -393,7 +399,7 @@ public class SoundManager : MonoBehaviour
             if(clipTime < 0)
             {
                 source.PlayOneShot(sound.clip);
-                clipTime = sound.clip.length;
+                clipTime = sound.clip.length - sound.repeatOffset;
             }
 
             yield return null;
@@ -420,6 +426,21 @@ public class SoundManager : MonoBehaviour
     public void OnReset()
     {
         StopAllCoroutines();
+
+        foreach (MixerGroup group in groups)
+        {
+            group.soundNumber = 0;
+        }
+
+        foreach (LoopSound sound in loopSounds)
+        {
+            sound.isPlaying = false;
+        }
+
+        foreach (AudioSource source in GetComponents<AudioSource>())
+        {
+            Destroy(source);
+        }
     }
 
     private void OnDestroy()

@@ -231,7 +231,7 @@ public class EconomyTests : GameTest
         var scenes = new GameScenes(a);
         AudioClip hit = new AudioClip(), hum = new AudioClip();
         scenes.effectVolume.Value = 0.5f;
-        var loop = new LoopSound { loopClip = hum, volume = 0.8f };
+        var loop = new LoopSound { loopClip = hum, volume = 0.8f, startDelay = 0.5f };
         SoundManager sounds = null;
         Host.Build(() => sounds = scenes.Add<SoundManager>(new GameObject("SoundManager"),
             ("sounds", new[] { new Sound { audioClip = hit, volume = 0.6f, pitch = 1, group = MixerGroup.Group.BlocksHit } }),
@@ -247,12 +247,27 @@ public class EconomyTests : GameTest
         Assert.Empty(sounds.GetComponents<AudioSource>());
 
         SoundManager.instance.PlayLoop(hum);
+        Host.RunSeconds(0.3f);
+        Assert.False(loop.source.isPlaying);
+        Host.RunSeconds(0.3f);
         Assert.True(loop.source.isPlaying && loop.source.loop);
+        Assert.Single(sounds.GetComponents<AudioSource>());
         Assert.Equal(0.4f, loop.source.volume);
         SoundManager.instance.StopLoop(hum);
         Host.Frame();
         Assert.False(loop.isPlaying);
         Assert.True(loop.source == null);
+
+        // A slowed sound keeps its source till its end; a reset frees the sources and their places in the group.
+        typeof(AudioClip).GetProperty("length").SetValue(hit, 1f);
+        SoundManager.instance.PlaySound(hit, -0.5f);
+        Host.RunSeconds(1.5f);
+        Assert.True(sounds.GetComponents<AudioSource>().Single().isPlaying);
+        SoundManager.instance.OnReset();
+        Host.Frame();
+        Assert.Empty(sounds.GetComponents<AudioSource>());
+        SoundManager.instance.PlaySound(hit);
+        Assert.Single(sounds.GetComponents<AudioSource>());
     }
 
     [Fact]
