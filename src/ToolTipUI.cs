@@ -107,6 +107,8 @@ public class ToolTipUI : MonoBehaviour
     }
     void LangChanged(CurrentLanguage.Languages language)
     {
+        if (currentTip.Value < 1 || currentTip.Value > unlockedTips.Count)
+            return;
         Localization.AssignStringFont(lang, unlockedTips[currentTip.Value - 1].desc, description);
     }
 

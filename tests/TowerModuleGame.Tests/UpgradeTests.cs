@@ -376,9 +376,10 @@ public class UpgradeTests : GameTest
         ToolTip[] tips = Enumerable.Range(0, 6).Select(i => new ToolTip { unlocked = New<BoolHolder>(), desc = Text("Tip" + i) }).ToArray();
         ToolTipUI panel = Build(() =>
         {
+            // The panel starts first, with no tip yet.
+            var tipPanel = scenes.Add<ToolTipUI>(new GameObject("Tips"), ("toolTips", tips), ("currentTip", a.currentTip));
             var unlocks = scenes.Add<IDTipUnlocks>(new GameObject("TipUnlocks"), ("dirtWorld", a.world), ("gunpowder", gunpowder), ("coal", coal),
                 ("firstMine", New<BoolHolder>()), ("coalBool", New<BoolHolder>()), ("firstPrestige", New<BoolHolder>()));
-            var tipPanel = scenes.Add<ToolTipUI>(new GameObject("Tips"), ("toolTips", tips), ("currentTip", a.currentTip));
             foreach (string e in new[] { "gunpowderEvent", "dirtWorldEvent", "coalEvent", "toolTip", "firstPrestigeEvent" })
                 Inspector.Get<UnityEvent<int>>(unlocks, e).AddListener(tipPanel.ShowNewTip);
             return tipPanel;
