@@ -25,7 +25,7 @@ public class ButtonNotification : MonoBehaviour
             return;
         }
 
-        currentTimer -= timeBetweenAnim * Time.fixedDeltaTime;
+        currentTimer -= Time.fixedDeltaTime;
 
         if (currentTimer > 0)
         {

@@ -25,7 +25,7 @@ public class PriceNotification : MonoBehaviour
 		if (mouseInButton) {
 			return;
 		}
-		currentTime -= timeBetweenAnim * Time.fixedDeltaTime;
+		currentTime -= Time.fixedDeltaTime;
 		if (currentTime <= 0) {
 			Animate();
 			currentTime = timeBetweenAnim;

@@ -437,6 +437,19 @@ public class UpgradeTests : GameTest
         info.ExitButton();
         Host.RunSeconds(0.2f);
         Assert.False(panel.activeSelf);
+
+        // A button's notification wiggles again each timeBetweenAnim seconds.
+        var note = Build(() => scenes.Add<ButtonNotification>(new GameObject("ShopNote"), ("classesThatNotify", new[] { New<UnlockedClass>() }),
+            ("timeBetweenAnim", 2f), ("clip", Host.Clip("Wiggle", 1))));
+        Animator wiggle = Inspector.Get<Animator>(note, "animator");
+        Inspector.Get<UnlockedClass[]>(note, "classesThatNotify")[0].UnlockItem();
+        Host.Frame();
+        Assert.True(Playing(wiggle, "Wiggle"));
+        wiggle.Play("Idle");
+        Host.RunSeconds(1.5f);
+        Assert.True(Playing(wiggle, "Idle"));
+        Host.RunSeconds(0.6f);
+        Assert.True(Playing(wiggle, "Wiggle"));
         Assert.Empty(Host.Exceptions);
     }
 }
