@@ -41,6 +41,12 @@ public class ArtilleryHover : MonoBehaviour
         targetPosition = normalPosition;
     }
 
+    private void OnDisable()
+    {
+        blockTransform.transform.localScale = normalScale;
+        blockTransform.anchoredPosition = normalPosition;
+    }
+
     private void FixedUpdate()
     {
         ChangeColor();

@@ -57,7 +57,7 @@ public class CurrentLanguage : ScriptableObject
             {
                 textBox.text += newString.GetText(language);
             }
-            textBox.font = GetFont(language);
         }
+        textBox.font = GetFont(language);
     }
 }

@@ -25,7 +25,7 @@ public class ShakeScript : MonoBehaviour
             return;
         }
         time = time + Time.deltaTime; //time
-        shakeMultiplier = shakeMultiplier * shakeDecrease; // shake decrease
+        shakeMultiplier = shakeMultiplier * Mathf.Pow(shakeDecrease, Time.deltaTime); // shake decrease, per second
         trans.transform.rotation = Quaternion.Euler(0, 0, shakeOffset * shakeMultiplier * Mathf.Sin(time * shakeTime * shakeSpeed)); // shake motion based on rotation
         if(time < shakeTime)
         {

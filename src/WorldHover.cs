@@ -46,6 +46,12 @@ public class WorldHover : MonoBehaviour
         targetPosition = normalPosition;
     }
 
+    private void OnDisable()
+    {
+        blockTransform.transform.localScale = normalScale;
+        blockTransform.anchoredPosition = normalPosition;
+    }
+
     private void FixedUpdate()
     {
         ChangeColor();

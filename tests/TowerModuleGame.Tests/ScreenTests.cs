@@ -20,6 +20,20 @@ public class ScreenTests : GameTest
     // The stat lines of the upgrade screen's stats panel.
     OrganiseStat[] Lines(int count) => Enumerable.Range(0, count).Select(i => scenes.Add<OrganiseStat>(new GameObject("Stat" + i))).ToArray();
 
+    // A raised, grown button hidden and shown again still comes back to where it began once the pointer leaves.
+    static void HideWhileRaised(Component hover, System.Action enter, System.Action exit)
+    {
+        RectTransform block = Inspector.Get<RectTransform>(hover, "blockTransform");
+        enter();
+        Host.RunFrames(30);
+        Assert.Equal(10, block.anchoredPosition.y, 1);
+        hover.gameObject.SetActive(false);
+        hover.gameObject.SetActive(true);
+        exit();
+        Host.RunFrames(60);
+        Assert.Equal((0.0, 1.0), (System.Math.Round(block.anchoredPosition.y, 2), System.Math.Round(block.localScale.x, 2)));
+    }
+
     [Fact]
     public void ACashButtonTradesOreForGoldWhenThereIsEnoughAndTheMachineIsFree()
     {
@@ -84,7 +98,7 @@ public class ScreenTests : GameTest
                 new StatName { name = new[] { Text("Count") }, statType = StatsController.StatTypes.Number },
                 new StatName { name = new[] { Text("Damage") }, statType = StatsController.StatTypes.Damage },
             }));
-            hover = scenes.Add<ArtilleryHover>(new GameObject("PistolButton"), ("weapon", a.pistol));
+            hover = scenes.Add<ArtilleryHover>(new GameObject("PistolButton"), ("weapon", a.pistol), ("offset", 10f), ("scaleIncrease", 2f), ("transitionRate", 10f));
         });
         Host.Frame();
 
@@ -92,6 +106,7 @@ public class ScreenTests : GameTest
         Assert.Equal("Pistol", Shown(panel, "title"));
         Assert.Equal(("Damage: ", "12"), (Shown(lines[0], "statNameText"), Shown(lines[0], "statText")));
         Assert.Equal(("Count: ", "7"), (Shown(lines[1], "statNameText"), Shown(lines[1], "statText")));
+        Assert.Same(a.language.GetFont(a.language.language), Inspector.Get<TextMeshProUGUI>(lines[0], "statNameText").font);
         Assert.True(lines[1].gameObject.activeSelf);
         Assert.False(lines[2].gameObject.activeSelf);
 
@@ -99,6 +114,7 @@ public class ScreenTests : GameTest
         Assert.False(Inspector.Get<TextMeshProUGUI>(panel, "title").gameObject.activeSelf);
         Assert.All(lines, line => Assert.False(line.gameObject.activeSelf));
         Assert.Equal("", Shown(lines[0], "statText"));
+        HideWhileRaised(hover, hover.OnEnter, hover.OnExit);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -128,7 +144,7 @@ public class ScreenTests : GameTest
                 }),
                 ("worldStatsToUse", new[] { StatsController.StatTypes.Size, StatsController.StatTypes.OreMultiplier }),
                 ("worldStats", new[] { oreRow }), ("health", new[] { Text("Health") }), ("multiplier", Text("Ore")));
-            hover = scenes.Add<WorldHover>(new GameObject("DirtButton"), ("world", a.world));
+            hover = scenes.Add<WorldHover>(new GameObject("DirtButton"), ("world", a.world), ("offset", 10f), ("scaleIncrease", 2f), ("transitionRate", 10f));
         });
         Host.Frame();
 
@@ -141,6 +157,14 @@ public class ScreenTests : GameTest
 
         hover.OnExit();
         Assert.Equal("", Shown(oreRow, "oreHealthNumText"));
+        a.currentWorld.worldSelected = CurrentWorld.Worlds.Stone;   // a chosen world stays down
+        HideWhileRaised(hover, hover.OnEnter, hover.OnExit);
+
+        ShakeScript shake = scenes.Add<ShakeScript>(new GameObject("MapDescription"), ("shakeSpeed", 40f));
+        Host.Frame();
+        shake.StartShake();
+        Host.RunFrames(5);   // 0.1 s into its 0.4 s, at the top of a swing: still turned over 11 degrees
+        Assert.True(Inspector.Get<Transform>(shake, "trans").rotation.z > 0.1f);
         Assert.Empty(Host.Exceptions);
     }
 }
