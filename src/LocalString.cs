@@ -17,11 +17,7 @@ public class LocalString : ScriptableObject
     }
     public void SetText(CurrentLanguage.Languages local, string newText)
     {
-        strings = new NormalString[1];
-        strings[0] = new NormalString();
-        strings[0].language = local;
-        strings[0].text = newText;
-        foreach(NormalString newString in strings)
+        foreach(NormalString newString in strings ?? new NormalString[0])
         {
             if(newString.CheckLanguage(local))
             {
@@ -29,6 +25,10 @@ public class LocalString : ScriptableObject
                 return;
             }
         }
+        System.Array.Resize(ref strings, (strings?.Length ?? 0) + 1);
+        strings[strings.Length - 1] = new NormalString();
+        strings[strings.Length - 1].language = local;
+        strings[strings.Length - 1].text = newText;
     }
 
 }

@@ -360,6 +360,7 @@ public class MenuTests : GameTest
         tip.unlocked.Value = true;
         assets.currentTip.Value = 1;
         Sprite normal = new Sprite(), chosen = new Sprite();
+        LocalString play = Text("Play", "Jugar");
         LanguageClick click = null;
         SelectLan[] buttons = null;
         TextMeshProUGUI[] boxes = null;
@@ -369,7 +370,7 @@ public class MenuTests : GameTest
             Part(click, "panelActivate").SetActive(false);
             buttons = new[] { CurrentLanguage.Languages.English, CurrentLanguage.Languages.Spanish }.Select(lan => scenes.Add<SelectLan>(
                 Child(Part(click, "panelActivate"), lan.ToString()), ("lan", lan), ("def", normal), ("selected", chosen))).ToArray();
-            RunTimeLanguage title = scenes.Add<RunTimeLanguage>(new GameObject("Title"), ("localString", Text("Play", "Jugar")));
+            RunTimeLanguage title = scenes.Add<RunTimeLanguage>(new GameObject("Title"), ("localString", play));
             ToolTipUI tips = scenes.Add<ToolTipUI>(new GameObject("Tips"), ("toolTips", new[] { tip }), ("currentTip", assets.currentTip));
             boxes = new[] { Inspector.Get<TextMeshProUGUI>(title, "textBox"), Inspector.Get<TextMeshProUGUI>(tips, "description"),
                 Inspector.Get<TextMeshProUGUI>(Quit(scenes), "quitBox") };
@@ -382,6 +383,11 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { "Jugar", "Rompe el cubo", "Salir" }, boxes.Select(b => b.text));
         Assert.All(boxes, b => Assert.Same(fonts[1], b.font));
         Assert.Equal(new[] { normal, chosen }, buttons.Select(b => Inspector.Get<Image>(b, "image").sprite));
+        play.SetText(CurrentLanguage.Languages.English, "Start");   // one language's text changed, the others kept
+        buttons[0].SelectLanguage();
+        Assert.Equal("Start", boxes[0].text);
+        buttons[1].SelectLanguage();
+        Assert.Equal("Jugar", boxes[0].text);
 
         scenes.saveManager.CreateNewSave();
         Assert.Equal(CurrentLanguage.Languages.Spanish, Restart().assets.language.language);
