@@ -17,7 +17,7 @@ public class MoveCam : MonoBehaviour
     }
     public float CurrentHeight()
     {
-        int index = 0;
+        int index = height.Length - 1;
         for (int i = 0; i < threshold.Length; i++)
         {
             if (cubeLength.Value <= threshold[i])

@@ -130,7 +130,7 @@ public class OreValueScript : MonoBehaviour
 
     public IEnumerator ChangeSize()
     {
-        float timer = currentT;
+        float timer = currentT * scaleDuration;
         while(timer < scaleDuration)
         {
             yield return null;
@@ -142,7 +142,7 @@ public class OreValueScript : MonoBehaviour
     }
     public IEnumerator UnChangeSize()
     {
-        float timer = currentT;
+        float timer = currentT * scaleDuration;
         while (timer < scaleDuration)
         {
             yield return null;

@@ -11,6 +11,12 @@ public class PanelActivate : MonoBehaviour
 
     public void Enterbutton()
     {
+        if (coroutine != null)
+        {
+            StopCoroutine(coroutine);
+            onPanel = false;
+        }
+
         panel.SetActive(true);
     }
 

@@ -79,6 +79,7 @@ public class ParticlePool : ScriptableObject
     public void DestroyPool()
     {
         objToSprite.Clear();
+        objToRenderer.Clear();
         ActivePool.Clear();
         InActivePool.Clear();
     }
