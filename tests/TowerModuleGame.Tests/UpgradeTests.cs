@@ -376,9 +376,10 @@ public class UpgradeTests : GameTest
         ToolTip[] tips = Enumerable.Range(0, 6).Select(i => new ToolTip { unlocked = New<BoolHolder>(), desc = Text("Tip" + i) }).ToArray();
         ToolTipUI panel = Build(() =>
         {
+            // The panel starts first, with no tip yet.
+            var tipPanel = scenes.Add<ToolTipUI>(new GameObject("Tips"), ("toolTips", tips), ("currentTip", a.currentTip));
             var unlocks = scenes.Add<IDTipUnlocks>(new GameObject("TipUnlocks"), ("dirtWorld", a.world), ("gunpowder", gunpowder), ("coal", coal),
                 ("firstMine", New<BoolHolder>()), ("coalBool", New<BoolHolder>()), ("firstPrestige", New<BoolHolder>()));
-            var tipPanel = scenes.Add<ToolTipUI>(new GameObject("Tips"), ("toolTips", tips), ("currentTip", a.currentTip));
             foreach (string e in new[] { "gunpowderEvent", "dirtWorldEvent", "coalEvent", "toolTip", "firstPrestigeEvent" })
                 Inspector.Get<UnityEvent<int>>(unlocks, e).AddListener(tipPanel.ShowNewTip);
             return tipPanel;
@@ -436,6 +437,19 @@ public class UpgradeTests : GameTest
         info.ExitButton();
         Host.RunSeconds(0.2f);
         Assert.False(panel.activeSelf);
+
+        // A button's notification wiggles again each timeBetweenAnim seconds.
+        var note = Build(() => scenes.Add<ButtonNotification>(new GameObject("ShopNote"), ("classesThatNotify", new[] { New<UnlockedClass>() }),
+            ("timeBetweenAnim", 2f), ("clip", Host.Clip("Wiggle", 1))));
+        Animator wiggle = Inspector.Get<Animator>(note, "animator");
+        Inspector.Get<UnlockedClass[]>(note, "classesThatNotify")[0].UnlockItem();
+        Host.Frame();
+        Assert.True(Playing(wiggle, "Wiggle"));
+        wiggle.Play("Idle");
+        Host.RunSeconds(1.5f);
+        Assert.True(Playing(wiggle, "Idle"));
+        Host.RunSeconds(0.6f);
+        Assert.True(Playing(wiggle, "Wiggle"));
         Assert.Empty(Host.Exceptions);
     }
 }
