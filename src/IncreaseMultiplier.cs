@@ -35,13 +35,13 @@ public class IncreaseMultiplier : MonoBehaviour
         switch (language)
         {
             case CurrentLanguage.Languages.Japanese:
-                upgradePrice.description = increaseText.GetText(language) + all.GetText(language) + thingIncrease.GetText(language) + byText.GetText(language) + (multiplyAmount * 50).ToString() + "X" + multiplyAmount.ToString() + explainPrestige.GetText(language) + (prestigeLevel.prestigeMultiplier * 100).ToString() + "%";
+                upgradePrice.description = increaseText.GetText(language) + all.GetText(language) + thingIncrease.GetText(language) + byText.GetText(language) + "X" + multiplyAmount.ToString() + explainPrestige.GetText(language) + (prestigeLevel.prestigeMultiplier * 100).ToString() + "%";
                 break;
             case CurrentLanguage.Languages.SimplifiedChinese:
-                upgradePrice.description = increaseText.GetText(language) + all.GetText(language) + thingIncrease.GetText(language) + byText.GetText(language) + (multiplyAmount * 50).ToString() + "X" + multiplyAmount.ToString() + explainPrestige.GetText(language) + (prestigeLevel.prestigeMultiplier * 100).ToString() + "%";
+                upgradePrice.description = increaseText.GetText(language) + all.GetText(language) + thingIncrease.GetText(language) + byText.GetText(language) + "X" + multiplyAmount.ToString() + explainPrestige.GetText(language) + (prestigeLevel.prestigeMultiplier * 100).ToString() + "%";
                 break;
             case CurrentLanguage.Languages.TraditionalChinese:
-                upgradePrice.description = increaseText.GetText(language) + all.GetText(language) + thingIncrease.GetText(language) + byText.GetText(language) + (multiplyAmount * 50).ToString() + "X" + multiplyAmount.ToString() + explainPrestige.GetText(language) + (prestigeLevel.prestigeMultiplier * 100).ToString() + "%";
+                upgradePrice.description = increaseText.GetText(language) + all.GetText(language) + thingIncrease.GetText(language) + byText.GetText(language) + "X" + multiplyAmount.ToString() + explainPrestige.GetText(language) + (prestigeLevel.prestigeMultiplier * 100).ToString() + "%";
                 break;
             default:
                 upgradePrice.description = increaseText.GetText(language) + " " + all.GetText(language) + " " + thingIncrease.GetText(language) + " " + byText.GetText(language) + "X" + multiplyAmount.ToString() + " " + explainPrestige.GetText(language) + " " + (prestigeLevel.prestigeMultiplier * 100).ToString() + "%";
@@ -109,5 +109,10 @@ public class IncreaseMultiplier : MonoBehaviour
     {
         long valueToChange = getter(multipliers) / increase;
         setter(multipliers, valueToChange);
+    }
+
+    void OnDestroy()
+    {
+        currentLanguage.LanguageChanged -= SetDescription;
     }
 }

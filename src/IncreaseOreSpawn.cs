@@ -47,8 +47,6 @@ public class IncreaseOreSpawn : MonoBehaviour
     {
         List<SpawnZone> spawnZones = new List<SpawnZone>();
 
-        current.ResetWorld();
-
         foreach (SpawnZone spawnZone in world.spawnZones)
         {
             Cube empty = null, otherOre = null, currentOre = null;
@@ -74,7 +72,7 @@ public class IncreaseOreSpawn : MonoBehaviour
                 spawnZones.Add(spawnZone);
             }
 
-            if (empty != null && otherOre != null && currentOre != null && currentOre.spawnZoneChance < 0.5f)
+            if (empty != null && otherOre != null && currentOre != null && currentOre.spawnZoneChance < 0.5f && empty.spawnZoneChance >= increase)
             {
                 spawnZones.Add(spawnZone);
             }
@@ -85,6 +83,8 @@ public class IncreaseOreSpawn : MonoBehaviour
             Debug.Log(world.name + " is already maxed out for " + ore.name + ", or doesn't have that ore");
             return;
         }
+
+        current.ResetWorld();
 
         foreach (SpawnZone zones in spawnZones)
         {

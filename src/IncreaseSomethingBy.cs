@@ -780,7 +780,7 @@ public class IncreaseSomethingBy : MonoBehaviour
         else if (isPercentage == false && reversePercentage == true)
         {
             long current = getter(scriptableObject);
-            long next = current + (current * increase);
+            long next = current - (current * increase);
             setter(scriptableObject, next);
         }
         else

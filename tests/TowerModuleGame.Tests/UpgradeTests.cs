@@ -109,10 +109,12 @@ public class UpgradeTests : GameTest
         Vector2Int right = new Vector2Int(1, 0), up = new Vector2Int(0, 1);
         a.pistol.fullTargets = new[] { right, up, Vector2Int.zero };
         a.pistolData.FullDamagePoints = new[] { new Vector3Int(1, 0, 0), new Vector3Int(-1, 0, 0), new Vector3Int(0, 0, 1) };
-        (a.copper.oreDrop, a.pistolData.fireChance) = (3, 0.5f);
+        (a.copper.oreDrop, a.pistolData.fireChance, a.converter.tradeValue) = (3, 0.5f, 4);
         Cube empty = new Cube { spawnZoneChance = 0.5f }, iron = new Cube { ore = a.iron, spawnZoneChance = 0.5f }, full = new Cube { ore = a.iron, spawnZoneChance = 0.5f };
+        Cube low = new Cube { spawnZoneChance = 0.1f };
         a.world.spawnZones = new[] { new SpawnZone { cubes = new[] { empty, iron } },
-            new SpawnZone { cubes = new[] { new Cube { spawnZoneChance = 0.2f }, new Cube { ore = a.copper, spawnZoneChance = 0.3f }, full } } };
+            new SpawnZone { cubes = new[] { new Cube { spawnZoneChance = 0.2f }, new Cube { ore = a.copper, spawnZoneChance = 0.3f }, full } },
+            new SpawnZone { cubes = new[] { low, new Cube { ore = a.copper, spawnZoneChance = 0.5f }, new Cube { ore = a.iron, spawnZoneChance = 0.4f } } } };
         a.world.oreMultiples = new[] { new SingleOreMultiple { ore = a.copper, multiplier = 2 } };
         NewWorld stone = New<NewWorld>();
         CrafterData crafter = New<CrafterData>();
@@ -123,6 +125,7 @@ public class UpgradeTests : GameTest
             Effect<IncreaseSomethingBy>(("increaseWhat", IncreaseSomethingBy.Upgrade.WeaponNumber), ("increase", "5"), ("weapon", a.pistol)).WhenBought,
             Effect<IncreaseSomethingBy>(("increaseWhat", IncreaseSomethingBy.Upgrade.OreDropped), ("increase", "0.5"), ("isPercentage", true), ("oreHolder", a.copper)).WhenBought,
             Effect<IncreaseSomethingBy>(("increaseWhat", IncreaseSomethingBy.Upgrade.FireChance), ("increase", "0.5"), ("reversePercentage", true), ("weaponPref", a.pistolData)).WhenBought,
+            Effect<IncreaseSomethingBy>(("increaseWhat", IncreaseSomethingBy.Upgrade.TradeValues), ("increase", "1"), ("reversePercentage", true), ("converter", a.converter)).WhenBought,
             Effect<IncreaseSomethingBy>(("increaseWhat", IncreaseSomethingBy.Upgrade.WorldSize), ("increase", "1"), ("world", a.world)).WhenBought,
             Effect<IncreaseMultiplier>(("multiplyAmount", 3L), ("type", IncreaseMultiplier.MultiplyType.OreCollection)).DoUpgrade,
             Effect<NormalMultiplier>(("multiplyAmount", 2L), ("multipliers", a.multipliers), ("type", NormalMultiplier.MultiplyType.GoldAmount)).WhenBought,
@@ -135,15 +138,23 @@ public class UpgradeTests : GameTest
             Effect<UnlockSomething>(("unlockedClass", stone)).WhenBought,
         });
         foreach (UnityAction bought in effects) bought();
-        Assert.Equal((85, 5L, 0.25f, 5, 2), (a.pistol.number, a.copper.oreDrop, a.pistolData.fireChance, a.world.size, resets));
+        Assert.Equal((85, 5L, 0.25f, 0L, 5, 2), (a.pistol.number, a.copper.oreDrop, a.pistolData.fireChance, a.converter.tradeValue, a.world.size, resets));
         Assert.Equal((3L, 2L, 6, 2), (a.multipliers.oreCollection, a.multipliers.goldAmount, a.world.oreMultiples[0].multiplier, a.weaponsEquipped.maxEquipped));
-        Assert.Equal((0.375f, 0.625f, 0.5f), (empty.spawnZoneChance, iron.spawnZoneChance, full.spawnZoneChance));
+        Assert.Equal((0.375f, 0.625f, 0.5f, 0.1f), (empty.spawnZoneChance, iron.spawnZoneChance, full.spawnZoneChance, low.spawnZoneChance));
         Assert.Equal(new[] { Vector2Int.zero, right, up }, a.pistol.targets.OrderBy(t => t.x + 2 * t.y));
         Assert.Equal(3, a.pistolData.damagePoints.Count);
         Assert.True(a.bomb.unlocked && a.iron.unlocked && crafter.unlockedBatching && stone.unlocked);
 
         foreach (UnityAction bought in effects) bought();
         Assert.Equal((3, 4), (a.pistol.targets.Count, a.pistolData.damagePoints.Count));
+
+        // A destroyed upgrade no longer answers a change of language.
+        UpgradePrice gone = effects.Select(e => e.Target).OfType<IncreaseMultiplier>().Single().GetComponent<UpgradePrice>();
+        string description = gone.description;
+        Object.Destroy(gone.gameObject);
+        Host.Frame();
+        a.language.SelectLanguage(CurrentLanguage.Languages.Spanish);
+        Assert.Equal(description, gone.description);
         Assert.Empty(Host.Exceptions);
     }
 
