@@ -39,6 +39,9 @@ public class NewUnlockUI : MonoBehaviour
 
 	public void UnlockClicked()
 	{
+		if (unlockedClass.secondUnlocked) {
+			return;
+		}
 		if (!unlockedClass.unlocked) {
 			SoundManager.instance.PlaySound(cantBuy, 0.07f);
 			return;
@@ -79,8 +82,10 @@ public class NewUnlockUI : MonoBehaviour
 			StopCoroutine(animationCoroutine);
 		}
 
-		unlockObject.SetActive(true);
-		this.gameObject.SetActive(false);
+		if (unlockedClass.secondUnlocked) {
+			unlockObject.SetActive(true);
+			this.gameObject.SetActive(false);
+		}
 
 	}
 }

@@ -49,6 +49,10 @@ public class UnlockBuy : MonoBehaviour
 
     public void BuyWeapon()
     {
+        if(artilleryHover.weapon.unlocked)
+        {
+            return;
+        }
         if(!artilleryHover.weapon.price.CanAfford(0))
         {
             SoundManager.instance.PlaySound(cantBuy);
@@ -66,6 +70,10 @@ public class UnlockBuy : MonoBehaviour
 
     public void BuyWorld()
     {
+        if(worldHover.world.unlocked)
+        {
+            return;
+        }
         if(!worldHover.world.price.CanAfford(0))
         {
             SoundManager.instance.PlaySound(cantBuy);

@@ -207,40 +207,46 @@ public class UpgradeTests : GameTest
     {
         (a.bomb.price, a.world.price, a.pistol.unlockPrice, a.converter.unlocked) = (Cost(a.copper, 50), Cost(a.iron, 5), Cost(a.iron, 4), false);
         SinglePrice[] prices = null;
-        var cash = new GameObject("Cash");
+        var (cash, menu, pistolLock) = (new GameObject("Cash"), new GameObject("Menu"), new GameObject("PistolLock"));
+        pistolLock.transform.SetParent(menu.transform);
         cash.SetActive(false);
         var (weaponLock, worldLock, secondLock, cashLock) = Build(() => (
             scenes.Add<UnlockBuy>(new GameObject("BombLock"), ("deniedAnim", "Denied"), ("priceDisplay", Prices(out prices)),
                 ("artilleryHover", scenes.Add<ArtilleryHover>(new GameObject("Bomb"), ("weapon", a.bomb)))),
             scenes.Add<UnlockBuy>(new GameObject("DirtLock"), ("isWorld", true), ("priceDisplay", Prices(out _)),
                 ("worldHover", scenes.Add<WorldHover>(new GameObject("Dirt"), ("world", a.world)))),
-            scenes.Add<NewUnlockUI>(new GameObject("PistolLock"), ("unlockedClass", a.pistol), ("priceDisplay", Prices(out _))),
+            scenes.Add<NewUnlockUI>(pistolLock, ("unlockedClass", a.pistol), ("priceDisplay", Prices(out _))),
             scenes.Add<LockScriptMove>(new GameObject("CashLock"), ("converter", scenes.Add<ButtonCash>(cash, ("converter", a.converter))))));
         Host.Frame();
         Assert.Equal(("50", false), (Shown(prices[1], "textMesh"), Child(weaponLock, "frontImage").activeSelf));
         a.copper.Value = 40;
         weaponLock.BuyWeapon();
         Assert.Equal((false, 40.0, true), (a.bomb.unlocked, a.copper.Value, Playing(Inspector.Get<Animator>(weaponLock, "animator"), "Denied")));
-        a.copper.Value = 60;
+        a.copper.Value = 110;
         weaponLock.BuyWeapon();
-        Assert.Equal((true, 10.0, true), (a.bomb.unlocked, a.copper.Value, Child(weaponLock, "frontImage").activeSelf));
-        a.iron.Value = 5;
+        weaponLock.BuyWeapon();
+        Assert.Equal((true, 60.0, true), (a.bomb.unlocked, a.copper.Value, Child(weaponLock, "frontImage").activeSelf));
+        a.iron.Value = 10;
+        worldLock.BuyWorld();
         worldLock.BuyWorld();
         Host.Frame();
-        Assert.Equal((true, 0.0, false, false), (a.world.unlocked, a.iron.Value, weaponLock.gameObject.activeSelf, worldLock.gameObject.activeSelf));
+        Assert.Equal((true, 5.0, false, false), (a.world.unlocked, a.iron.Value, weaponLock.gameObject.activeSelf, worldLock.gameObject.activeSelf));
 
-        // The second lock: bought once what it locks is unlocked, and it stays open.
+        // The second lock: bought once what it locks is unlocked, and it stays open; closing its menu opens nothing.
         GameObject open = Child(secondLock, "unlockObject");
-        a.iron.Value = 4;
+        a.iron.Value = 8;
         secondLock.UnlockClicked();
         a.pistol.unlocked = true;
         secondLock.gameObject.SetActive(false);
         secondLock.gameObject.SetActive(true);
-        Assert.Equal((4.0, false), (a.iron.Value, open.activeSelf));
+        menu.SetActive(false);
+        menu.SetActive(true);
+        Assert.Equal((8.0, false, true), (a.iron.Value, open.activeSelf, secondLock.gameObject.activeSelf));
+        secondLock.UnlockClicked();
         secondLock.UnlockClicked();
         Host.Frame();
         secondLock.gameObject.SetActive(true);
-        Assert.Equal((0.0, true, false), (a.iron.Value, open.activeSelf, secondLock.gameObject.activeSelf));
+        Assert.Equal((4.0, true, false), (a.iron.Value, open.activeSelf, secondLock.gameObject.activeSelf));
 
         Assert.False(Child(cashLock, "button").activeSelf);
         a.converter.unlocked = true;
