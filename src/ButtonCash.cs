@@ -31,6 +31,7 @@ public class ButtonCash : MonoBehaviour
                         backImage.color = neutral;
                         return;
                 }       
+                backImage.color = red;
         }
         private IEnumerator LockedRoutine() {
                 while(CashMachine.Instance.locked){
@@ -58,8 +59,10 @@ public class ButtonCash : MonoBehaviour
                 cashInfo.Display(converter);
         }
         public void Clicked(){
+                if(CashMachine.Instance.locked)
+                        return;
                 CashMachine.Instance.Trade(converter, gold, converter.goldAmount * multipliers.goldAmount);
-                StartCoroutine(LockedRoutine());
+                lockedRoutine = StartCoroutine(LockedRoutine());
         }
         private void OnDestroy() {
                 converter.ore.ValueChange -= ChangeColor;

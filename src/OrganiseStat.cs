@@ -74,7 +74,7 @@ public class OrganiseStat : MonoBehaviour
 
     public void SetStat(float stat)
     {
-        statNameText.text = NumberLetterConverter.ConvertNumber(stat);
+        statText.text = NumberLetterConverter.ConvertNumber(stat);
         UpdateStatName();
     }
 

@@ -35,13 +35,16 @@ public class ScreenTests : GameTest
         Host.Build(() =>
         {
             scenes.Add<CashMachine>(new GameObject("CashMachine"), ("tradeTime", 1f));
-            button = scenes.Add<ButtonCash>(new GameObject("CopperCash"), ("converter", a.converter), ("gold", gold),
+            button = scenes.Add<ButtonCash>(new GameObject("CopperCash"), ("converter", a.converter), ("gold", gold), ("offset", 1f), ("neutral", Color.white), ("red", new Color(1, 0, 0, 1)),
                 ("cashInfo", info = scenes.Add<DisplayCashInfo>(new GameObject("CashInfo"), ("convert", Text("Convert")), ("into", Text("into")), ("gold", Text("Gold")))));
         });
         Host.Frame();
         button.Hover();
         Assert.Equal("Convert 1 Copper into 0.5Gold", Shown(info, "text"));
+        Transform ore = Inspector.Get<UnityEngine.UI.Image>(button, "oreImage").transform;
+        Vector3 orePosition = ore.position;
 
+        button.Press();
         button.Clicked();
         Assert.Equal(15, a.copper.Value);
         Assert.Equal(15, gold.Value);
@@ -51,6 +54,7 @@ public class ScreenTests : GameTest
 
         Host.RunSeconds(1.1f);
         Assert.False(CashMachine.Instance.locked);
+        Assert.Equal(orePosition, ore.position);
         button.Clicked();
         Assert.Equal(5, a.copper.Value);
         Assert.Equal(30, gold.Value);
@@ -59,6 +63,7 @@ public class ScreenTests : GameTest
         button.Clicked();
         Assert.Equal(5, a.copper.Value);
         Assert.Equal(30, gold.Value);
+        Assert.Equal(new Color(1, 0, 0, 1), Inspector.Get<UnityEngine.UI.Image>(button, "backImage").color);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -92,6 +97,8 @@ public class ScreenTests : GameTest
         Assert.Equal("Pistol", Shown(panel, "title"));
         Assert.Equal(("Damage: ", "12"), (Shown(lines[0], "statNameText"), Shown(lines[0], "statText")));
         Assert.Equal(("Count: ", "7"), (Shown(lines[1], "statNameText"), Shown(lines[1], "statText")));
+        lines[1].SetStat(9);
+        Assert.Equal(("Count: ", "9"), (Shown(lines[1], "statNameText"), Shown(lines[1], "statText")));
         Assert.True(lines[1].gameObject.activeSelf);
         Assert.False(lines[2].gameObject.activeSelf);
 
