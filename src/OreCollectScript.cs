@@ -24,6 +24,11 @@ public class OreCollectScript : MonoBehaviour
         {
             Instance = this;
         }  
+        else
+        {
+            Destroy(gameObject);
+            return;
+        }
         SceneManager.sceneLoaded += UpgradeLoaded;
         DontDestroyOnLoad(this);
         int i = 0;

@@ -169,7 +169,8 @@ public class EconomyTests : GameTest
     public void OnTheUpgradeScreenEachUnlockedOreIsCollectedOnItsTimerAndItsBarFills()
     {
         var boot = new GameScenes(a);
-        Host.Build(() => boot.Add<OreCollectScript>(new GameObject("OreCollector"), ("ores", a.ores), ("defaultOreTime", 2f), ("upgradeScene", GameScenes.UpgradesScene)));
+        for (int i = 0; i < 2; i++)   // the scene that holds it loaded a second time: one collector stays
+            Host.Build(() => boot.Add<OreCollectScript>(new GameObject("OreCollector"), ("ores", a.ores), ("defaultOreTime", 2f), ("upgradeScene", GameScenes.UpgradesScene)));
         GameScenes scenes = Program.ToUpgrades(a);
         (a.copper.unlocked, a.copper.oreCollection, a.multipliers.oreTime) = (true, 3, 2);
         AutoCollectorDisplay bar = null;
