@@ -32,6 +32,11 @@ public class ButtonPrice : MonoBehaviour
         }
         if (debuggingUpgrades.Value)
         {
+            if (IsMaxxed())
+            {
+                upgradeClick.PlayMaxCannotBuy();
+                return;
+            }
             while (upgradesBought < maxUpgrade)
             {
                 upgradesBought++;

@@ -18,4 +18,9 @@ public class EndUpgrade : MonoBehaviour
     {
         upgradePrice.description = description.GetText(language);
     }
+
+    private void OnDestroy()
+    {
+        language.LanguageChanged -= SetDescription;
+    }
 }

@@ -60,6 +60,7 @@ public class ItemCrafterCraft : MonoBehaviour
 		crafter.currentlyMax = false;
 		if (crafter.craftAmount <= 0) {
 			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]).ToString();
+			SetPrice();
 			return;
 		}
 		minusAnimator.Play(buttonClick.name, 0, 0f);
@@ -90,6 +91,7 @@ public class ItemCrafterCraft : MonoBehaviour
 		crafter.currentlyMax = false;
 		if (crafter.craftAmount >= crafter.amounts.Length - 1) {
 			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]).ToString();
+			SetPrice();
 			return;
 		}
 		plusAnimator.Play(buttonClick.name, 0, 0f);

@@ -47,6 +47,14 @@ public class UnlockSomething : MonoBehaviour
         unlockedClass.UnlockItem();
     }
 
+    private void OnDestroy()
+    {
+        if (descriptionShow)
+        {
+            currentLanguage.LanguageChanged -= SetDescription;
+        }
+    }
+
     /// <summary>
     /// forms description the given language of the function
     /// </summary>
@@ -72,7 +80,7 @@ public class UnlockSomething : MonoBehaviour
         }
         if (hasSpaces)
         {
-            upgradePrice.description = unlock.GetText(language) + " " + hold;
+            upgradePrice.description = unlock.GetText(language) + hold;
         }
         else
         {

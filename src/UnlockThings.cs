@@ -31,6 +31,11 @@ public class UnlockThings : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        currentLanguage.LanguageChanged -= SetDescription;
+    }
+
     private void SetDescription(CurrentLanguage.Languages language)
     {
         bool spaces = IsSpaces(language);

@@ -11,7 +11,7 @@ public class PriceDisplayScript : MonoBehaviour
 	{
 		switch (price.entries.Count)
 		{
-			case 0: return;
+			case 0: HidePrice(); return;
 
 			case 1:
 				singlePrices[0].gameObject.SetActive(false);
