@@ -67,7 +67,7 @@ public class IncreaseOreSpawn : MonoBehaviour
                 }
             }
 
-            if (empty != null && empty.spawnZoneChance > 0.01 && currentOre != null && otherOre == null)
+            if (empty != null && empty.spawnZoneChance > 0.01 && currentOre != null && otherOre == null && empty.spawnZoneChance >= increase)
             {
                 spawnZones.Add(spawnZone);
             }

@@ -111,10 +111,11 @@ public class UpgradeTests : GameTest
         a.pistolData.FullDamagePoints = new[] { new Vector3Int(1, 0, 0), new Vector3Int(-1, 0, 0), new Vector3Int(0, 0, 1) };
         (a.copper.oreDrop, a.pistolData.fireChance, a.converter.tradeValue) = (3, 0.5f, 4);
         Cube empty = new Cube { spawnZoneChance = 0.5f }, iron = new Cube { ore = a.iron, spawnZoneChance = 0.5f }, full = new Cube { ore = a.iron, spawnZoneChance = 0.5f };
-        Cube low = new Cube { spawnZoneChance = 0.1f };
+        Cube low = new Cube { spawnZoneChance = 0.1f }, lowAlone = new Cube { spawnZoneChance = 0.1f };
         a.world.spawnZones = new[] { new SpawnZone { cubes = new[] { empty, iron } },
             new SpawnZone { cubes = new[] { new Cube { spawnZoneChance = 0.2f }, new Cube { ore = a.copper, spawnZoneChance = 0.3f }, full } },
-            new SpawnZone { cubes = new[] { low, new Cube { ore = a.copper, spawnZoneChance = 0.5f }, new Cube { ore = a.iron, spawnZoneChance = 0.4f } } } };
+            new SpawnZone { cubes = new[] { low, new Cube { ore = a.copper, spawnZoneChance = 0.5f }, new Cube { ore = a.iron, spawnZoneChance = 0.4f } } },
+            new SpawnZone { cubes = new[] { lowAlone, new Cube { ore = a.iron, spawnZoneChance = 0.9f } } } };
         a.world.oreMultiples = new[] { new SingleOreMultiple { ore = a.copper, multiplier = 2 } };
         NewWorld stone = New<NewWorld>();
         CrafterData crafter = New<CrafterData>();
@@ -140,7 +141,7 @@ public class UpgradeTests : GameTest
         foreach (UnityAction bought in effects) bought();
         Assert.Equal((85, 5L, 0.25f, 0L, 5, 2), (a.pistol.number, a.copper.oreDrop, a.pistolData.fireChance, a.converter.tradeValue, a.world.size, resets));
         Assert.Equal((3L, 2L, 6, 2), (a.multipliers.oreCollection, a.multipliers.goldAmount, a.world.oreMultiples[0].multiplier, a.weaponsEquipped.maxEquipped));
-        Assert.Equal((0.375f, 0.625f, 0.5f, 0.1f), (empty.spawnZoneChance, iron.spawnZoneChance, full.spawnZoneChance, low.spawnZoneChance));
+        Assert.Equal((0.375f, 0.625f, 0.5f, 0.1f, 0.1f), (empty.spawnZoneChance, iron.spawnZoneChance, full.spawnZoneChance, low.spawnZoneChance, lowAlone.spawnZoneChance));
         Assert.Equal(new[] { Vector2Int.zero, right, up }, a.pistol.targets.OrderBy(t => t.x + 2 * t.y));
         Assert.Equal(3, a.pistolData.damagePoints.Count);
         Assert.True(a.bomb.unlocked && a.iron.unlocked && crafter.unlockedBatching && stone.unlocked);
