@@ -68,20 +68,20 @@ public class BlockHealth : MonoBehaviour
         }
         currentHealth -= damage;
 
-        float checkHealth = currentHealth / startHealth;
+        float healthFraction = currentHealth / startHealth;
 
-        if (checkHealth <= 1 && checkHealth > 0)
+        if (healthFraction <= 1 && healthFraction > 0)
             SoundManager.instance.PlaySound(hit);
 
-        if (checkHealth <= 0.25f)
+        if (healthFraction <= 0.25f)
         {
             r.material.SetTexture("_MainTex", breakSprites[3]);
         }
-        if (checkHealth > 0.25 && checkHealth <= 0.5f)
+        if (healthFraction > 0.25 && healthFraction <= 0.5f)
         {
             r.material.SetTexture("_MainTex", breakSprites[2]);
         }
-        if (checkHealth > 0.5f && checkHealth <= 0.75f)
+        if (healthFraction > 0.5f && healthFraction <= 0.75f)
         {
             r.material.SetTexture("_MainTex", breakSprites[1]);
         }

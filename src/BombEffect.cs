@@ -53,8 +53,8 @@ public class BombEffect : MonoBehaviour
             //instantiating sprite effects
             //generating a random point in a sphere "a ball overlapping the screen" - pointing towards centre
             Vector3 posInSphere = UnityEngine.Random.insideUnitSphere * weaponPrefData.explosionRadius * radiusMultiplier;
-            float distanceFromCenter = posInSphere.sqrMagnitude;
-            float delTiming = distanceFromCenter / waitMultiplier / weaponPrefData.explosionRadius;
+            float sqrDistanceFromCenter = posInSphere.sqrMagnitude;
+            float delTiming = sqrDistanceFromCenter / waitMultiplier / weaponPrefData.explosionRadius;
 
             //get the new position of the animated explosion relative to its parent pos
             Vector3 pos = bombPosition + posInSphere;

@@ -37,9 +37,9 @@ public class BombScript : BulletMove
 
         if(weaponPrefData.damagePoints.Count > 0)
         {
-            foreach (Vector3Int g in weaponPrefData.damagePoints)
+            foreach (Vector3Int point in weaponPrefData.damagePoints)
             {
-                Vector3Int pos = perfectPos + g;
+                Vector3Int pos = perfectPos + point;
                 if (blockPositions.Value.Contains(pos))
                 {
                     posToblock.Value[pos].GetComponent<BlockEffect>().BombEffect(weaponPrefData.sideAnim, weaponPrefData.sideTexture, weaponPrefData.blockAnim, weaponPrefData.blockEffect);

@@ -25,23 +25,23 @@ public class BulletSwitcher : MonoBehaviour
 
     public void Switch()
     {
-        foreach (WeaponPrefData g in bullets)
+        foreach (WeaponPrefData bullet in bullets)
         {
-            if (weaponsEquipped.weaponEquipped.weaponPrefData.bulletType == g.bulletType)
+            if (weaponsEquipped.weaponEquipped.weaponPrefData.bulletType == bullet.bulletType)
             {
 
-                if (g.bulletType != WeaponPrefData.BulletType.sniper)
+                if (bullet.bulletType != WeaponPrefData.BulletType.sniper)
                 {
-                    bulletMove.weaponRefunded = weapons[System.Array.IndexOf(bullets, g)];
+                    bulletMove.weaponRefunded = weapons[System.Array.IndexOf(bullets, bullet)];
                     bulletMove.enabled = true;
                     sniperScript.enabled = false;
 
-                    bulletMove.weaponPrefData = g;
+                    bulletMove.weaponPrefData = bullet;
                     spr.SetActive(true);
                     return;
                 }
 
-                if (g.bulletType == WeaponPrefData.BulletType.sniper)
+                if (bullet.bulletType == WeaponPrefData.BulletType.sniper)
                 {
                     bulletMove.enabled = false;
                     sniperScript.enabled = true;

@@ -446,10 +446,10 @@ public class Bullets : MonoBehaviour
     }
     public void SingleTargets(Collider maxColl, Vector3 hitPosition, bool isGreen)
     {
-        GameObject you = isGreen ? greenBlockTargets[0] : blockTargets[0];
+        GameObject block = isGreen ? greenBlockTargets[0] : blockTargets[0];
         GameObject target = isGreen ? greenTargets[0] : targets[0];
 
-        you.transform.position = hitPosition;
+        block.transform.position = hitPosition;
         target.transform.position = maxColl.transform.position;
         targetPos.Add(new Vector3(maxColl.transform.position.x, 0, maxColl.transform.position.z));
     }
@@ -594,19 +594,19 @@ public class Bullets : MonoBehaviour
         greenBlockTargets[index].transform.position = new Vector3(0, -1000, 0);
         blockTargets[index].transform.position = new Vector3(0, -1000, 0);
     }
-    void DrawAimBlock(GameObject targetSpawn, Vector3 targetPos)
+    void DrawAimBlock(GameObject blockSprite, Vector3 position)
     {
-        if (Physics.Raycast(new Vector3(targetPos.x, 1, targetPos.z), Vector3.down, out var hit, 100, blockLayer))
+        if (Physics.Raycast(new Vector3(position.x, 1, position.z), Vector3.down, out var hit, 100, blockLayer))
         {
             if (hit.distance > 1)
             {
-                targetSpawn.transform.position = hit.collider.gameObject.transform.position;
+                blockSprite.transform.position = hit.collider.gameObject.transform.position;
                 return;
             }
         }
         else
         {
-            targetSpawn.transform.position = new Vector3(targetPos.x, -cubeLength.Value, targetPos.z);
+            blockSprite.transform.position = new Vector3(position.x, -cubeLength.Value, position.z);
         }
     }
     Vector2 closest(Vector2[] array, Vector2 hitPoint)
@@ -693,7 +693,7 @@ public class Bullets : MonoBehaviour
                         continue;
                     }
                 }
-                var obj = Instantiate(weaponsEquipped.weaponEquipped.prefab, targetSpawn, Quaternion.identity);
+                var weaponObj = Instantiate(weaponsEquipped.weaponEquipped.prefab, targetSpawn, Quaternion.identity);
                 if (weaponsEquipped.weaponEquipped.isGreySpike && weaponsEquipped.weaponEquipped.number >= 100 && weaponsEquipped.weaponEquipped.currentNumber <= (weaponsEquipped.weaponEquipped.number - 100))
                 {
                     Debug.Log("called");
@@ -706,11 +706,11 @@ public class Bullets : MonoBehaviour
                 }
                 if (weaponsEquipped.weaponEquipped.isSpike)
                 {
-                    spikes.Add(pos, obj);
+                    spikes.Add(pos, weaponObj);
                 }
                 if (weaponsEquipped.weaponEquipped.isDrone)
                 {
-                    dronePos.Add(pos, obj);
+                    dronePos.Add(pos, weaponObj);
                 }
                 if (weaponsEquipped.weaponEquipped.currentNumber > 0)
                 {

@@ -66,9 +66,9 @@ public class ClusterBomb : BulletMove
         CameraShake.instance.Shake(weaponPrefData.shakeDuration, weaponPrefData.shakeMagnitude);
         SoundManager.instance.PlaySound(bombSound);
 
-        foreach(Vector3Int g in weaponPrefData.FullDamagePoints)
+        foreach(Vector3Int point in weaponPrefData.FullDamagePoints)
         {
-            Vector3Int pos = perfectPos + g;
+            Vector3Int pos = perfectPos + point;
             if (blockPositions.Value.Contains(pos))
             {
                 BlockManager.Instance.GetBlock(pos).GetComponent<BlockEffect>().BombEffect(weaponPrefData.sideAnim, weaponPrefData.sideTexture, weaponPrefData.blockAnim, weaponPrefData.blockEffect);
@@ -100,13 +100,13 @@ public class ClusterBomb : BulletMove
             return;
         }
 
-        Vector3Int dir = startPos + doubleCube[explodePosIndexes[clusterCounter]];
+        Vector3Int clusterPos = startPos + doubleCube[explodePosIndexes[clusterCounter]];
         clusterCounter++;
-        if(!blockPositions.Value.Contains(dir))
+        if(!blockPositions.Value.Contains(clusterPos))
         {
             return;
         }
-        CarryOutExplosion(dir);
+        CarryOutExplosion(clusterPos);
         timer = data.clusterDelay;
         
     }
@@ -116,8 +116,7 @@ public class ClusterBomb : BulletMove
         HashSet<int> hashSet = new HashSet<int>();
         while (hashSet.Count < data.clusterCount)
         {
-            int random = Random.Range(0, doubleCube.Length);
-            hashSet.Add(random);
+            hashSet.Add(Random.Range(0, doubleCube.Length));
         }
 
         int[] array = new int[hashSet.Count];
@@ -144,9 +143,9 @@ public class ClusterBomb : BulletMove
         CameraShake.instance.Shake(weaponPrefData.shakeDuration, weaponPrefData.shakeMagnitude);
         SoundManager.instance.PlaySound(bombSound);
 
-        foreach (Vector3Int g in weaponPrefData.FullDamagePoints)
+        foreach (Vector3Int point in weaponPrefData.FullDamagePoints)
         {
-            Vector3Int pos = position + g;
+            Vector3Int pos = position + point;
             if (blockPositions.Value.Contains(pos))
             {
                 BlockManager.Instance.GetBlock(pos).GetComponent<BlockEffect>().BombEffect(weaponPrefData.sideAnim, weaponPrefData.sideTexture, weaponPrefData.blockAnim, weaponPrefData.blockEffect);

@@ -32,10 +32,9 @@ public class CylinderBombScript : BulletMove
             {
                 for (int z = -weaponPrefData.explodeRadius; z < weaponPrefData.explodeRadius + 1; z++)
                 {
-                    Vector3Int pos = new Vector3Int(x, y, z);
                     Vector3Int newPos = new Vector3Int(perfectPos.x + x, perfectPos.y + y, perfectPos.z + z);
-                    Vector2Int pos1 = new Vector2Int(x, z);
-                    float sqrMagnitude = pos1.magnitude * pos1.magnitude;
+                    Vector2Int xzOffset = new Vector2Int(x, z);
+                    float sqrMagnitude = xzOffset.magnitude * xzOffset.magnitude;
 
                     if (sqrMagnitude >= weaponPrefData.explodeRadius * weaponPrefData.explosionRadius || !blockPositions.Value.Contains(newPos))
                     {

@@ -24,9 +24,9 @@ public class DrillBombScript : SniperScript
 
             if (blockPositions.Value.Contains(damagePoint))
             {
-                BlockHealth script = posToBlock.Value[damagePoint].GetComponentInChildren<BlockHealth>();
+                BlockHealth blockHealth = posToBlock.Value[damagePoint].GetComponentInChildren<BlockHealth>();
                 posToBlock.Value[damagePoint].GetComponent<BlockEffect>().BombEffect(sniperData.sideAnim, sniperData.sideTexture, sniperData.blockAnim, sniperData.blockEffect);
-                script.TakeDamage(sniperData.damage);
+                blockHealth.TakeDamage(sniperData.damage);
             }
         }
 

@@ -46,8 +46,7 @@ public class DroneLazerWeapon : MonoBehaviour
         Vector3 tempPos = aboveBlockPos;
         for (int i = aboveBlockPos.y; i > pos.y; i--)
         {
-            GameObject obj = lightningPool.CreateObj(new Vector3(tempPos.x, tempPos.y, tempPos.z));
-            obj.GetComponent<LightningEffectScript>().PLayLightningEffect(lazerTex, lazerAnim);
+            lightningPool.CreateObj(tempPos).GetComponent<LightningEffectScript>().PLayLightningEffect(lazerTex, lazerAnim);
 
             tempPos += Vector3.down;
         }
@@ -59,33 +58,32 @@ public class DroneLazerWeapon : MonoBehaviour
             {
                 continue;
             }
-            GameObject obj = lightningPool.CreateObj(new Vector3(finalPosition.x, finalPosition.y, finalPosition.z));
-            obj.GetComponent<LightningEffectScript>().PLayLightningEffect(lazerTex, lazerAnim);
+            lightningPool.CreateObj(new Vector3(finalPosition.x, finalPosition.y, finalPosition.z)).GetComponent<LightningEffectScript>().PLayLightningEffect(lazerTex, lazerAnim);
         }
 
 
         for (int i = 0; i < weaponPrefData.explodeRadius; i++)
         {
-            Vector3Int dir = pos + positionsArray[i];
+            Vector3Int columnPos = pos + positionsArray[i];
 
-            for (int q = pos.y; q > pos.y - weaponPrefData.lazerPenetration; q--)
+            for (int y = pos.y; y > pos.y - weaponPrefData.lazerPenetration; y--)
             {
-                Vector3Int finalPosition = new Vector3Int(dir.x, q, dir.z);
+                Vector3Int finalPosition = new Vector3Int(columnPos.x, y, columnPos.z);
 
                 if (blockPositions.Value.Contains(finalPosition))
                 {
 
                     if (i == 0)
                     {
-                        GameObject a = BlockManager.Instance.GetBlock(finalPosition);
-                        a.GetComponentInChildren<BlockHealth>().TakeDamage(weaponPrefData.damage);
-                        a.GetComponentInChildren<BlockEffect>().BlockHit(weaponPrefData.blockAnim, weaponPrefData.blockEffect);
+                        GameObject block = BlockManager.Instance.GetBlock(finalPosition);
+                        block.GetComponentInChildren<BlockHealth>().TakeDamage(weaponPrefData.damage);
+                        block.GetComponentInChildren<BlockEffect>().BlockHit(weaponPrefData.blockAnim, weaponPrefData.blockEffect);
                     }
                     else
                     {
-                        GameObject a = BlockManager.Instance.GetBlock(finalPosition);
-                        a.GetComponentInChildren<BlockHealth>().TakeDamage(weaponPrefData.damage);
-                        a.GetComponentInChildren<BlockEffect>().BombEffect(weaponPrefData.sideAnim, weaponPrefData.sideTexture, weaponPrefData.blockAnim, weaponPrefData.blockEffect);
+                        GameObject block = BlockManager.Instance.GetBlock(finalPosition);
+                        block.GetComponentInChildren<BlockHealth>().TakeDamage(weaponPrefData.damage);
+                        block.GetComponentInChildren<BlockEffect>().BombEffect(weaponPrefData.sideAnim, weaponPrefData.sideTexture, weaponPrefData.blockAnim, weaponPrefData.blockEffect);
                     }
                 }
             }

@@ -131,8 +131,7 @@ public class ExplosiveMine : BulletMove
 
         while(generatedNum.Count < data.clusterCount)
         {
-            int randInt = UnityEngine.Random.Range(0, doubleCube.Length);
-            generatedNum.Add(randInt);
+            generatedNum.Add(UnityEngine.Random.Range(0, doubleCube.Length));
         }
 
         int[] finalNum = new int[generatedNum.Count];

@@ -158,9 +158,9 @@ public class FireScript : MonoBehaviour
         }
 
 
-        foreach(Vector3Int s in sideBlocks)
+        foreach(Vector3Int side in sideBlocks)
         {
-            Vector3Int pos = blockHealth.perfectPos + s;
+            Vector3Int pos = blockHealth.perfectPos + side;
 
             if (blockPositions.Value.Contains(pos))
             {

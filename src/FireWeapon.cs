@@ -94,8 +94,7 @@ public class FireWeapon : BulletMove
 
     void SupportPosition(Vector3Int position)
     {
-        float val = Random.Range(0f, 1f);
-        bool checkValue = val <= weaponPrefData.supportChance;
+        bool checkValue = Random.Range(0f, 1f) <= weaponPrefData.supportChance;
         bool checkPos = blockPositions.Value.Contains(new Vector3Int(position.x,
             position.y + 1, position.z));
 

@@ -34,13 +34,13 @@ public class GameObjectPool : ScriptableObject
             return null;
         }
 
-        GameObject b = InActivePool[0];
-        b.transform.position = position;
+        GameObject createdObj = InActivePool[0];
+        createdObj.transform.position = position;
 
-        b.SetActive(true);
-        ActivePool.Add(b);
-        InActivePool.Remove(b);
-        return b;
+        createdObj.SetActive(true);
+        ActivePool.Add(createdObj);
+        InActivePool.Remove(createdObj);
+        return createdObj;
 
     }
 
@@ -74,9 +74,9 @@ public class GameObjectPool : ScriptableObject
         for (int i = ActivePool.Count - 1; i >= 0; i--)
         {
 
-            GameObject g = ActivePool[i];
-            g.SetActive(false);
-            InActivePool.Add(g);
+            GameObject activeObj = ActivePool[i];
+            activeObj.SetActive(false);
+            InActivePool.Add(activeObj);
             ActivePool.RemoveAt(i);
 
         }

@@ -66,8 +66,7 @@ public class InfernoBomb : BulletMove
 
     void FirePosition(Vector3Int position)
     {
-        float val = Random.Range(0f, 1f);
-        bool checkValue = val <= weaponPrefData.fireChance;
+        bool checkValue = Random.Range(0f, 1f) <= weaponPrefData.fireChance;
         bool checkPos = blockPositions.Value.Contains(new Vector3Int(position.x,
             position.y + 1, position.z));
 
@@ -81,8 +80,7 @@ public class InfernoBomb : BulletMove
 
     void SupportPosition(Vector3Int position)
     {
-        float val = Random.Range(0f, 1f);
-        bool checkValue = val <= weaponPrefData.supportChance;
+        bool checkValue = Random.Range(0f, 1f) <= weaponPrefData.supportChance;
         bool checkPos = blockPositions.Value.Contains(new Vector3Int(position.x,
             position.y + 1, position.z));
 

@@ -32,7 +32,7 @@ public class LazerScript : MonoBehaviour
 
     [SerializeField] private EmptyEvent reset;
     
-    private float startAmmo;
+    private float ammoTimer;
     
     private float fireTime;
     private float particlesTime;
@@ -42,7 +42,7 @@ public class LazerScript : MonoBehaviour
 
     private void Awake()
     {
-        startAmmo = ammoLast;
+        ammoTimer = ammoLast;
         fireTime = weaponPrefData.lazerRate;
         particlesTime = 0;
 
@@ -65,7 +65,7 @@ public class LazerScript : MonoBehaviour
     {
         fireTime -= Time.deltaTime;
         particlesTime -= Time.deltaTime;
-        startAmmo -= Time.deltaTime;
+        ammoTimer -= Time.deltaTime;
 
         switch (lazerState)
         {
@@ -82,13 +82,13 @@ public class LazerScript : MonoBehaviour
 
         if (fireTime > 0) return;
 
-        if(startAmmo < 0)
+        if(ammoTimer < 0)
         {
             if (weapon.currentNumber > 0)
             {
                 weapon.currentNumber--;
                 weapon.actualNumber--;
-                startAmmo = ammoLast;
+                ammoTimer = ammoLast;
             }
 
         }
@@ -140,9 +140,7 @@ public class LazerScript : MonoBehaviour
 
         for(int i = 0; i < hits.Length; i++)
         {
-            var pos1 = (int)hits[i].collider.transform.position.y;
-
-            currentHeights.Remove(pos1);
+            currentHeights.Remove((int)hits[i].collider.transform.position.y);
         }
 
         foreach (int height in currentHeights)
@@ -153,9 +151,9 @@ public class LazerScript : MonoBehaviour
 
         if (particlesTime > 0) return;
 
-        foreach(RaycastHit hit1 in hits)
+        foreach(RaycastHit hit in hits)
         {
-            Vector3 particlePos = hit1.collider.gameObject.transform.position;
+            Vector3 particlePos = hit.collider.gameObject.transform.position;
             if (blockPositions.Value.Contains(new Vector3Int((int)particlePos.x, (int)particlePos.y + 1, (int)particlePos.z))) continue;
 
             Vector3 truePos = new Vector3(particlePos.x - 0.3f, particlePos.y + particleOffset, particlePos.z - 0.3f);
