@@ -21,8 +21,8 @@ public class LightningLaser : MonoBehaviour
 
         while(currentPos.y > hit.collider.transform.position.y)
         {
-            GameObject obj = lightningPool.CreateObj(new Vector3(currentPos.x, currentPos.y + 0.2f, currentPos.z));
-            obj.GetComponent<LightningEffectScript>().PLayLightningEffect(lightningData.mainTexture, lightningData.lightningAnim);
+            GameObject effect = lightningPool.CreateObj(new Vector3(currentPos.x, currentPos.y + 0.2f, currentPos.z));
+            effect.GetComponent<LightningEffectScript>().PLayLightningEffect(lightningData.mainTexture, lightningData.lightningAnim);
             currentPos = new Vector3(currentPos.x, currentPos.y - 1, currentPos.z);
         }
     }

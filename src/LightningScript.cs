@@ -47,11 +47,11 @@ public class LightningScript : MonoBehaviour
         currentChainLength = 0;
         timer = 0;
 
-        GameObject obj = BlockManager.Instance.GetBlock(blockPos);
+        GameObject block = BlockManager.Instance.GetBlock(blockPos);
 
-        obj.GetComponentInChildren<BlockEffect>().BlockHit(lightningData.blockAnim, lightningData.blockEffect);
+        block.GetComponentInChildren<BlockEffect>().BlockHit(lightningData.blockAnim, lightningData.blockEffect);
 
-        obj.GetComponentInChildren<BlockHealth>().TakeDamage(lightningData.damage);
+        block.GetComponentInChildren<BlockHealth>().TakeDamage(lightningData.damage);
 
         blocksHit.Add(blockPos);
         lightningStarted = true;
@@ -136,11 +136,11 @@ public class LightningScript : MonoBehaviour
         {
             HashSet<Vector3Int> currentHits = ReturnHitPos(pos, chainNumber);
 
-            foreach (var pos2 in currentHits)
+            foreach (var newPos in currentHits)
             {
-                BlockManager.Instance.GetBlock(pos2).GetComponentInChildren<BlockEffect>().BlockHit(lightningData.blockAnim, lightningData.blockEffect);
-                BlockManager.Instance.GetBlock(pos2).GetComponentInChildren<BlockHealth>().TakeDamage(lightningData.damage);
-                hitPos.Add(pos2);
+                BlockManager.Instance.GetBlock(newPos).GetComponentInChildren<BlockEffect>().BlockHit(lightningData.blockAnim, lightningData.blockEffect);
+                BlockManager.Instance.GetBlock(newPos).GetComponentInChildren<BlockHealth>().TakeDamage(lightningData.damage);
+                hitPos.Add(newPos);
                 
             }
         }

@@ -7,16 +7,16 @@ public class ObjPool : ScriptableObject
     public int number;
     private List<GameObject> ActivePool = new List<GameObject>();
     private List<GameObject> InActivePool = new List<GameObject>();
-    private Dictionary<GameObject, Renderer> objToSprite = new Dictionary<GameObject, Renderer>();
+    private Dictionary<GameObject, Renderer> objToRenderer = new Dictionary<GameObject, Renderer>();
     public void CreatePool(GameObject parent)
     {
 
         for (int i = 0; i < number; i++)
         {
-            GameObject x = Instantiate(obj, new Vector3(0, -1000, 0), Quaternion.Euler(0, 45, 0));
-            InActivePool.Add(x);
-            x.transform.SetParent(parent.transform);
-            objToSprite[x] = x.GetComponent<Renderer>();
+            GameObject newObj = Instantiate(obj, new Vector3(0, -1000, 0), Quaternion.Euler(0, 45, 0));
+            InActivePool.Add(newObj);
+            newObj.transform.SetParent(parent.transform);
+            objToRenderer[newObj] = newObj.GetComponent<Renderer>();
         }
     }
 
@@ -28,14 +28,14 @@ public class ObjPool : ScriptableObject
             return null;
         }
 
-        GameObject g = InActivePool[0];
-        objToSprite[g].material.SetTexture("_MainTex", spr);
+        GameObject first = InActivePool[0];
+        objToRenderer[first].material.SetTexture("_MainTex", spr);
 
-        g.transform.position = position;
-        g.SetActive(true);
-        ActivePool.Add(g);
-        InActivePool.Remove(g);
-        return g;
+        first.transform.position = position;
+        first.SetActive(true);
+        ActivePool.Add(first);
+        InActivePool.Remove(first);
+        return first;
 
     }
 
@@ -53,9 +53,9 @@ public class ObjPool : ScriptableObject
 
         for (int i = ActivePool.Count - 1; i >= 0; i--)
         {
-            GameObject g = ActivePool[i];
-            g.SetActive(false);
-            InActivePool.Add(g);
+            GameObject activeObj = ActivePool[i];
+            activeObj.SetActive(false);
+            InActivePool.Add(activeObj);
             ActivePool.RemoveAt(i);
 
         }
@@ -75,7 +75,7 @@ public class ObjPool : ScriptableObject
 
     public void DestroyPool()
     {
-        objToSprite.Clear();
+        objToRenderer.Clear();
         ActivePool.Clear();
         InActivePool.Clear();
     }

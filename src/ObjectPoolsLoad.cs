@@ -9,7 +9,6 @@ public class ObjectPoolsLoad : MonoBehaviour
     [SerializeField] private ObjectPool[] objectPools;
 
     // Start is called before the first frame update
-    [SerializeField] 
     void Start()
     {
         foreach (ObjPool pool in objPools)

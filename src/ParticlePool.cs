@@ -7,7 +7,7 @@ public class ParticlePool : ScriptableObject
     public GameObject obj;
     private List<GameObject> ActivePool = new List<GameObject>();
     private List<GameObject> InActivePool = new List<GameObject>();
-    private Dictionary<GameObject, ParticleSystem> objToSprite = new Dictionary<GameObject, ParticleSystem>();
+    private Dictionary<GameObject, ParticleSystem> objToParticleSystem = new Dictionary<GameObject, ParticleSystem>();
     private Dictionary<GameObject, ParticleSystemRenderer> objToRenderer = new Dictionary<GameObject, ParticleSystemRenderer>();
 
     public int number;
@@ -17,7 +17,7 @@ public class ParticlePool : ScriptableObject
         {
             GameObject newObj = Object.Instantiate(obj, new Vector3(0, -1000, 0), Quaternion.Euler(0, 45, 0), parent);
             InActivePool.Add(newObj);
-            objToSprite[newObj] = newObj.GetComponent<ParticleSystem>();
+            objToParticleSystem[newObj] = newObj.GetComponent<ParticleSystem>();
             objToRenderer[newObj] = newObj.GetComponent<ParticleSystemRenderer>();
         }
     }
@@ -29,18 +29,18 @@ public class ParticlePool : ScriptableObject
             return null;
         }
         GameObject first = InActivePool[0];
-        var main = objToSprite[first].colorOverLifetime;
+        var colorOverLifetime = objToParticleSystem[first].colorOverLifetime;
     
         var gradient = new Gradient();
         gradient.SetKeys(new GradientColorKey[] 
             { new GradientColorKey(Color.white, 0.0f), new GradientColorKey(color, 1.0f) },
               new GradientAlphaKey[] { new GradientAlphaKey(1.0f, 0.0f), new GradientAlphaKey(1.0f, 1.0f) });
     
-        main.color = gradient;
+        colorOverLifetime.color = gradient;
         
         first.transform.position = position;
         first.SetActive(true);
-        objToSprite[first].Play();         
+        objToParticleSystem[first].Play();         
         ActivePool.Add(first);
         InActivePool.Remove(first);
         return first;
@@ -56,7 +56,7 @@ public class ParticlePool : ScriptableObject
         first.transform.position = position;
         first.SetActive(true);
         objToRenderer[first].material.SetTexture("_MainTex", texture);
-        objToSprite[first].Play();         
+        objToParticleSystem[first].Play();         
         ActivePool.Add(first);
         InActivePool.Remove(first);
         return first;
@@ -78,7 +78,7 @@ public class ParticlePool : ScriptableObject
 
     public void DestroyPool()
     {
-        objToSprite.Clear();
+        objToParticleSystem.Clear();
         objToRenderer.Clear();
         ActivePool.Clear();
         InActivePool.Clear();

@@ -117,7 +117,7 @@ public class RunBlocks
                     {
                         for(int k = -1; k<2; k++)
                         {
-                            Vector3Int offset = new Vector3Int((int)i, (int)j, (int)k);
+                            Vector3Int offset = new Vector3Int(i, j, k);
                             Vector3Int position = positionCenter + offset;
                             if(offset == Vector3Int.zero)
                             {

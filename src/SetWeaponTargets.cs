@@ -301,8 +301,7 @@ public class SetWeaponTargets : MonoBehaviour
                 vectors.Add(cube[j]);
             }
         }
-        Vector3Int[] result = HashToArray(vectors);
-        return result;
+        return HashToArray(vectors);
     }
 
     private Vector3Int[] HashToArray(HashSet<Vector3Int> hash)
@@ -340,8 +339,7 @@ public class SetWeaponTargets : MonoBehaviour
             }
         }
         Debug.Log(vectors.Count);
-        Vector3Int[] result = HashToArray(vectors);
-        return result;
+        return HashToArray(vectors);
     }
 
     /// <summary>
@@ -351,16 +349,16 @@ public class SetWeaponTargets : MonoBehaviour
     {
         HashSet<Vector3Int> vectors = new HashSet<Vector3Int>();
         HashSet<Vector3Int> minusHash = new HashSet<Vector3Int>();
-        int minusRadius = radius * radius;
-        int plusPow = (radius + 1) * (radius + 1);
+        int innerRadiusSquared = radius * radius;
+        int outerRadiusSquared = (radius + 1) * (radius + 1);
         for (int i = -radius; i < radius + 1; i++)
         {
             for (int j = -radius; j < radius + 1; j++)
             {
                 for (int k = -radius; k < radius + 1; k++)
                 {
-                    int hold = (i * i + j * j + k * k);
-                    if (hold <= plusPow)
+                    int distanceSquared = (i * i + j * j + k * k);
+                    if (distanceSquared <= outerRadiusSquared)
                     {
                         vectors.Add(new Vector3Int(i, j, k));
                     }
@@ -373,8 +371,8 @@ public class SetWeaponTargets : MonoBehaviour
             {
                 for (int k = -radius; k < radius + 1; k++)
                 {
-                    int hold = (i * i + j * j + k * k);
-                    if (hold < minusRadius)
+                    int distanceSquared = (i * i + j * j + k * k);
+                    if (distanceSquared < innerRadiusSquared)
                     {
                         minusHash.Add(new Vector3Int(i, j, k));
                     }
@@ -386,8 +384,7 @@ public class SetWeaponTargets : MonoBehaviour
             vectors.Remove(vector);
         }
         Debug.Log(vectors.Count);
-        Vector3Int[] result = HashToArray(vectors);
-        return result;
+        return HashToArray(vectors);
     }
 
     /// <summary>
@@ -402,13 +399,12 @@ public class SetWeaponTargets : MonoBehaviour
             {
                 continue;
             }
-            Vector3Int[] cube = SphereLayer(i);
-            for (int j = 0; j < cube.Length; j++)
+            Vector3Int[] sphere = SphereLayer(i);
+            for (int j = 0; j < sphere.Length; j++)
             {
-                vectors.Add(cube[j]);
+                vectors.Add(sphere[j]);
             }
         }
-        Vector3Int[] result = HashToArray(vectors);
-        return result;
+        return HashToArray(vectors);
     }
 }

@@ -32,8 +32,8 @@ public class SpikeController : MonoBehaviour
 
     for(int i = sprites.Length; i > 0 ;i --)
     {
-        float result = i;
-        if(ammoPercentage >= result/6)
+        float spriteNumber = i;
+        if(ammoPercentage >= spriteNumber/6)
         {
             ammoShow.sprite = sprites[i-1];
             break;
