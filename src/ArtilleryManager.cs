@@ -23,16 +23,16 @@ public class ArtilleryManager : MonoBehaviour
 
     private void EnableButton()
     {
-        foreach(WeaponArtillery n in artilleryWeapons)
+        foreach(WeaponArtillery artilleryWeapon in artilleryWeapons)
         {
-            if(n.active)
+            if(artilleryWeapon.active)
             {
-                foreach(ArillteryButtonScript a in artilleryButtons)
+                foreach(ArillteryButtonScript button in artilleryButtons)
                 {
-                    if(!a.isWeaponAttached())
+                    if(!button.isWeaponAttached())
                     {
-                        a.gameObject.SetActive(true);
-                        a.AttachWeapon(n.weapon);
+                        button.gameObject.SetActive(true);
+                        button.AttachWeapon(artilleryWeapon.weapon);
                         break;
                     }
                 }

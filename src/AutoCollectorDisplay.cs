@@ -37,9 +37,9 @@ public class AutoCollectorDisplay : MonoBehaviour
         barImage.gameObject.SetActive(false);
         barSlider.gameObject.SetActive(false);
     }
-    public void OreCollect(int ore)
+    public void OreCollect(int index)
     {
-        if (ore != oreIndex) return;
+        if (index != oreIndex) return;
         if (!gameObject.activeSelf) return;
 
         oreTime = this.ore.oreTime * this.ore.multipliers.oreTime;
@@ -56,9 +56,7 @@ public class AutoCollectorDisplay : MonoBehaviour
 
         OreCollectScript collector = OreCollectScript.Instance;
 
-        float slider = 1 - (collector.timers[oreIndex] / (collector.defaultOreTime / oreTime));
-
-        barSlider.value = slider;
+        barSlider.value = 1 - (collector.timers[oreIndex] / (collector.defaultOreTime / oreTime));
 
     }
     private int ReturnID(FloatHolder ore)

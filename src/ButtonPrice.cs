@@ -97,8 +97,6 @@ public class ButtonPrice : MonoBehaviour
 
     public bool UpgradeLocked()
     {
-        bool Locked = false;
-
         foreach (var item in itemsThatNeedUnlocked)
         {
             if (!item.unlocked) 
@@ -107,6 +105,6 @@ public class ButtonPrice : MonoBehaviour
             }
         }
 
-        return Locked;
+        return false;
     }
 }

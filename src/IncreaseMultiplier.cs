@@ -101,14 +101,12 @@ public class IncreaseMultiplier : MonoBehaviour
 
     public void Do(OreMultipliers multipliers, long increase, Func<OreMultipliers, long> getter, Action<OreMultipliers, long> setter)
     {
-        long valueToChange = getter(multipliers) * increase;
-        setter(multipliers, valueToChange);
+        setter(multipliers, getter(multipliers) * increase);
     }
 
     public void Undo(OreMultipliers multipliers, long increase, Func<OreMultipliers, long> getter, Action<OreMultipliers, long> setter)
     {
-        long valueToChange = getter(multipliers) / increase;
-        setter(multipliers, valueToChange);
+        setter(multipliers, getter(multipliers) / increase);
     }
 
     void OnDestroy()

@@ -86,9 +86,9 @@ public class IncreaseOreSpawn : MonoBehaviour
 
         current.ResetWorld();
 
-        foreach (SpawnZone zones in spawnZones)
+        foreach (SpawnZone zone in spawnZones)
         {
-            foreach (Cube cube in zones.cubes)
+            foreach (Cube cube in zone.cubes)
             {
                 if (cube.ore == null)
                 {

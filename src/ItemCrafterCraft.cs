@@ -28,10 +28,10 @@ public class ItemCrafterCraft : MonoBehaviour
 	private void OnEnable()
 	{
 		if (!crafter.currentlyMax) {
-			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]).ToString();
+			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]);
 		}
 		if (crafter.currentlyMax) {
-			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.maxAmount).ToString();
+			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.maxAmount);
 		}
 		currentPrice = crafter.ReturnFullPrice();
 		SetPrice();
@@ -59,7 +59,7 @@ public class ItemCrafterCraft : MonoBehaviour
 	{
 		crafter.currentlyMax = false;
 		if (crafter.craftAmount <= 0) {
-			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]).ToString();
+			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]);
 			SetPrice();
 			return;
 		}
@@ -67,7 +67,7 @@ public class ItemCrafterCraft : MonoBehaviour
 		SoundManager.instance.PlaySound(buttonClickSound);
 
 		crafter.craftAmount--;
-		craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]).ToString();
+		craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]);
 		SetPrice();
 	}
 
@@ -76,10 +76,10 @@ public class ItemCrafterCraft : MonoBehaviour
 		crafter.currentlyMax = true;
 		crafter.CurrentMax();
 		if (crafter.currentlyMax) {
-			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.maxAmount).ToString();
+			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.maxAmount);
 		}
 		if (!crafter.currentlyMax) {
-			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]).ToString();
+			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]);
 		}
 		maxAnimator.Play(buttonClick.name, 0, 0f);
 		SoundManager.instance.PlaySound(buttonClickSound);
@@ -90,7 +90,7 @@ public class ItemCrafterCraft : MonoBehaviour
 	{
 		crafter.currentlyMax = false;
 		if (crafter.craftAmount >= crafter.amounts.Length - 1) {
-			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]).ToString();
+			craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]);
 			SetPrice();
 			return;
 		}
@@ -98,7 +98,7 @@ public class ItemCrafterCraft : MonoBehaviour
 		SoundManager.instance.PlaySound(buttonClickSound);
 
 		crafter.craftAmount++;
-		craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]).ToString();
+		craftAmountText.text = NumberLetterConverter.ConvertNumber(crafter.amounts[crafter.craftAmount]);
 		SetPrice();
 	}
 

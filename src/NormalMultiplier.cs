@@ -102,7 +102,6 @@ public class NormalMultiplier : MonoBehaviour
     public void Do(OreMultipliers multipliers, long increase,
         Func<OreMultipliers, long> getter, Action<OreMultipliers, long> setter)
     {
-        long value = getter(multipliers) * increase;
-        setter(multipliers, value);
+        setter(multipliers, getter(multipliers) * increase);
     }
 }

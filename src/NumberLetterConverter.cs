@@ -9,58 +9,39 @@ public static class NumberLetterConverter
             return Mathf.FloorToInt(number / Mathf.Pow(10,3)).ToString() + "K";
         }else if (number >= Mathf.Pow(10, 6) && number < Mathf.Pow(10, 9)) //million
         {
-            float process = RoundToSignificantFigures(number / Mathf.Pow(10, 6), 3);
-
-
-            return process.ToString() + "M";
+            return RoundToSignificantFigures(number / Mathf.Pow(10, 6), 3).ToString() + "M";
         }
         else if (number >= Mathf.Pow(10, 9) && number < Mathf.Pow(10, 12)) //billion
         {
-            float process = RoundToSignificantFigures(number / Mathf.Pow(10, 9), 3);
-
-            return process.ToString() + "B";
+            return RoundToSignificantFigures(number / Mathf.Pow(10, 9), 3).ToString() + "B";
         }
         else if (number >= Mathf.Pow(10, 12) && number < Mathf.Pow(10, 15)) //trillion
         {
-            float process = RoundToSignificantFigures(number / Mathf.Pow(10, 12), 3);
-
-            return process.ToString() + "T";
+            return RoundToSignificantFigures(number / Mathf.Pow(10, 12), 3).ToString() + "T";
         }
         else if (number >= Mathf.Pow(10, 15) && number < Mathf.Pow(10, 18)) //Quadrilion
         {
-            float process = RoundToSignificantFigures(number / Mathf.Pow(10, 15), 3);
-
-            return process.ToString() + "Qa";
+            return RoundToSignificantFigures(number / Mathf.Pow(10, 15), 3).ToString() + "Qa";
         }
         else if (number >= Mathf.Pow(10, 18) && number < Mathf.Pow(10, 21)) //Quintillion
         {
-            float process = RoundToSignificantFigures(number / Mathf.Pow(10, 18), 3);
-
-            return process.ToString() + "Qi";
+            return RoundToSignificantFigures(number / Mathf.Pow(10, 18), 3).ToString() + "Qi";
         }
         else if (number >= Mathf.Pow(10, 21) && number < Mathf.Pow(10, 24)) //Sextillion
         {
-            float process = RoundToSignificantFigures(number / Mathf.Pow(10, 21), 3);
-
-            return process.ToString() + "Sx";
+            return RoundToSignificantFigures(number / Mathf.Pow(10, 21), 3).ToString() + "Sx";
         }
         else if (number >= Mathf.Pow(10, 24) && number < Mathf.Pow(10, 27)) //Septillion
         {
-            float process = RoundToSignificantFigures(number / Mathf.Pow(10, 24), 3);
-
-            return process.ToString() + "Sp";
+            return RoundToSignificantFigures(number / Mathf.Pow(10, 24), 3).ToString() + "Sp";
         }
         else if (number >= Mathf.Pow(10, 27) && number < Mathf.Pow(10, 30)) //Octillion
         {
-            float process = RoundToSignificantFigures(number / Mathf.Pow(10, 27), 3);
-
-            return process.ToString() + "Oc";
+            return RoundToSignificantFigures(number / Mathf.Pow(10, 27), 3).ToString() + "Oc";
         }
         else if (number >= Mathf.Pow(10, 30) && number < Mathf.Pow(10, 33)) //Nonillion
         {
-            float process = RoundToSignificantFigures(number / Mathf.Pow(10, 30), 3);
-
-            return process.ToString() + "No";
+            return RoundToSignificantFigures(number / Mathf.Pow(10, 30), 3).ToString() + "No";
         }
         else
         {
@@ -73,64 +54,43 @@ public static class NumberLetterConverter
         double number = System.Math.Floor(num);
         if (number >= System.Math.Pow(10, 5) && number < System.Math.Pow(10, 6)) //Special case
         {
-            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 3), 6);
-
-            return process.ToString() + "K";
+            return RoundToSignificantFigures(number / System.Math.Pow(10, 3), 6).ToString() + "K";
         }
         else if (number >= System.Math.Pow(10, 6) && number < System.Math.Pow(10, 9)) //million
         {
-            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 6), 6);
-
-
-            return process.ToString() + "M";
+            return RoundToSignificantFigures(number / System.Math.Pow(10, 6), 6).ToString() + "M";
         }
         else if (number >= System.Math.Pow(10, 9) && number < System.Math.Pow(10, 12)) //billion
         {
-            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 9), 6);
-
-            return process.ToString() + "B";
+            return RoundToSignificantFigures(number / System.Math.Pow(10, 9), 6).ToString() + "B";
         }
         else if (number >= System.Math.Pow(10, 12) && number < System.Math.Pow(10, 15)) //trillion
         {
-            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 12), 6);
-
-            return process.ToString() + "T";
+            return RoundToSignificantFigures(number / System.Math.Pow(10, 12), 6).ToString() + "T";
         }
         else if (number >= System.Math.Pow(10, 15) && number < System.Math.Pow(10, 18)) //Quadrilion
         {
-            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 15), 6);
-
-            return process.ToString() + "Qa";
+            return RoundToSignificantFigures(number / System.Math.Pow(10, 15), 6).ToString() + "Qa";
         }
         else if (number >= System.Math.Pow(10, 18) && number < System.Math.Pow(10, 21)) //Quintillion
         {
-            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 18), 6);
-
-            return process.ToString() + "Qi";
+            return RoundToSignificantFigures(number / System.Math.Pow(10, 18), 6).ToString() + "Qi";
         }
         else if (number >= System.Math.Pow(10, 21) && number < System.Math.Pow(10, 24)) //Sextillion
         {
-            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 21), 6);
-
-            return process.ToString() + "Sx";
+            return RoundToSignificantFigures(number / System.Math.Pow(10, 21), 6).ToString() + "Sx";
         }
         else if (number >= System.Math.Pow(10, 24) && number < System.Math.Pow(10, 27)) //Septillion
         {
-            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 24), 6);
-
-            return process.ToString() + "Sp";
+            return RoundToSignificantFigures(number / System.Math.Pow(10, 24), 6).ToString() + "Sp";
         }
         else if (number >= System.Math.Pow(10, 27) && number < System.Math.Pow(10, 30)) //Octillion
         {
-            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 27), 6);
-
-            return process.ToString() + "Oc";
+            return RoundToSignificantFigures(number / System.Math.Pow(10, 27), 6).ToString() + "Oc";
         }
         else if (number >= System.Math.Pow(10, 30) && number < System.Math.Pow(10, 33)) //Nonillion
         {
-            double process = RoundToSignificantFigures(number / System.Math.Pow(10, 30), 6);
-
-            return process.ToString() + "No";
+            return RoundToSignificantFigures(number / System.Math.Pow(10, 30), 6).ToString() + "No";
         }
         else
         {
@@ -198,8 +158,7 @@ public static class NumberLetterConverter
         {
             suffixIndex = Suffixes.Length - 1;
         }
-        long roundedNumber = (long)(number / System.Math.Pow(10, (suffixIndex - 1) * 3));
-        showNumber = roundedNumber;
+        showNumber = (long)(number / System.Math.Pow(10, (suffixIndex - 1) * 3));
 
         return Suffixes[suffixIndex];
     }
@@ -218,8 +177,7 @@ public static class NumberLetterConverter
             suffixIndex = Suffixes.Length - 1;
         }
 
-        double roundedNumber = number / System.Math.Pow(10, (suffixIndex - 1) * 3);
-        showNumber = roundedNumber;
+        showNumber = number / System.Math.Pow(10, (suffixIndex - 1) * 3);
 
         return Suffixes[suffixIndex];
     }

@@ -63,7 +63,7 @@ public class OreToBarButton : MonoBehaviour
         float t = 0;
         string oldValue = "";
         float timer = soundDelay;
-        var prefix = NumberLetterConverter.ConvertNumberSix(target, out var showTarget);
+        var suffix = NumberLetterConverter.ConvertNumberSix(target, out var showTarget);
 
         while (t < duration)
         {
@@ -75,7 +75,7 @@ public class OreToBarButton : MonoBehaviour
             {
                 textValue /=  Mathf.Pow(10f, 3f);
             }
-            string backText = textValue.ToString() + prefix;
+            string backText = textValue.ToString() + suffix;
 
 
 

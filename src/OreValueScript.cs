@@ -28,8 +28,8 @@ public class OreValueScript : MonoBehaviour
     private Coroutine changeSize;
     private Coroutine unChangeSize;
 
-    private Vector3 startRect;
-    private Vector3 targetRect;
+    private Vector3 startScale;
+    private Vector3 targetScale;
 
     private Vector2 startPos;
 
@@ -67,8 +67,8 @@ public class OreValueScript : MonoBehaviour
 
     private void Start()
     {
-        startRect = new Vector3(panelRect.localScale.x, panelRect.localScale.y, 1);
-        targetRect = new Vector3(panelRect.localScale.x * finalScale, panelRect.localScale.y * finalScale, 1);
+        startScale = new Vector3(panelRect.localScale.x, panelRect.localScale.y, 1);
+        targetScale = new Vector3(panelRect.localScale.x * finalScale, panelRect.localScale.y * finalScale, 1);
         textBox.text = NumberLetterConverter.ConvertNumberDouble(ore.Value);
         materialShow.Show += ShowBuy;
         materialShow.UnShow += UnShowBuy;
@@ -136,9 +136,9 @@ public class OreValueScript : MonoBehaviour
             yield return null;
             timer += Time.deltaTime;
             currentT = timer  / scaleDuration;
-            panelRect.localScale = Vector3.Lerp(startRect, targetRect, currentT);
+            panelRect.localScale = Vector3.Lerp(startScale, targetScale, currentT);
         }
-        panelRect.localScale = targetRect;
+        panelRect.localScale = targetScale;
     }
     public IEnumerator UnChangeSize()
     {
@@ -148,9 +148,9 @@ public class OreValueScript : MonoBehaviour
             yield return null;
             timer += Time.deltaTime;
             currentT = timer / scaleDuration;
-            panelRect.localScale = Vector3.Lerp(targetRect, startRect, currentT);
+            panelRect.localScale = Vector3.Lerp(targetScale, startScale, currentT);
         }
-        panelRect.localScale = startRect;
+        panelRect.localScale = startScale;
     }
 
     public void UnlockCrafter()
