@@ -94,27 +94,27 @@ public class OrganiseStat : MonoBehaviour
     {
         string[] words = fullString.Split(' ');
         string splitRtn = "";
-        string temp = "";
+        string candidate = "";
         int tracker = 0;
 
         for (int n = 0; n < words.Length; n++)
         {
             if (n == 0)
             {
-                temp += words[n];
+                candidate += words[n];
             }
             if (n != 0)
             {
-                temp += " " + words[n];
+                candidate += " " + words[n];
             }
 
-            statNameText.text = temp;
+            statNameText.text = candidate;
             statNameText.ForceMeshUpdate();
 
             if (statNameText.preferredWidth > maxWidth)
                 break;
 
-            splitRtn = temp;
+            splitRtn = candidate;
             tracker++;
         }
         statNameText.text = splitRtn;

@@ -98,9 +98,8 @@ public class PopUpDisplay : MonoBehaviour
         var panelSize = (priceRect.rect.height + descriptionRect.rect.height) * canvasRect.localScale.y / 2;
         var width = descriptionRect.rect.width * canvasRect.localScale.x;
 
-        float specificOffset = offset;
-        Vector2 belowPosition = new Vector2(bottom.x, bottom.y - specificOffset - panelSize);
-        Vector2 abovePosition = new Vector2(top.x, top.y + specificOffset + panelSize);
+        Vector2 belowPosition = new Vector2(bottom.x, bottom.y - offset - panelSize);
+        Vector2 abovePosition = new Vector2(top.x, top.y + offset + panelSize);
 
         Vector2 belowPositionTop = new Vector2(belowPosition.x, belowPosition.y - panelSize);
         Vector2 abovePositionGround = new Vector2(abovePosition.x, abovePosition.y + panelSize);
@@ -142,9 +141,9 @@ public class PopUpDisplay : MonoBehaviour
         Vector2 currentCenter = ReturnPanelCenter();
 
         // Calculate difference between current center and desired position
-        Vector2 offset = clampedPostion - currentCenter;
+        Vector2 difference = clampedPostion - currentCenter;
 
-        PopUp.position += (Vector3)offset;
+        PopUp.position += (Vector3)difference;
     }
 
     public Vector2 ReturnPanelCenter()

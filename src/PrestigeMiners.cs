@@ -19,7 +19,7 @@ public class PrestigeMiners : MonoBehaviour
 	private void OnEnable()
 	{
 		if (!minerData.unlocked) { gameObject.SetActive(false); return; }
-		slider.value = 1 - (float)(minerData.currentFill / minerData.fullAmount);
+		slider.value = 1 - minerData.currentFill / minerData.fullAmount;
 		minerData.OnCraft += Mined;
 		image.sprite = minerData.substanceCreated.RawOreSprite;
 		Display();
@@ -31,7 +31,7 @@ public class PrestigeMiners : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		cogScript.SetCogProgress(1 - (float)(minerData.currentFill / minerData.fullAmount));
+		cogScript.SetCogProgress(1 - minerData.currentFill / minerData.fullAmount);
 	}
 
 	public void IncreasePrestige()

@@ -58,8 +58,6 @@ public class Price
 
     public long ShowPrice(int unitsBought, int index)
     {
-        long price = (long)Math.Ceiling(entries[index].price * Math.Pow(entries[index].increment, unitsBought));
-
-        return price;
+        return (long)Math.Ceiling(entries[index].price * Math.Pow(entries[index].increment, unitsBought));
     }
 }

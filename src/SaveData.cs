@@ -103,7 +103,7 @@ public class SaveData
         this.weaponNums = this.SaveNumber(_saveManager.weapons, (weapon) => weapon.number);
         this.damages = this.SaveNumber(_saveManager.weaponPrefs, (weapon) => weapon.damage);
         this.fireRadii = this.SaveNumber(_saveManager.fireWeapons, (weapon) => weapon.fireRadius);
-        this.fireDamages = this.SaveNumber(_saveManager.fireData, (weapon) => weapon.fireDamage);
+        this.fireDamages = this.SaveNumber(_saveManager.fireData, (fire) => fire.fireDamage);
         this.fireLengths = this.SaveNumber(_saveManager.fireData, (fire) => fire.fireDuration);
         this.fireChances = this.SaveNumber(_saveManager.fireWeapons, (weapon) => weapon.fireChance);
         this.worldLengths = this.SaveNumber(_saveManager.worlds, (world) => world.size);
@@ -117,37 +117,37 @@ public class SaveData
         this.xoreTime = _saveManager.multipliers.oreTime;
         this.xoreCritMultiplier = _saveManager.multipliers.oreCritMultiplier;
         this.maxEquip = _saveManager.weaponsEquipped.maxEquipped;
-        this.worldMultipliers = this.SaveNumber(_saveManager.worlds, (worlds) => worlds.oreMultiplier);
+        this.worldMultipliers = this.SaveNumber(_saveManager.worlds, (world) => world.oreMultiplier);
         this.singleOreMultiples = SaveSingleOreMultiples(_saveManager.worlds);
-        this.worldSecondUnlocks = this.SaveNumber(_saveManager.worlds, (worlds) => worlds.secondUnlocked);
-        this.weaponSecondUnlocks = this.SaveNumber(_saveManager.weapons, (worlds) => worlds.secondUnlocked);
+        this.worldSecondUnlocks = this.SaveNumber(_saveManager.worlds, (world) => world.secondUnlocked);
+        this.weaponSecondUnlocks = this.SaveNumber(_saveManager.weapons, (weapon) => weapon.secondUnlocked);
         this.droneFireRates = this.SaveNumber(_saveManager.droneDatas, (drone) => drone.fireRate);
         this.droneMaxAmmos = this.SaveNumber(_saveManager.droneDatas, (drone) => drone.maxAmmo);
         this.droneSpeed = this.SaveNumber(_saveManager.droneDatas, (drone) => drone.droneSpeed);
         this.supportBlockTicks = this.SaveNumber(_saveManager.supportBlockDatas, (block) => block.ticks);
         this.supportBlocksEffectsMultipliers = this.SaveNumber(_saveManager.supportBlockDatas, (block) => block.effectMultiplier);
         this.supportChances = this.SaveNumber(_saveManager.weaponPrefs, (weapon) => weapon.supportChance);
-        this.fireDownChainChance = this.SaveNumber(_saveManager.fireData, (weapon) => weapon.downChainChance);
-        this.fireSideChainChance = this.SaveNumber(_saveManager.fireData, (weapon) => weapon.sideChainChance);
-        this.batchNumbers = this.SaveNumber(_saveManager.factoryDatas, (weapon) => weapon.batchNumber);
-        this.processingSpeeds = this.SaveNumber(_saveManager.factoryDatas, (weapon) => weapon.processSpeed);
-        this.automatics = this.SaveNumber(_saveManager.factoryDatas, (weapon) => weapon.auto);
-        this.amountsToCreate = this.SaveNumber(_saveManager.ores, (weapon) => weapon.amountToCreate);
-        this.craftAmounts = this.SaveNumber(_saveManager.crafterDatas, (weapon) => weapon.craftAmount);
-        this.worldPrestiges = this.SaveNumber(_saveManager.worlds, (weapon) => weapon.currentPrestige);
-        this.prestigeUnlocks = this.SaveNumber(_saveManager.worlds, (weapon) => weapon.prestigeUnlocked);
-        this.maxWorldPrestige = this.SaveNumber(_saveManager.worlds, (weapon) => weapon.maxPrestige);
-        this.batchesBought = this.SaveNumber(_saveManager.factoryDatas, (weapon) => weapon.batchBought);
-        this.speedsBought = this.SaveNumber(_saveManager.factoryDatas, (weapon) => weapon.speedBought);
-        this.batchingUnlocks = this.SaveNumber(_saveManager.crafterDatas, (weapon) => weapon.unlockedBatching);
-        this.fireDamageIntervals = this.SaveNumber(_saveManager.fireData, (weapon) => weapon.fireDamageInterval);
-        this.cubesAssigned = this.SaveNumber(_saveManager.minerDatas, (world) => world.cubesAssigned);
-        this.oreBonuses = this.SaveNumber(_saveManager.ores, (world) => world.prestigeOreBonus);
-        this.clusterCount = this.SaveNumber(_saveManager.clusterData, (world) => world.clusterCount);
-        this.lightningChainLengths = this.SaveNumber(_saveManager.lightningDatas, (world) => world.chainLength);
-        this.lightningChainNumbers = this.SaveNumber(_saveManager.lightningDatas, (world) => world.chainNumber);
-        this.tickNumbers = this.SaveNumber(_saveManager.weaponPrefs, (world) => world.tickNumber);
-        this.hitRateSinks = this.SaveNumber(_saveManager.weaponPrefs, (world) => world.hitRateSink);
+        this.fireDownChainChance = this.SaveNumber(_saveManager.fireData, (fire) => fire.downChainChance);
+        this.fireSideChainChance = this.SaveNumber(_saveManager.fireData, (fire) => fire.sideChainChance);
+        this.batchNumbers = this.SaveNumber(_saveManager.factoryDatas, (factory) => factory.batchNumber);
+        this.processingSpeeds = this.SaveNumber(_saveManager.factoryDatas, (factory) => factory.processSpeed);
+        this.automatics = this.SaveNumber(_saveManager.factoryDatas, (factory) => factory.auto);
+        this.amountsToCreate = this.SaveNumber(_saveManager.ores, (ore) => ore.amountToCreate);
+        this.craftAmounts = this.SaveNumber(_saveManager.crafterDatas, (crafter) => crafter.craftAmount);
+        this.worldPrestiges = this.SaveNumber(_saveManager.worlds, (world) => world.currentPrestige);
+        this.prestigeUnlocks = this.SaveNumber(_saveManager.worlds, (world) => world.prestigeUnlocked);
+        this.maxWorldPrestige = this.SaveNumber(_saveManager.worlds, (world) => world.maxPrestige);
+        this.batchesBought = this.SaveNumber(_saveManager.factoryDatas, (factory) => factory.batchBought);
+        this.speedsBought = this.SaveNumber(_saveManager.factoryDatas, (factory) => factory.speedBought);
+        this.batchingUnlocks = this.SaveNumber(_saveManager.crafterDatas, (crafter) => crafter.unlockedBatching);
+        this.fireDamageIntervals = this.SaveNumber(_saveManager.fireData, (fire) => fire.fireDamageInterval);
+        this.cubesAssigned = this.SaveNumber(_saveManager.minerDatas, (miner) => miner.cubesAssigned);
+        this.oreBonuses = this.SaveNumber(_saveManager.ores, (ore) => ore.prestigeOreBonus);
+        this.clusterCount = this.SaveNumber(_saveManager.clusterData, (cluster) => cluster.clusterCount);
+        this.lightningChainLengths = this.SaveNumber(_saveManager.lightningDatas, (lightning) => lightning.chainLength);
+        this.lightningChainNumbers = this.SaveNumber(_saveManager.lightningDatas, (lightning) => lightning.chainNumber);
+        this.tickNumbers = this.SaveNumber(_saveManager.weaponPrefs, (weapon) => weapon.tickNumber);
+        this.hitRateSinks = this.SaveNumber(_saveManager.weaponPrefs, (weapon) => weapon.hitRateSink);
         this.explodeRadiuses = this.SaveNumber(_saveManager.weaponPrefs, (weapon) => weapon.explodeRadius);
         this.sinkDepths = this.SaveNumber(_saveManager.weaponPrefs, (weapon) => weapon.sinkDepth);
 
@@ -165,8 +165,8 @@ public class SaveData
         this.unlockedTips = this.SaveNumber(_saveManager.unlockedTips, (tips) => tips.Value);
         this.currentTip = _saveManager.currentTip.Value;
         this.currentNotifiers = this.SaveNumber(_saveManager.unlockedTips, (tips) => tips.secondBool);
-        this.maxAmounts = this.SaveNumber(_saveManager.crafterDatas, (tips) => tips.maxAmount);
-        this.currentMaxes = this.SaveNumber(_saveManager.crafterDatas, (tips) => tips.currentlyMax);
+        this.maxAmounts = this.SaveNumber(_saveManager.crafterDatas, (crafter) => crafter.maxAmount);
+        this.currentMaxes = this.SaveNumber(_saveManager.crafterDatas, (crafter) => crafter.currentlyMax);
     }
     
     bool[] ParseUnlockables(UnlockedClass[] unlockables)
@@ -215,14 +215,14 @@ public class SaveData
         Vector3IntData[] vector3Ints = new Vector3IntData[data.Length];
 
         int counter = 0;
-        foreach (WeaponPrefData targets in data)
+        foreach (WeaponPrefData pref in data)
         {
             vector3Ints[counter] = new Vector3IntData();
-            vector3Ints[counter].x = new int[targets.damagePoints.Count];
-            vector3Ints[counter].y = new int[targets.damagePoints.Count];
-            vector3Ints[counter].z = new int[targets.damagePoints.Count];
+            vector3Ints[counter].x = new int[pref.damagePoints.Count];
+            vector3Ints[counter].y = new int[pref.damagePoints.Count];
+            vector3Ints[counter].z = new int[pref.damagePoints.Count];
             int subCount = 0;
-            foreach (var point in targets.damagePoints)
+            foreach (var point in pref.damagePoints)
             {
                 vector3Ints[counter].x[subCount] = point.x;
                 vector3Ints[counter].y[subCount] = point.y;
@@ -238,13 +238,13 @@ public class SaveData
         Vector2IntData[] vector2Ints = new Vector2IntData[data.Length];
 
         int counter = 0;
-        foreach (NewWeapon targets in data)
+        foreach (NewWeapon weapon in data)
         {
             vector2Ints[counter] = new Vector2IntData();
-            vector2Ints[counter].x = new int[targets.targets.Count];
-            vector2Ints[counter].y = new int[targets.targets.Count];
+            vector2Ints[counter].x = new int[weapon.targets.Count];
+            vector2Ints[counter].y = new int[weapon.targets.Count];
             int subCount = 0;
-            foreach (var point in targets.targets)
+            foreach (var point in weapon.targets)
             {
                 vector2Ints[counter].x[subCount] = point.x;
                 vector2Ints[counter].y[subCount] = point.y;

@@ -394,42 +394,42 @@ public class SaveManager : MonoBehaviour
         LoadNumbers<WeaponPrefData, float>(weaponPrefs, saveData.damages, (weapon, value) => weapon.damage = value);
         LoadNumbers<WeaponPrefData, float>(fireWeapons, saveData.fireRadii, (weapon, value) => weapon.fireRadius = value);
         LoadNumbers<WeaponPrefData, float>(fireWeapons, saveData.fireChances, (weapon, value) => weapon.fireChance = value);
-        LoadNumbers<FireData, float>(fireData, saveData.fireDamages, (weapon, value) => weapon.fireDamage = value);
-        LoadNumbers<FireData, float>(fireData, saveData.fireLengths, (weapon, value) => weapon.fireDuration = value);
-        LoadNumbers<FireData, float>(fireData, saveData.fireDamageIntervals, (weapon, value) => weapon.fireDamageInterval = value);
+        LoadNumbers<FireData, float>(fireData, saveData.fireDamages, (fire, value) => fire.fireDamage = value);
+        LoadNumbers<FireData, float>(fireData, saveData.fireLengths, (fire, value) => fire.fireDuration = value);
+        LoadNumbers<FireData, float>(fireData, saveData.fireDamageIntervals, (fire, value) => fire.fireDamageInterval = value);
 
         LoadNumbers<NewWorld, int>(worlds, saveData.worldLengths, (world, value) => world.size = value);
-        LoadNumbers<NewWorld, int>(worlds, saveData.worldMultipliers, (worlds, value) => worlds.oreMultiplier = value);
+        LoadNumbers<NewWorld, int>(worlds, saveData.worldMultipliers, (world, value) => world.oreMultiplier = value);
         if (saveData.singleOreMultiples != null)
         {
             LoadSingleOreMultiples(saveData);
         }
-        LoadNumbers<NewWorld, bool>(worlds, saveData.worldSecondUnlocks, (worlds, value) => worlds.secondUnlocked = value);
-        LoadNumbers<NewWeapon, bool>(weapons, saveData.weaponSecondUnlocks, (weapons, value) => weapons.secondUnlocked = value);
+        LoadNumbers<NewWorld, bool>(worlds, saveData.worldSecondUnlocks, (world, value) => world.secondUnlocked = value);
+        LoadNumbers<NewWeapon, bool>(weapons, saveData.weaponSecondUnlocks, (weapon, value) => weapon.secondUnlocked = value);
         LoadNumbers<DroneData, int>(droneDatas, saveData.droneMaxAmmos, (drone, value) => drone.maxAmmo = value);
         LoadNumbers<DroneData, float>(droneDatas, saveData.droneFireRates, (drone, value) => drone.fireRate = value);
         LoadNumbers<DroneData, float>(droneDatas, saveData.droneSpeed, (drone, value) => drone.droneSpeed = value);
 
         LoadNumbers<SupportBlockData, int>(supportBlockDatas, saveData.supportBlockTicks, (block, value) => block.ticks = value);
         LoadNumbers<SupportBlockData, long>(supportBlockDatas, saveData.supportBlocksEffectsMultipliers, (block, value) => block.effectMultiplier = value);
-        LoadNumbers<WeaponPrefData, float>(weaponPrefs, saveData.supportChances, (weaponPrefs, value) => weaponPrefs.supportChance = value);
-        LoadNumbers<FireData, float>(fireData, saveData.fireDownChainChance, (weaponPrefs, value) => weaponPrefs.downChainChance = value);
-        LoadNumbers<FireData, float>(fireData, saveData.fireSideChainChance, (weaponPrefs, value) => weaponPrefs.sideChainChance = value);
+        LoadNumbers<WeaponPrefData, float>(weaponPrefs, saveData.supportChances, (weapon, value) => weapon.supportChance = value);
+        LoadNumbers<FireData, float>(fireData, saveData.fireDownChainChance, (fire, value) => fire.downChainChance = value);
+        LoadNumbers<FireData, float>(fireData, saveData.fireSideChainChance, (fire, value) => fire.sideChainChance = value);
 
-        LoadNumbers<FactoryData, long>(factoryDatas, saveData.batchNumbers, (weaponPrefs, value) => weaponPrefs.batchNumber = value);
-        LoadNumbers<FactoryData, float>(factoryDatas, saveData.processingSpeeds, (weaponPrefs, value) => weaponPrefs.processSpeed = value);
-        LoadNumbers<FactoryData, bool>(factoryDatas, saveData.automatics, (weaponPrefs, value) => weaponPrefs.auto = value);
-        LoadNumbers<FloatHolder, double>(ores, saveData.amountsToCreate, (weaponPrefs, value) => weaponPrefs.amountToCreate = value);
-        LoadNumbers<CrafterData, long>(crafterDatas, saveData.craftAmounts, (weaponPrefs, value) => weaponPrefs.craftAmount = value);
+        LoadNumbers<FactoryData, long>(factoryDatas, saveData.batchNumbers, (factory, value) => factory.batchNumber = value);
+        LoadNumbers<FactoryData, float>(factoryDatas, saveData.processingSpeeds, (factory, value) => factory.processSpeed = value);
+        LoadNumbers<FactoryData, bool>(factoryDatas, saveData.automatics, (factory, value) => factory.auto = value);
+        LoadNumbers<FloatHolder, double>(ores, saveData.amountsToCreate, (ore, value) => ore.amountToCreate = value);
+        LoadNumbers<CrafterData, long>(crafterDatas, saveData.craftAmounts, (crafter, value) => crafter.craftAmount = value);
 
-        LoadNumbers<NewWorld, int>(worlds, saveData.worldPrestiges, (weaponPrefs, value) => weaponPrefs.currentPrestige = value);
-        LoadNumbers<NewWorld, bool>(worlds, saveData.prestigeUnlocks, (weaponPrefs, value) => weaponPrefs.prestigeUnlocked = value);
-        LoadNumbers<NewWorld, int>(worlds, saveData.maxWorldPrestige, (weaponPrefs, value) => weaponPrefs.maxPrestige = value);
+        LoadNumbers<NewWorld, int>(worlds, saveData.worldPrestiges, (world, value) => world.currentPrestige = value);
+        LoadNumbers<NewWorld, bool>(worlds, saveData.prestigeUnlocks, (world, value) => world.prestigeUnlocked = value);
+        LoadNumbers<NewWorld, int>(worlds, saveData.maxWorldPrestige, (world, value) => world.maxPrestige = value);
 
-        LoadNumbers<FactoryData, int>(factoryDatas, saveData.batchesBought, (weaponPrefs, value) => weaponPrefs.batchBought = value);
-        LoadNumbers<FactoryData, int>(factoryDatas, saveData.speedsBought, (weaponPrefs, value) => weaponPrefs.speedBought = value);
-        LoadNumbers<CrafterData, bool>(crafterDatas, saveData.batchingUnlocks, (weaponPrefs, value) => weaponPrefs.unlockedBatching = value);
-        LoadNumbers<MinerData, int>(minerDatas, saveData.cubesAssigned, (weaponPrefs, value) => weaponPrefs.cubesAssigned = value);
+        LoadNumbers<FactoryData, int>(factoryDatas, saveData.batchesBought, (factory, value) => factory.batchBought = value);
+        LoadNumbers<FactoryData, int>(factoryDatas, saveData.speedsBought, (factory, value) => factory.speedBought = value);
+        LoadNumbers<CrafterData, bool>(crafterDatas, saveData.batchingUnlocks, (crafter, value) => crafter.unlockedBatching = value);
+        LoadNumbers<MinerData, int>(minerDatas, saveData.cubesAssigned, (miner, value) => miner.cubesAssigned = value);
         LoadNumbers<FloatHolder, long>(ores, saveData.oreBonuses, (ore, value) => ore.prestigeOreBonus = value);
 
         LoadNumbers<LightningData, int>(lightningDatas, saveData.lightningChainNumbers, (data, value) => data.chainNumber = value);
@@ -666,18 +666,18 @@ public class SaveManager : MonoBehaviour
 
         for (int i = 0; i < original.Length; i++)
         {
-            SpawnZone newZone = original[i];
+            SpawnZone originalZone = original[i];
             SpawnZone newSpawnZone = new SpawnZone();
-            newSpawnZone.cubes = new Cube[newZone.cubes.Length];
-            for(int j = 0; j < newZone.cubes.Length; j++)
+            newSpawnZone.cubes = new Cube[originalZone.cubes.Length];
+            for(int j = 0; j < originalZone.cubes.Length; j++)
             {
-                Cube newCube = newZone.cubes[j];
+                Cube originalCube = originalZone.cubes[j];
                 Cube newCopyCube = new Cube();
-                newCopyCube.ore = newCube.ore;
-                newCopyCube.spawnZoneChance = newCube.spawnZoneChance;
+                newCopyCube.ore = originalCube.ore;
+                newCopyCube.spawnZoneChance = originalCube.spawnZoneChance;
                 newSpawnZone.cubes[j] = newCopyCube;
             }
-            newSpawnZone.zoneSize = newZone.zoneSize;
+            newSpawnZone.zoneSize = originalZone.zoneSize;
             newSpawnZones[i] = newSpawnZone;
         }
 

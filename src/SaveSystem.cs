@@ -24,9 +24,7 @@ public static class SaveSystem
         {
             string json = File.ReadAllText(path);
 
-            SaveData data = JsonUtility.FromJson<SaveData>(json);
-
-            return data;
+            return JsonUtility.FromJson<SaveData>(json);
         }
         else
         {

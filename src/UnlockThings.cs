@@ -20,9 +20,9 @@ public class UnlockThings : MonoBehaviour
     {
         if (unlockClasses.Length != 0)
         {
-            foreach (UnlockedClass unlock in unlockClasses)
+            foreach (UnlockedClass unlockClass in unlockClasses)
             {
-                unlock.UnlockItem();
+                unlockClass.UnlockItem();
             }
         }
         if (craftData != null)

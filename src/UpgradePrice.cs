@@ -53,12 +53,12 @@ public class UpgradePrice : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     void UpdatePrice()
     {
 
-        Vector2 outter = new Vector2(transform.position.x, 
+        Vector2 upgradePos = new Vector2(transform.position.x, 
                                     transform.position.y);
-        Vector2 upgrade = new Vector2(transform.position.x, 
+        Vector2 bottomPos = new Vector2(transform.position.x, 
                                     transform.position.y - offset);
 
-        Vector2 panel = new Vector2(transform.position.x, 
+        Vector2 topPos = new Vector2(transform.position.x, 
                                     transform.position.y + offset);
 
 
@@ -71,13 +71,13 @@ public class UpgradePrice : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
                     lockType = l;
             }
             PopUpDisplay.instance.UpdateLocked(lockType.textAttached, buttonPrice.upgradesBought, buttonPrice.maxUpgrade,
-                                                outter, panel, upgrade);
+                                                upgradePos, topPos, bottomPos);
 
         }
         else
         {
             PopUpDisplay.instance.UpdatePopUp(description, buttonPrice.upgradesBought, buttonPrice.maxUpgrade,
-                                                buttonPrice.price, outter, panel, upgrade);
+                                                buttonPrice.price, upgradePos, topPos, bottomPos);
 
             activePop.Value = true;
         }

@@ -15,7 +15,7 @@ public class UpgradeSnapper : MonoBehaviour
 
         
 
-        Vector2 pos = new Vector2(Mathf.Floor(transform.position.x), Mathf.Floor(Mathf.Floor(transform.position.y)));
+        Vector2 pos = new Vector2(Mathf.Floor(transform.position.x), Mathf.Floor(transform.position.y));
         transform.position = pos;
     }
 }

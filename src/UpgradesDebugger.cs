@@ -40,26 +40,25 @@ public class UpgradesDebugger : MonoBehaviour
     {
         foreach (GameObject g in FindObjectsByType<GameObject>(FindObjectsSortMode.None))
         {
-            foreach (ScriptType y in disables)
+            foreach (ScriptType scriptType in disables)
             {
-                Type z = ReturnType(y);
-                if (g.GetComponent(z) != null)
+                if (g.GetComponent(ReturnType(scriptType)) != null)
                 {
                     g.SetActive(false);
                     break;
                 }
             }
 
-            IncreaseSomethingBy temp = g.GetComponent<IncreaseSomethingBy>();
-            if (temp == null)
+            IncreaseSomethingBy increaser = g.GetComponent<IncreaseSomethingBy>();
+            if (increaser == null)
             {
                 continue;
             }
 
             bool doIt = false;
-            foreach (var n in upgradeActive)
+            foreach (var upgrade in upgradeActive)
             {
-                if (n == temp.increaseWhat)
+                if (upgrade == increaser.increaseWhat)
                 {
                     doIt = true;
                 }

@@ -38,15 +38,14 @@ namespace TowerModuleGame
 
         public void CurrentMax()
         {
-            var minIdentifyers = new List<long>();
+            var affordableCounts = new List<long>();
 
             foreach (var entry in craftPrice.entries)
             {
-                var identifier = (long)System.Math.Floor((entry.ore.Value / entry.price));
-                minIdentifyers.Add(identifier);
+                affordableCounts.Add((long)System.Math.Floor((entry.ore.Value / entry.price)));
             }
 
-            var min = MathUtils.GetMinimum(minIdentifyers);
+            var min = MathUtils.GetMinimum(affordableCounts);
 
             if (min >= amounts[amounts.Length - 1])
             {

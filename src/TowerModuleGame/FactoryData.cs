@@ -30,13 +30,13 @@ namespace TowerModuleGame
                 return;
             }
 
-            var creators = System.Math.Floor(substanceCreated.amountToCreate);
+            var wholeAmount = System.Math.Floor(substanceCreated.amountToCreate);
 
-            var amount = creators < batchNumber ? creators : batchNumber;
+            var amount = wholeAmount < batchNumber ? wholeAmount : batchNumber;
 
             if (auto)
             {
-                amount = creators;
+                amount = wholeAmount;
             }
 
             substanceCreated.AmountToCreateChanged(-amount);

@@ -35,7 +35,7 @@ namespace TowerModuleGame
 
         public void ChangeValue(long val)
         {
-            var identity = UnityEngine.Random.Range(0f, 1f);
+            var critRoll = UnityEngine.Random.Range(0f, 1f);
             var crit = false;
             var multiplier = prestigeOreBonus;
 
@@ -44,7 +44,7 @@ namespace TowerModuleGame
                 multiplier = 1;
             }
 
-            if (identity < oreCritChance)
+            if (critRoll < oreCritChance)
             {
                 crit = true;
             }
