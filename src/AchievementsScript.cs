@@ -5,20 +5,20 @@ public static class AchievementsScript
 {
     public static bool IsThisAchievementUnlocked(string id)
     {
-        Achievement TestAchievement = new(id);
-        return TestAchievement.State;
+        Achievement achievement = new(id);
+        return achievement.State;
     }
     public static void UnlockAchievement(string id)
     {
-        Achievement TestAchievement = new(id);
-        if (!TestAchievement.State)
+        Achievement achievement = new(id);
+        if (!achievement.State)
         {
-            TestAchievement.Trigger(true);
-            Debug.Log(TestAchievement.Name + " has been unlocked!");
+            achievement.Trigger(true);
+            Debug.Log(achievement.Name + " has been unlocked!");
         }
         else
         {
-            Debug.Log(TestAchievement.Name + " is already unlocked.");
+            Debug.Log(achievement.Name + " is already unlocked.");
         }
 
     }

@@ -39,9 +39,9 @@ public class ButtonNotification : MonoBehaviour
 
     private void Awake()
     {
-        foreach (var className in classesThatNotify)
+        foreach (var unlockedClass in classesThatNotify)
         {
-            className.Notify += EnableNotification;
+            unlockedClass.Notify += EnableNotification;
         }
     }
 
@@ -49,9 +49,9 @@ public class ButtonNotification : MonoBehaviour
     {
         bool unlocked = false;
 
-        foreach (var className in classesThatNotify)
+        foreach (var unlockedClass in classesThatNotify)
         {
-            if (className.unlockNotify)
+            if (unlockedClass.unlockNotify)
             {
                 unlocked = true;
                 break;
@@ -76,11 +76,11 @@ public class ButtonNotification : MonoBehaviour
     void DisableNotification()
     {
         notification.SetActive(false);
-        foreach (var className in classesThatNotify)
+        foreach (var unlockedClass in classesThatNotify)
         {
-            if (className.unlockNotify)
+            if (unlockedClass.unlockNotify)
             {
-                className.unlockNotify = false;
+                unlockedClass.unlockNotify = false;
             }
         }
     }
@@ -92,9 +92,9 @@ public class ButtonNotification : MonoBehaviour
 
     void OnDestroy()
     {
-        foreach (var className in classesThatNotify)
+        foreach (var unlockedClass in classesThatNotify)
         {
-            className.Notify -= EnableNotification;
+            unlockedClass.Notify -= EnableNotification;
         }
     }
 

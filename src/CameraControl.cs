@@ -83,8 +83,7 @@ public class CameraControl : MonoBehaviour
     void Move(Vector2 direction)
     {
 
-        Vector3 moveTo = transform.position + new Vector3(direction.x , direction.y , 0) * Time.deltaTime;
-        transform.position = moveTo;
+        transform.position = transform.position + new Vector3(direction.x , direction.y , 0) * Time.deltaTime;
         ClampCameraToGrid();
     }
    

@@ -40,13 +40,13 @@ public class CurrentLanguage : ScriptableObject
     public void AssignString(LocalString[] localString, TextMeshProUGUI textBox)
     {
         textBox.text = "";
-        bool firstPass = false;
+        bool firstWritten = false;
         foreach(LocalString newString in localString)
         {
-            if(!firstPass)
+            if(!firstWritten)
             {
                 textBox.text +=newString.GetText(language);
-                firstPass = true;
+                firstWritten = true;
                 continue;
             }
             if(language != Languages.SimplifiedChinese && language != Languages.TraditionalChinese && language != Languages.Japanese)

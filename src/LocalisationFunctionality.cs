@@ -27,8 +27,6 @@ public static class LocalisationFunctionality
     // if text needs to be added without spaces we can just run a a quick if statement to add no space when needed
     public static bool IsThereSpaces(CurrentLanguage.Languages language)
     {
-        bool space = language != CurrentLanguage.Languages.Japanese && language != CurrentLanguage.Languages.SimplifiedChinese && language != CurrentLanguage.Languages.TraditionalChinese;
-
-        return space;
+        return language != CurrentLanguage.Languages.Japanese && language != CurrentLanguage.Languages.SimplifiedChinese && language != CurrentLanguage.Languages.TraditionalChinese;
     }
 }

@@ -21,13 +21,13 @@ public class MultipleRuntimeLanguage : MonoBehaviour
     private void Assign(CurrentLanguage.Languages language)
     {
         textBox.text = "";
-        bool first = false;
+        bool firstWritten = false;
         foreach (LocalString localString in words)
         {
-            if (!first)
+            if (!firstWritten)
             {
                 textBox.text = textBox.text + localString.GetText(language);
-                first = true;
+                firstWritten = true;
             }
             else
             {

@@ -19,7 +19,7 @@ public class SetPopPosition : MonoBehaviour
 
         Vector2 currentPosToDown = PopUp.transform.position - downPos.transform.position;
 
-        PopUp.transform.position = new Vector2(popUpPos.x, popUpPos.y) + currentPosToDown;
+        PopUp.transform.position = popUpPos + currentPosToDown;
 
         PopUp.gameObject.SetActive(true);
 

@@ -108,15 +108,15 @@ public class TransitionManagement : MonoBehaviour
         fader.color = new Color(fader.color.r, fader.color.g, fader.color.b, 0);
         yield return null;
 
-        float startAlpha = 0;
+        float alpha = 0;
 
-        while (startAlpha < 1)
+        while (alpha < 1)
         {
-            startAlpha += Time.deltaTime / fadeTime;
+            alpha += Time.deltaTime / fadeTime;
 
-            if (startAlpha < 1)
+            if (alpha < 1)
             {
-                fader.color = new Color(fader.color.r, fader.color.g, fader.color.b, startAlpha);
+                fader.color = new Color(fader.color.r, fader.color.g, fader.color.b, alpha);
             }
 
             yield return null; 
@@ -135,15 +135,15 @@ public class TransitionManagement : MonoBehaviour
         fader.color = new Color(fader.color.r, fader.color.g, fader.color.b, 1);
         yield return null;
 
-        float startAlpha = 1;
+        float alpha = 1;
 
-        while (startAlpha > 0)
+        while (alpha > 0)
         {
-            startAlpha -= Time.deltaTime / fadeTime;
+            alpha -= Time.deltaTime / fadeTime;
 
-            if (startAlpha > 0)
+            if (alpha > 0)
             {
-                fader.color = new Color(fader.color.r, fader.color.g, fader.color.b, startAlpha);
+                fader.color = new Color(fader.color.r, fader.color.g, fader.color.b, alpha);
             }
 
             yield return null;

@@ -17,21 +17,21 @@ public class UIScaler : MonoBehaviour
         float currentAspect = canvas.rect.width / canvas.rect.height;
         if (currentAspect > targetAspect)
         {
-            float width = canvas.rect.height;
+            float height = canvas.rect.height;
 
             canvasScaler.GetComponent<UnityEngine.UI.CanvasScaler>().matchWidthOrHeight = 1;
-            Debug.Log(width);
-            trans.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (float)width);
-            trans.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, (float)width * targetAspect);
+            Debug.Log(height);
+            trans.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
+            trans.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, height * targetAspect);
         }
         else if (currentAspect < targetAspect)
         {
-            float height = canvas.rect.width;
+            float width = canvas.rect.width;
 
             canvasScaler.GetComponent<UnityEngine.UI.CanvasScaler>().matchWidthOrHeight = 0;
-            Debug.Log(height);
-            trans.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, (float)height);
-            trans.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (float)height/targetAspect);
+            Debug.Log(width);
+            trans.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, width);
+            trans.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, width/targetAspect);
         }
     }
 }
