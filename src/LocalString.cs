@@ -26,9 +26,7 @@ public class LocalString : ScriptableObject
             }
         }
         System.Array.Resize(ref strings, (strings?.Length ?? 0) + 1);
-        strings[strings.Length - 1] = new NormalString();
-        strings[strings.Length - 1].language = local;
-        strings[strings.Length - 1].text = newText;
+        strings[strings.Length - 1] = new NormalString { language = local, text = newText };
     }
 
 }
